@@ -1,0 +1,129 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class ufo : MonoBehaviour {
+	public GameObject beam;
+	private bool taking;
+	private resources player;
+
+	private List<GameObject> entity = new List<GameObject>();
+
+	public AudioClip idleSound;
+	public AudioClip takeFemale;
+	public AudioClip takeMale;
+	public AudioClip drivingSound;
+
+	// Health
+	private int health = 100;
+
+	void Start(){
+		player = GameObject.FindGameObjectWithTag("Player").GetComponent<resources>();
+		// The saucer despawns after 25 seconds unless it is destroyed first.
+		Invoke("Finished",25);
+	}
+
+	void Update () {
+		if(taking == false){
+			// It drifts forward at 2 units per second only while not abducting. During a beam it
+			// hovers in place.
+			transform.position += transform.forward * 2f * Time.deltaTime;
+		}else{
+			for(var i = 0; i < entity.Count; i++){
+				// Captured entities rise at 0.2 units per second along the saucer's up axis. Over
+				// the 10 second beam that is 2 units.
+				entity[i].transform.position += transform.up * 0.2f * Time.deltaTime;
+			}
+		}
+	}
+
+	void Finished(){
+		Destroy(gameObject);
+	}
+
+	void OnTriggerEnter(Collider other){
+		if(other.gameObject.tag == "Worker"){
+			// Every worker or police entry schedules its own enableBeam call. Two entries within
+			// 0.3 seconds therefore run the beam setup twice over the whole list.
+			Invoke("enableBeam", 0.3f);
+			entity.Add(other.gameObject);
+		}else if(other.gameObject.tag == "Police"){
+			Invoke("enableBeam", 0.3f);
+			entity.Add(other.gameObject);
+		}
+	}
+
+	void enableBeam(){
+		for(var i = 0; i < entity.Count; i++){
+			if(entity[i].GetComponent<gender>().female && entity[i] != null){
+				entity[i].GetComponent<AudioSource>().PlayOneShot(takeFemale);
+			}else if(!entity[i].GetComponent<gender>().female && entity[i] != null){
+				entity[i].GetComponent<AudioSource>().PlayOneShot(takeMale);
+			}
+			if(entity[i].tag == "Worker"){
+				entity[i].GetComponent<worker>().enabled = false;
+				// The worker script and its AI rig are both disabled so nothing moves the worker
+				// while it is lifted.
+				entity[i].GetComponent<worker>().AIsystem.enabled = false;
+			}
+			if(entity[i].tag == "Police"){
+				// Police lose their third child object, and only their AI rig is disabled.
+				entity[i].transform.GetChild(2).gameObject.SetActive(false);
+				entity[i].GetComponent<worker>().AIsystem.enabled = false;
+			}
+			entity[i].GetComponent<Animator>().SetBool("picked",true);
+		}
+		beam.SetActive(true);
+		GetComponent<AudioSource>().PlayOneShot(idleSound);
+		taking = true;
+		// The beam stays on for 10 seconds, then the captured entities are handled and the saucer
+		// moves on.
+		Invoke("disableBeam", 10);
+	}
+
+	void disableBeam(){
+		beam.SetActive(false);
+		GetComponent<AudioSource>().PlayOneShot(drivingSound);
+		for(var i = 0; i < entity.Count; i++){ 
+			if(entity[i].gameObject.tag == "Worker"){
+				// Workers stay in the list after being handed to workerHasBeenTaken.
+				entity[i].GetComponent<worker>().workerHasBeenTaken();
+			}
+			if(entity[i].gameObject.tag != "Worker"){
+				// Non-workers are destroyed and removed. The index steps back so the element
+				// shifted into this slot is not skipped.
+				Destroy(entity[i]);
+				entity.Remove(entity[i]);
+				i--;
+			}
+		}
+		taking = false;
+	}
+
+	public void TakeDamage(int damage){
+		health-=damage;
+		if(health <= 0){
+			Destroy();
+		}
+	}
+
+	void Destroy(){
+		for(var i = 0; i < entity.Count; i++){
+			// Clears the "taking" animator flag on everything still held before the saucer is
+			// removed.
+			entity[i].GetComponent<Animator>().SetBool("taking",false);
+		}
+
+		player.GetComponent<SteamData>().UpdateStats("ufo",1);
+		GameObject obj = Instantiate(Resources.Load("Effects/Explosion"), 
+		                             transform.position, 
+		                             Quaternion.identity) as GameObject;
+		obj.transform.parent = null;
+		
+		GameObject obj2 = Instantiate(Resources.Load("Effects/Confetti"), 
+		                              transform.position, 
+		                              Quaternion.identity) as GameObject;
+		obj2.transform.parent = null;
+		
+		Destroy (gameObject);
+	}
+}
