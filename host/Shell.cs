@@ -141,6 +141,11 @@ namespace Host {
                 if (c.gameObject.activeInHierarchy && c.GetComponent<Text>() is Text ct) s.Append("  ").Append(c.name).Append(": ").AppendLine(ct.text);
             if (g.GetComponent<Slider>() is Slider sl) s.Append("  value: ").AppendLine(sl.value.ToString(Inv));
             if (g.GetComponent<Button>() is Button bt) s.Append("  interactable: ").AppendLine(bt.interactable ? "yes" : "no");
+            if (g.transform is RectTransform rt && (rt.offsetMin != Vector2.zero || rt.offsetMax != Vector2.zero))
+                s.Append("  offsets: ").Append(rt.offsetMin).Append(' ').Append(rt.offsetMax).AppendLine();
+            if (g.GetComponent<Image>() is Image im) s.Append("  color: ").Append(im.color).AppendLine();
+            else if (g.GetComponent<Renderer>() is Renderer rd && rd.sharedMaterial != null) s.Append("  color: ").Append(rd.sharedMaterial.color).AppendLine();
+            if (g.GetComponent<Camera>() != null) s.Append("  cursor: ").AppendLine(Cursor.current?.name ?? "default");
             foreach (Component c in g.GetComponents<Component>().Where(c => c.GetType().Assembly == typeof(resources).Assembly)) {
                 s.Append("  ").Append(c.GetType().Name).AppendLine(":");
                 foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance)) {

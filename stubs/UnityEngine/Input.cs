@@ -32,7 +32,10 @@ namespace UnityEngine {
             for (int i = 0; i < 3; i++) down[i] = up[i] = false;
             keys.Clear(); keysDown.Clear(); axes.Clear();
         }
-        internal static void Reset() { EndFrame(); for (int i = 0; i < 3; i++) held[i] = false; mousePosition = Vector3.zero; }
+        internal static void Reset() {
+            EndFrame(); for (int i = 0; i < 3; i++) held[i] = false; mousePosition = Vector3.zero;
+            Engine.ResetPointer(); Cursor.SetCursor(null, Vector2.zero, CursorMode.Auto);
+        }
     }
 
     public sealed class Camera : Behaviour {
@@ -65,6 +68,7 @@ namespace UnityEngine {
 
     public static partial class Engine {
         static GameObject hovered, pressed, pointed;
+        internal static void ResetPointer() { hovered = pressed = pointed = null; }
 
         /// <summary>The UI element the mouse is over (the host's "point" at a UI object).</summary>
         public static GameObject PointerTarget {

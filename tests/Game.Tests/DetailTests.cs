@@ -1,0 +1,46 @@
+using UnityEngine;
+using Xunit;
+using static Game.Tests.Play;
+
+namespace Game.Tests {
+    public class DetailTests {
+        static Vector2 OffsetMax(string ticker) => ((RectTransform)Object(ticker).transform).offsetMax;
+
+        [Fact]
+        public void TooltipsTickersTextsAndWindowsAnswerThePlayer() {
+            using Play play = new Play("game", ("CompanyName", "Acme"));
+            play.Do("frames 1", "point FactoryButton", "frames 1");
+            Assert.True(Object("FactoryButton/Info").activeSelf);
+            play.Do("point News1", "frames 1");
+            Assert.False(Object("FactoryButton/Info").activeSelf);
+            Vector2 at = OffsetMax("News2");
+            play.Do("frames 10");
+            Assert.Equal(at, OffsetMax("News2"));
+            play.Do("point 0 0 0", "frames 10");
+            Assert.True(OffsetMax("News2").x < at.x - 1);
+            Assert.NotEqual("", Text("Quote") + Text("Billboard0/SignText"));
+            play.Do("click Messages");
+            Assert.True(Object("MessageWindow").activeSelf);
+            play.Do("click CloseMessages", "click MenuButton");
+            Assert.False(Object("MessageWindow").activeSelf);
+            Assert.True(Object("GameMenu").activeSelf && Object("BuildHeight").activeSelf);
+            play.Do("click CloseMenu");
+            Assert.False(Object("GameMenu").activeSelf || Object("BuildHeight").activeSelf);
+        }
+
+        [Fact]
+        public void TickerStartsOverAndPropTintIsKept() {
+            using Play play = new Play("game", ("CompanyName", "Acme"));
+            // The third ticker starts two thirds of the way along: 2318 frames from the left edge.
+            play.Do("frames 2300");
+            Assert.True(OffsetMax("News3").x < -390);
+            play.Do("frames 20");
+            Assert.True(OffsetMax("News3").x > 640);
+            Color tint = Get<MeshRenderer>("Prop0").sharedMaterial.color;
+            Assert.Equal(PlayerPrefs.GetFloat("RandomColorProp0R"), tint.r);
+            play.Restart("game");
+            play.Do("frames 1");
+            Assert.Equal(tint, Get<MeshRenderer>("Prop0").sharedMaterial.color);
+        }
+    }
+}
