@@ -74,10 +74,11 @@ namespace Host {
         }
 
         void BuildCamera() {
+            // playerCamera takes the camera's world forward as its zoom axis in the rig, so the rig
+            // stays unturned; the camera looks down 45 degrees from 25 away, its starting zoom.
             CameraRig = Go("CameraRig", null, new Vector3(0, 0, 0));
-            CameraRig.transform.rotation = Quaternion.Euler(0, 45, 0);
-            MainCamera = Go("Main Camera", CameraRig.transform, new Vector3(0, 20, -20), "MainCamera");
-            MainCamera.transform.localRotation = Quaternion.Euler(40, 0, 0);
+            MainCamera = Go("Main Camera", CameraRig.transform, new Vector3(0, 17.6777f, -17.6777f), "MainCamera");
+            MainCamera.transform.localRotation = Quaternion.Euler(45, 0, 0);
             MainCamera.Add<Camera>();
             Icons = MainCamera.Add<mouseIcons>();
             Icons.cursorEntity = new Texture2D { name = "cursorEntity" };
