@@ -30,11 +30,21 @@ namespace Host {
             return g;
         }
 
-        /// <summary>The start block (the building: its ground floor) or a floor stacked on it.</summary>
+        /// <summary>The start block (the building: its ground floor) or a floor stacked on it. A floor
+        /// stands a quarter turn from its start block (place.cs turns it so), so the start block's plan
+        /// is 3 by 2 and a floor's 2 by 3, with the elevator shaft above the start block's elevator 0
+        /// (elevator 0 of a floor on a left plate, elevator 1 on a right one). What stands inside keeps
+        /// off the half the camera looks across.</summary>
         static GameObject Office(bool start) {
             GameObject root = Go(start ? "office_start_block" : "office_block", null, Vector3.zero, "Office");
             Transform t = root.transform;
-            Vector3 slab = new Vector3(3, 2, 0.2f);
+            Vector2[] plan = start
+                ? new[] { new Vector2(3, 2), new Vector2(-0.6f, -0.45f), new Vector2(0.6f, -0.45f), new Vector2(-1.2f, -0.6f), new Vector2(1.2f, -0.6f),
+                    new Vector2(-0.6f, 0.45f), new Vector2(0.6f, 0.45f), new Vector2(1.35f, -0.8f), new Vector2(-1.35f, -0.8f) }
+                : new[] { new Vector2(2, 3), new Vector2(-0.45f, -0.6f), new Vector2(0.45f, -0.6f), new Vector2(-0.6f, -1.2f), new Vector2(0.6f, -1.2f),
+                    new Vector2(-0.45f, 0.6f), new Vector2(0.45f, 0.6f), new Vector2(-0.8f, -1.35f), new Vector2(0.8f, 1.35f) };
+            Vector3 At(int i, float z) => new Vector3(plan[i].x, plan[i].y, z);
+            Vector3 slab = new Vector3(plan[0].x, plan[0].y, 0.2f);
             MeshCollider mesh = root.Add<MeshCollider>();
             mesh.center = new Vector3(0, 0, 0.1f);
             mesh.size = slab;
@@ -52,14 +62,14 @@ namespace Host {
                 doors.layer = inside.layer = 2;
             }
             Go("Particles", t).Add<ParticleSystem>().playOnAwake = false;
-            data.elevator = Many(2, i => Go("Elevator" + i, t, new Vector3(i == 0 ? 1.35f : -1.35f, -0.8f, 0.6f)));
+            data.elevator = Many(2, i => Go("Elevator" + i, t, At(7 + i, 0.6f)));
             foreach (GameObject e in data.elevator) e.SetActive(false);
             // Desks for staff: a trigger spot with the desk (child 0) and its recycle bin (child 1).
-            data.officeAreas = Many(2, i => Desk("OfficeDesk" + (i + 1), t, new Vector3(i == 0 ? -0.6f : 0.6f, -0.45f, 0.42f)));
-            GameObject[] plants = Many(2, i => Box("PlantArea" + (i + 1), t, new Vector3(i == 0 ? -1.2f : 1.2f, -0.6f, 0.75f), new Vector3(0.4f, 0.4f, 0.6f), "PlantArea", true));
+            data.officeAreas = Many(2, i => Desk("OfficeDesk" + (i + 1), t, At(1 + i, 0.42f)));
+            GameObject[] plants = Many(2, i => Box("PlantArea" + (i + 1), t, At(3 + i, 0.75f), new Vector3(0.4f, 0.4f, 0.6f), "PlantArea", true));
             for (int i = 0; i < 2; i++) plants[i].Add<PlaceAreaID>().ID = i + 1;
-            GameObject deskLeft = Box("DeskSpotLeft", t, new Vector3(-0.6f, 0.45f, 0.35f), new Vector3(0.5f, 0.4f, 0.3f), "OfficeDeskLeft", true);
-            GameObject deskRight = Box("DeskSpotRight", t, new Vector3(0.6f, 0.45f, 0.35f), new Vector3(0.5f, 0.4f, 0.3f), "OfficeDeskRight", true);
+            GameObject deskLeft = Box("DeskSpotLeft", t, At(5, 0.35f), new Vector3(0.4f, 0.4f, 0.3f), "OfficeDeskLeft", true);
+            GameObject deskRight = Box("DeskSpotRight", t, At(6, 0.35f), new Vector3(0.4f, 0.4f, 0.3f), "OfficeDeskRight", true);
             data.decorationPlaces = new[] { plants[0], plants[1], deskLeft, deskRight };
             return root;
         }

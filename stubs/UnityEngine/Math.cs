@@ -68,13 +68,15 @@ namespace UnityEngine {
 
         public Vector3 eulerAngles {
             get {
-                // rows of the rotation matrix that are needed
-                float m00 = 1 - 2 * (y * y + z * z), m02 = 2 * (x * z + w * y);
-                float m10 = 2 * (x * y + w * z), m11 = 1 - 2 * (x * x + z * z), m12 = 2 * (y * z - w * x);
-                float m20 = 2 * (x * z - w * y), m22 = 1 - 2 * (x * x + y * y);
-                float sx = Mathf.Clamp(-m12, -1, 1);
-                float ex = (float)Math.Asin(sx), ey, ez;
-                if (Math.Abs(sx) < 0.99999f) {
+                // rows of the rotation matrix that are needed; x from atan2, as asin near +-90
+                // turns float rounding into hundredths of a degree
+                double x = this.x, y = this.y, z = this.z, w = this.w;
+                double m00 = 1 - 2 * (y * y + z * z), m02 = 2 * (x * z + w * y);
+                double m10 = 2 * (x * y + w * z), m11 = 1 - 2 * (x * x + z * z), m12 = 2 * (y * z - w * x);
+                double m20 = 2 * (x * z - w * y), m22 = 1 - 2 * (x * x + y * y);
+                double cx = Math.Sqrt(m10 * m10 + m11 * m11);
+                float ex = (float)Math.Atan2(-m12, cx), ey, ez;
+                if (cx > 1e-4) {
                     ey = (float)Math.Atan2(m02, m22);
                     ez = (float)Math.Atan2(m10, m11);
                 } else {

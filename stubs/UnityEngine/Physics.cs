@@ -57,7 +57,8 @@ namespace UnityEngine {
         public Vector3 point;
         public float distance;
         public Collider collider;
-        public Transform transform => collider?.transform;
+        /// <summary>The hit body's transform when the collider has a rigidbody, else the collider's.</summary>
+        public Transform transform => collider == null ? null : ((Component)collider.attachedRigidbody ?? collider).transform;
     }
 
     public static class Physics {
@@ -77,6 +78,8 @@ namespace UnityEngine {
         static bool RayBox(Ray r, Bounds b, out float dist) {
             float tmin = 0, tmax = float.MaxValue;
             dist = 0;
+            // A ray that starts inside a collider does not hit it.
+            if (b.Contains(r.origin)) return false;
             for (int i = 0; i < 3; i++) {
                 float o = i == 0 ? r.origin.x : i == 1 ? r.origin.y : r.origin.z;
                 float d = i == 0 ? r.direction.x : i == 1 ? r.direction.y : r.direction.z;
