@@ -64,7 +64,8 @@ namespace Host {
             Go("Particles", t).Add<ParticleSystem>().playOnAwake = false;
             data.elevator = Many(2, i => Go("Elevator" + i, t, At(7 + i, 0.6f)));
             foreach (GameObject e in data.elevator) e.SetActive(false);
-            // Desks for staff: a trigger spot with the desk (child 0) and its recycle bin (child 1).
+            // Desks for staff: a trigger spot with the desk (child 0: its button, then the broken look)
+            // and its recycle bin (child 1).
             data.officeAreas = Many(2, i => Desk("OfficeDesk" + (i + 1), t, At(1 + i, 0.42f)));
             GameObject[] plants = Many(2, i => Box("PlantArea" + (i + 1), t, At(3 + i, 0.75f), new Vector3(0.4f, 0.4f, 0.6f), "PlantArea", true));
             for (int i = 0; i < 2; i++) plants[i].Add<PlaceAreaID>().ID = i + 1;
@@ -78,7 +79,8 @@ namespace Host {
             GameObject spot = Box(name, floor, at, new Vector3(0.6f, 0.5f, 0.4f), "OfficeDesk", true);
             GameObject desk = Box("Desk", spot.transform, Vector3.zero, new Vector3(0.4f, 0.3f, 0.3f), "Desk", true);
             desk.Add<officeDesk>();
-            Box("DeskCollider", desk.transform, Vector3.zero, new Vector3(0.3f, 0.2f, 0.2f));
+            // The desk's button, which the worker's hand clicks for income; a broken desk turns it off.
+            Box("Button", desk.transform, new Vector3(0, 0, 0.1f), new Vector3(0.4f, 0.4f, 0.15f), "Button", true).Audio();
             Go("Broken", desk.transform).SetActive(false);
             GameObject bin = Box("RecycleBin", spot.transform, new Vector3(0.2f, 0.15f, -0.1f), new Vector3(0.1f, 0.1f, 0.1f), "RecycleBin", true);
             recycleBin r = bin.Add<recycleBin>();
