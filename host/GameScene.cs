@@ -24,6 +24,8 @@ namespace Host {
             Transform canvas = Canvas = Ui("Canvas", null).transform;
             BuildMenu = Ui("BuildMenu", canvas).transform;
             World = Go("World");
+            // Steam starts before the scripts that ask whether it is running.
+            Go("SteamManager").Add<SteamManager>();
             Player = Go("Player", null, Vector3.zero, "Player");
             // The order of Start on the Player: resources, research, loanSystem, then the rest.
             Resources = Player.Add<resources>();
@@ -35,7 +37,6 @@ namespace Host {
             HSController scores = Player.Add<HSController>();
             Player.Add<Md5SumScript>();
             PlayerAudio = Player.Audio(Clip("music", 180));
-            Go("SteamManager").Add<SteamManager>();
 
             BuildCamera();
             BuildCompany(scores);

@@ -2,8 +2,8 @@ using UnityEngine;
 using Steamworks;
 
 /// <summary>
-/// Starts the Steam API once for the whole game, runs its callbacks every frame so that the stats
-/// and achievement answers reach SteamData, and shuts the API down when the game quits.
+/// Starts the Steam API once, runs its callbacks every frame so that the stats and achievement
+/// answers reach SteamData, and shuts the API down when its scene ends or the game quits.
 /// </summary>
 public class SteamManager : MonoBehaviour {
     static bool initialized;
@@ -25,6 +25,15 @@ public class SteamManager : MonoBehaviour {
     }
 
     void OnApplicationQuit() {
+        Shutdown();
+    }
+
+    // Each scene holds its own SteamManager, so the API lives as long as the scene does.
+    void OnDestroy() {
+        Shutdown();
+    }
+
+    static void Shutdown() {
         if (initialized) {
             SteamAPI.Shutdown();
             initialized = false;

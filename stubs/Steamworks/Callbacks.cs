@@ -10,6 +10,10 @@ namespace Steamworks {
         static readonly List<Callback<T>> registered = new List<Callback<T>>();
         readonly DispatchDelegate func;
 
+        static Callback() {
+            SteamAPI.OnShutdown += registered.Clear;
+        }
+
         Callback(DispatchDelegate func) {
             this.func = func;
         }

@@ -6,6 +6,8 @@ using System.Collections.Generic;
 namespace Steamworks {
     public static class SteamAPI {
         static readonly Queue<Action> pending = new Queue<Action>();
+        // Forgets every registered callback: the program that registered them has ended.
+        internal static event Action OnShutdown;
 
         internal static bool Initialized { get; private set; }
 
@@ -35,6 +37,7 @@ namespace Steamworks {
                 return;
             Initialized = false;
             pending.Clear();
+            OnShutdown?.Invoke();
             SteamUserStats.Clear();
         }
 

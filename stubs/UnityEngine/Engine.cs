@@ -282,7 +282,7 @@ namespace UnityEngine {
         static bool Ready(Coroutine c) {
             switch (c.waiting) {
                 case float at: return Time.time >= at;
-                case WWW www: return www.isDone;
+                case WWW www: return www.Finish();
                 case Coroutine other: return other.done;
                 default: return true;
             }

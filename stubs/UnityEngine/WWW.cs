@@ -20,6 +20,9 @@ namespace UnityEngine {
             });
         }
         public bool isDone => task.IsCompleted;
+        /// <summary>The host's frames are not paced by a clock, so a frame whose coroutine waits on a
+        /// request waits for its answer (at most the client's timeout): typed runs repeat exactly.</summary>
+        internal bool Finish() { task.Wait(); return true; }
         public string error { get { task.Wait(); return _error; } }
         public string text { get { task.Wait(); return _text; } }
         public static string EscapeURL(string s) => Uri.EscapeDataString(s);
