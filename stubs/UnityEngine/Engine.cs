@@ -270,7 +270,15 @@ namespace UnityEngine {
         static void Advance(Coroutine c) {
             while (c.stack.Count > 0) {
                 IEnumerator e = c.stack.Peek();
-                if (!e.MoveNext()) { c.stack.Pop(); continue; }
+                bool more;
+                try { more = e.MoveNext(); } catch (Exception x) {
+                    // logged as the engine does; the coroutine ends, the frame goes on
+                    Exceptions.Add(x);
+                    Debug.LogError(x.GetType().Name + ": " + x.Message + " in " + c.owner.GetType().Name + " (coroutine)\n" + x.StackTrace?.Split('\n').FirstOrDefault()?.Trim());
+                    c.stack.Clear();
+                    break;
+                }
+                if (!more) { c.stack.Pop(); continue; }
                 object y = e.Current;
                 if (y is IEnumerator inner) { c.stack.Push(inner); continue; }
                 c.waiting = y is WaitForSeconds w ? Time.time + w.seconds : y;
