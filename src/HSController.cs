@@ -76,7 +76,7 @@ public class HSController : MonoBehaviour
                    temp.GetComponent<scoreBoard>().SetData(text, playerScore, i + 1);
                    scoreBoard.Add(temp);                
 
-                    if (i == 3) {
+                    if (i == 3 || i == scores.Length - 1) {
                         loadedScoreBoard = true;
                     }
 

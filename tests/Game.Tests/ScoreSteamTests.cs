@@ -44,6 +44,8 @@ namespace Game.Tests {
             Assert.Equal(new[] { "1 Acme 1,200", "2 Beta Corp 500" }, Enumerable.Range(0, panel.childCount)
                 .Select(i => panel.GetChild(i).GetComponent<scoreBoard>())
                 .Select(r => r.number.text + " " + r.companyName.text + " " + r.scoreText.text));
+            play.Do("click CloseLeaderboard", "click Leaderboard", "frames 1");
+            Assert.Equal(2, panel.childCount);
             play.Do("click CloseLeaderboard", "slide GameOverSlider 100", "frames 1");
             Assert.Equal("gameover", play.Do("scene"));
             Assert.Equal("Acme\t1200\nGamma Inc\t800\nBeta Corp\t500", server.Display());
