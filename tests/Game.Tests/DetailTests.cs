@@ -29,10 +29,17 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void TickerStartsOverAndPropTintIsKept() {
+        public void TickerStartsOverPopupFadesAndPropTintIsKept() {
             using Play play = new Play("game", ("CompanyName", "Acme"));
+            play.Do("frames 1", "click OfficeButton", "point Plate0", "press left", "frames 49");
+            GameObject popup = Object("buyItemText(Clone)");
+            Assert.Equal("- $4,500", popup.GetComponent<TextMesh>().text);
+            Assert.Equal(0.5f, popup.GetComponent<Renderer>().sharedMaterial.color.a, 2);
+            Assert.True(popup.transform.position.y > 0.5f);
+            play.Do("frames 51");
+            Assert.Null(Host.Shell.Find("buyItemText(Clone)", false));
             // The third ticker starts two thirds of the way along: 2318 frames from the left edge.
-            play.Do("frames 2300");
+            play.Do("frames 2200");
             Assert.True(OffsetMax("News3").x < -390);
             play.Do("frames 20");
             Assert.True(OffsetMax("News3").x > 640);
