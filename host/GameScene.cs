@@ -145,7 +145,9 @@ namespace Host {
             r.workerWindow = Window("WorkerWindow");
             r.robotWindow = Window("RobotWindow");
             r.danceLightImage = Ui("DanceLight", Canvas, false);
-            r.height = Many(4, i => Go("HeightLevel" + i, World.transform, new Vector3(0, 3 + 3 * i, 30)));
+            // A new company starts at height level 0 (two floors), as building.cs and research.cs expect.
+            r.ResearchHeight = 0;
+            r.height = Many(3, i => Go("HeightLevel" + i, World.transform, new Vector3(0, 3 + 3 * i, 30)));
             foreach (GameObject h in r.height) h.SetActive(false);
             r.companyExpansion = Go("CompanyExpansion", World.transform);
             r.companyExpansion.SetActive(false);
@@ -158,6 +160,12 @@ namespace Host {
             r.ambulance = Go("Ambulance", World.transform);
             r.fireTruck = Go("FireTruck", World.transform);
             foreach (GameObject v in new[] { r.policeCar, r.ambulance, r.fireTruck }) v.SetActive(false);
+            // The car AddMoney sends out now and then (traffic.SetActive); the traffic area gives it its road.
+            r.funnyCarPeople = Go("FunnyCarPeople", World.transform);
+            r.funnyCarPeople.Add<MeshRenderer>();
+            traffic funny = r.funnyCarPeople.Add<traffic>();
+            funny.car = funny.special = true;
+            r.funnyCarPeople.SetActive(false);
 
             GameObject multiplayer = scores.multiplayerWindow = Window("MultiplayerWindow");
             scores.ScoreBoardPanel = Ui("ScoreBoardPanel", multiplayer.transform);

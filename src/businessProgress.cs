@@ -87,7 +87,7 @@ public class businessProgress : MonoBehaviour {
             else{
                 boxTypeText.SetActive(true);
                 boxMainText.SetActive(false);
-                progress1.fillAmount = 0;
+                progress2.fillAmount = 0;
             }
         }
     }
@@ -143,7 +143,7 @@ public class businessProgress : MonoBehaviour {
             {
                 boxTypeText.SetActive(true);
                 boxMainText.SetActive(false);
-                progress1.fillAmount = 0;
+                progress2.fillAmount = 0;
             }
         }
     }
@@ -210,7 +210,7 @@ public class businessProgress : MonoBehaviour {
             {
                 boxTypeText.SetActive(true);
                 boxMainText.SetActive(false);
-                progress1.fillAmount = 0;
+                progress2.fillAmount = 0;
             }
         }
     }

@@ -61,9 +61,9 @@ public class dayNight : MonoBehaviour {
             GetComponent<Light>().color = new Color(1.09f - (timer - 660) / 700, 1.09f - (timer - 660) / 700, 1.09f - (timer - 660) / 700);
         }
 
-        // This is only reachable after the increment pushes timer past 1440, which then triggers
-        // the daily report, the next day and the cash sound once.
-        if (timer > 1440)
+        // Reached once the increment brings timer to 1440 or past it, which then triggers the
+        // daily report, the next day and the cash sound once.
+        if (timer >= 1440)
         {
             timer = 0;
             budgetSystem.showDailyWindow();
