@@ -41,7 +41,7 @@ namespace Game.Tests {
             Assert.Equal(0.7f, Get<Light>("Sun").intensity, 2);
             Company.AddMoney(300);
             Company.buy(100);
-            play.Do("frames 5100");
+            play.Do("slide SpeedSlider 3", "frames 1710");
             Assert.Equal("DAY 1", Text("Day"));
             Assert.Equal("- $100", Text("DailyWindow/Spent"));
             Assert.Equal("$300", Text("DailyWindow/Income"));
@@ -116,16 +116,18 @@ namespace Game.Tests {
 
         [Fact]
         public void PaidColoursRecolourTheWallAndNeedTheMoney() {
+            Color blue = new Color(0, 0.39f, 0.96f);
             using Play play = new Play("game", ("CompanyName", "Acme"), ("CompanyMoney", 30000));
-            play.Do("frames 1", "click ColorBlue");
-            Assert.Equal("$5,000", Text("Canvas/Money"));
+            play.Do("frames 1", "click OfficeButton", "point Plate0", "press left", "frames 1", "click ColorBlue");
+            Assert.Equal("$500", Text("Canvas/Money"));
             Assert.Equal(1, PlayerPrefs.GetInt("CompanyColor"));
-            Assert.Equal(new Color(0, 0.39f, 0.96f), Get<playerCamera>("CameraRig").wall.color);
+            Assert.Equal(blue, Get<MeshRenderer>("Floor0").materials[0].color);
+            Assert.Equal(blue, Get<playerCamera>("CameraRig").wall.color);
             Assert.Contains("not interactable", play.Shell.Run("click ColorRed"));
             play.Restart("game");
-            play.Do("frames 1", "click ColorGreen");
-            Assert.Equal("$5,000", Text("Canvas/Money"));
-            Assert.Equal(1, PlayerPrefs.GetInt("CompanyColor"));
+            play.Do("frames 2", "click ColorGreen");
+            Assert.Equal("$500", Text("Canvas/Money"));
+            Assert.Equal(blue, Get<MeshRenderer>("Floor0").materials[0].color);
         }
 
         [Fact]
