@@ -157,6 +157,7 @@ public class placeElectrician : MonoBehaviour {
 		GameObject employee = (GameObject)Instantiate (Resources.Load ("Menu/employeeInfo") as GameObject, new Vector3 (money.employeeContent.transform.position.x, money.employeeContent.transform.position.y  , money.employeeContent.transform.position.z), Quaternion.identity);
 		employee.GetComponent<employeeInfo> ().loadInfo (worker);
 		employee.transform.parent = money.employeeContent.transform;
+		money.workerList.Add(employee);
 	}
 
 	public void StopPlace(){

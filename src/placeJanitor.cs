@@ -184,14 +184,12 @@ public class placeJanitor : MonoBehaviour {
 	}
     }
 
-    /// <summary>
-    /// Unlike the guard version, the card is not added to money.workerList.
-    /// </summary>
     public void AddWorkerList()
     {
         GameObject newEmployee = (GameObject)Instantiate(Resources.Load("Menu/employeeInfo"), money.employeeContent.transform.position, Quaternion.identity);
         newEmployee.GetComponent<employeeInfo>().loadInfo(worker);
         newEmployee.transform.parent = money.employeeContent.transform;
+        money.workerList.Add(newEmployee);
     }
 
     public void StopPlace()

@@ -218,6 +218,7 @@ public class placeResearcher : MonoBehaviour {
         GameObject InfoList = Instantiate(Resources.Load("Menu/employeeInfo"), money.employeeContent.transform.position, Quaternion.identity) as GameObject;
         InfoList.GetComponent<employeeInfo>().loadInfo(worker);
         InfoList.transform.parent = money.employeeContent.transform;
+        money.workerList.Add(InfoList);
     }
 
     /// <summary>

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Same flow as the researcher placer, but it hires a regular worker for 250. The hire is also
+/// Same flow as the researcher placer, but it hires a regular worker for 250. The hire is
 /// recorded in money.workerList.
 /// </summary>
 public class placeWorker : MonoBehaviour {
@@ -203,8 +203,7 @@ public class placeWorker : MonoBehaviour {
         GameObject InfoList = Instantiate(Resources.Load("Menu/employeeInfo"), money.employeeContent.transform.position, Quaternion.identity) as GameObject;
         InfoList.GetComponent<employeeInfo>().loadInfo(worker);
         InfoList.transform.parent = money.employeeContent.transform;
-        // Unlike the researcher version, this one also stores the row in workerList, so it is
-        // tracked alongside hiredWorkers.
+        // The row is also stored in workerList, so it is tracked alongside hiredWorkers.
         money.workerList.Add(InfoList);
     }
 

@@ -597,6 +597,8 @@ public class worker : MonoBehaviour {
                         if (lost) {
                             lost = false;
                         }
+                        // Marked tired as the janitor and guard are, so this shift is paid once.
+                        isTired = true;
                         GetComponent<electrician>().Reset();
                     }
                 }

@@ -46,11 +46,11 @@ namespace RAIN.Core {
                 if (r.childCount == 0) return;
                 if (m.waypoint < 0) m.waypoint = Nearest(r, t.position);
                 if (m.waypoint >= r.childCount) return;
-                if (Step(t, r.GetChild(m.waypoint).position, false)) m.waypoint++;
+                if (Step(t, r.GetChild(m.waypoint).position, false, 0)) m.waypoint++;
                 return;
             }
             GameObject target = m.GetItem<GameObject>("moveTarget");
-            if (target != null) Step(t, target.transform.position, true);
+            if (target != null) Step(t, target.transform.position, true, StopRadius);
         }
 
         static int Nearest(Transform route, Vector3 p) {
@@ -60,16 +60,18 @@ namespace RAIN.Core {
             return best;
         }
 
-        /// <summary>Moves toward the point (horizontally when flat) and faces it; true once there.</summary>
-        static bool Step(Transform t, Vector3 goal, bool flat) {
+        /// <summary>Moves toward the point (horizontally when flat) and faces it, stopping short by
+        /// the radius; true once there.</summary>
+        static bool Step(Transform t, Vector3 goal, bool flat, float stop) {
             if (flat) goal.y = t.position.y;
             Vector3 d = goal - t.position;
             float dist = d.magnitude, step = WalkSpeed * Time.deltaTime;
-            if (dist <= StopRadius) return true;
+            if (dist <= stop + 1e-4f) return true;
             Vector3 face = new Vector3(d.x, 0, d.z);
             if (face.sqrMagnitude > 1e-6f) t.rotation = Quaternion.LookRotation(face);
-            t.position = step >= dist - StopRadius ? goal - d / dist * StopRadius : t.position + d / dist * step;
-            return false;
+            if (step < dist - stop) { t.position += d / dist * step; return false; }
+            t.position = goal - d / dist * stop;
+            return true;
         }
     }
 }
