@@ -30,12 +30,12 @@ namespace Host {
         }
 
         /// <summary>Walk while "walk" is set; while "work" is set the hand types on the desk's button,
-        /// five presses a second.</summary>
+        /// ten presses a second.</summary>
         static readonly AnimatorController WorkerAnimator = new AnimatorController {
             states = { ("Walk", a => a.GetBool("walk")), ("Work", a => a.GetBool("work")), ("Idle", a => true) },
             motion = a => {
                 Transform hand = a.transform.Find("Hand");
-                bool press = a.GetBool("work") && !a.GetBool("walk") && Time.time % 0.2f < 0.1f;
+                bool press = a.GetBool("work") && !a.GetBool("walk") && Time.time % 0.1f < 0.05f;
                 if (hand != null) hand.localPosition = press ? HandPress : HandRest;
             }
         };

@@ -1937,7 +1937,9 @@ public class worker : MonoBehaviour {
         driveCar = true;
         AIsystem.enabled = true;
         workerAnimator.SetBool("walk", true);
-        if(isElectrician == true) {
+        // An electrician is paid when his shift ends, here or in Update, and only once.
+        if(isElectrician == true && isTired == false) {
+            isTired = true;
             GetComponent<electrician>().Reset();
         }else if(isGuard == true) {
             totalIncome++;

@@ -26,7 +26,7 @@ namespace RAIN.Core {
     }
 
     public class AIRig : MonoBehaviour {
-        public const float WalkSpeed = 2.5f, StopRadius = 0.2f;
+        public const float WalkSpeed = 2.5f, StopRadius = 0.05f;
         public AI AI = new AI();
         /// <summary>The body the rig moves: its own object, or the root that carries it when it drives a car.</summary>
         public Transform body;
