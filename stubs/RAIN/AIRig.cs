@@ -1,6 +1,6 @@
 // Stand-in for the AI navigation middleware: an AIRig with a working memory that walks its body
-// toward "moveTarget" or along the waypoints of "OneWayRoute". It never reports arrival: the
-// scripts learn of it from their own trigger messages.
+// toward "moveTarget" (into a building by its front doors) or along the waypoints of
+// "OneWayRoute". It never reports arrival: the scripts learn of it from their own trigger messages.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -34,6 +34,7 @@ namespace RAIN.Core {
         protected override void OnCloned(System.Func<object, object> remap) {
             AI copy = new AI();
             foreach (var item in AI.WorkingMemory.items) copy.WorkingMemory.items[item.Key] = remap(item.Value);
+            copy.WorkingMemory.waypoint = AI.WorkingMemory.waypoint;
             AI = copy;
         }
 
@@ -50,7 +51,28 @@ namespace RAIN.Core {
                 return;
             }
             GameObject target = m.GetItem<GameObject>("moveTarget");
-            if (target != null) Step(t, target.transform.position, true, StopRadius);
+            if (target == null) return;
+            if (target != leg) { leg = target; door = Entrance(target.transform, t); last = t.position; }
+            if (door != null && t.position == last && !Step(t, door.position, true, StopRadius)) { last = t.position; return; }
+            door = null;
+            Step(t, target.transform.position, true, StopRadius);
+        }
+
+        // The way into a building, as the middleware's navigation mesh leads: a body outside the
+        // building that holds its target first walks to the building's "FrontDoors". A move by
+        // the scripts (a teleport) ends that part of the way.
+        GameObject leg;
+        Transform door;
+        Vector3 last;
+
+        static Transform Entrance(Transform target, Transform body) {
+            Transform root = target.root, doors = root.Find("FrontDoors");
+            if (doors == null || body.root == root) return null;
+            Collider ground = root.GetComponent<Collider>();
+            if (ground == null) return doors;
+            Bounds b = ground.bounds;
+            Vector3 p = body.position;
+            return p.x >= b.min.x && p.x <= b.max.x && p.z >= b.min.z && p.z <= b.max.z ? null : doors;
         }
 
         static int Nearest(Transform route, Vector3 p) {
