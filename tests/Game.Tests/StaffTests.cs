@@ -68,7 +68,7 @@ namespace Game.Tests {
             Assert.Equal(5, Engine.SceneObjects.Count(g => g.name == "NotEnoughMoney(Clone)"));
             Assert.False(PlayerPrefs.HasKey("TotalWorkers"));
         }
-    
+
         [Fact]
         public void AWorkersDayRunsFromTheDeskToLunchHomeAndPayday() {
             using Play play = Office(40000, 560);
@@ -97,7 +97,7 @@ namespace Game.Tests {
             Assert.True(Get<recycleBin>(Desk1 + "/RecycleBin").filled);
             Assert.True(Object(Desk1 + "/RecycleBin/Paper").activeSelf);
         }
-    
+
         /// <summary>A part of the first card of the employee list.</summary>
         static string Card(string child) => "EmployeeContent/employeeInfo(Clone)/" + child;
 
@@ -156,7 +156,7 @@ namespace Game.Tests {
             Assert.Equal("OfficeDesk", Object(Desk1).tag);
             Assert.Equal(0, PlayerPrefs.GetInt("CurrentWorkers"));
         }
-    
+
         /// <summary>Starts the company again at this time of day, with these saved besides.</summary>
         static void Restart(Play play, float time, params (string, object)[] prefs) {
             Save(prefs.Append(("DayTime", time)).ToArray());
@@ -198,7 +198,7 @@ namespace Game.Tests {
             Assert.False(Object(Desk2 + "/RecycleBin/Paper").activeSelf);
             Assert.Equal(new Vector3(PlayerPrefs.GetFloat("Worker1x"), PlayerPrefs.GetFloat("Worker1y"), PlayerPrefs.GetFloat("Worker1z")), w.transform.position);
         }
-    
+
         [Fact]
         public void AnElectricianRepairsTheBrokenDesksOfItsBuildingAfterItsDrive() {
             using Play play = Office(10000);
@@ -224,7 +224,7 @@ namespace Game.Tests {
             Assert.Equal(85, w.totalPayment);
             Assert.Equal(10000 - 4500 - 2650 - 85, Money);
         }
-    
+
         [Fact]
         public void AResearchersClicksAddResearchPoints() {
             using Play play = Office(10000);
@@ -253,7 +253,8 @@ namespace Game.Tests {
         [Fact]
         public void WorkersComeBackAtTheirDesksWithTheirStatsAfterARestart() {
             using Play play = Office(10000);
-            worker w = Hire(play, "WorkerButton", Desk1), fired = Hire(play, "WorkerButton", Desk2);
+            worker w = Hire(play, "WorkerButton", Desk1);
+            Hire(play, "WorkerButton", Desk2);
             // The second card's kick, as the click command does.
             Company.workerList[1].transform.Find("Kick").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
             play.Do("click " + Card("Promote"), "frames 100");
@@ -269,7 +270,7 @@ namespace Game.Tests {
             play.Do("frames 100");
             Assert.True(back.totalIncome > income);
         }
-    
+
         [Fact]
         public void PromotionsChargeTheLadderOfPricesUpToTierFive() {
             using Play play = Office(40000);
