@@ -7,9 +7,20 @@ namespace Game.Tests {
         static Vector2 OffsetMax(string ticker) => ((RectTransform)Object(ticker).transform).offsetMax;
 
         [Fact]
-        public void TooltipsTickersTextsAndWindowsAnswerThePlayer() {
-            using Play play = new Play("game", ("CompanyName", "Acme"));
-            play.Do("frames 1", "point FactoryButton", "frames 1");
+        public void CursorEffectTooltipsTickersTextsAndWindowsAnswerThePlayer() {
+            using Play play = new Play("game", ("CompanyName", "Acme"), ("CompanyMoney", 10000));
+            play.Do("frames 1", "click OfficeButton", "point Plate3", "press left", "frames 1",
+                "click WorkerButton", "point Floor0/OfficeDesk1", "press left", "frames 11");
+            string worker = Get<resources>("Player").hiredWorkers[0].name;
+            play.Do("point " + worker, "frames 1");
+            Assert.Equal("cursorEntity", Cursor.current.name);
+            play.Do("point Ground", "frames 1");
+            Assert.Null(Cursor.current);
+            play.Do("point " + worker, "press right", "click PromoteWorker", "frames 1");
+            Assert.NotNull(Host.Shell.Find("Promote(Clone)", false));
+            play.Do("frames 52", "click CloseWorker");
+            Assert.Null(Host.Shell.Find("Promote(Clone)", false));
+            play.Do("point FactoryButton", "frames 1");
             Assert.True(Object("FactoryButton/Info").activeSelf);
             play.Do("point News1", "frames 1");
             Assert.False(Object("FactoryButton/Info").activeSelf);
