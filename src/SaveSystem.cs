@@ -82,6 +82,7 @@ public class SaveSystem : MonoBehaviour
                 if (PlayerPrefs.HasKey("SpawnedBox"+i))
                 {
                     GameObject spawned = (GameObject)Instantiate(Resources.Load("Products/Box"), transform.position, Quaternion.identity);
+                    spawned.GetComponent<box>().thisID = i;
                     spawned.transform.position = new Vector3(PlayerPrefs.GetFloat("SpawnedBoxPositionX" + i), PlayerPrefs.GetFloat("SpawnedBoxPositionY" + i), PlayerPrefs.GetFloat("SpawnedBoxPositionZ" + i));
                 }
             }

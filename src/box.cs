@@ -8,7 +8,7 @@ public class box : MonoBehaviour
     private bool onTrain;
     private bool moving;
     private bool startMoving;
-    private int thisID = 0;
+    public int thisID = 0;
 	// Use this for initialization
 	void Start ()
     {
@@ -27,8 +27,7 @@ public class box : MonoBehaviour
         if(startMoving == true && moving == true)
             transform.position += transform.forward * Time.deltaTime;
 
-        // Boxes never given an ID by LoadBox share ID 0 and write over each other's saved
-        // position.
+        // The slot comes from LoadBox for a new box and from SaveSystem for a restored one.
         PlayerPrefs.SetFloat("SpawnedBoxPositionX" + thisID, transform.position.x);
         PlayerPrefs.SetFloat("SpawnedBoxPositionY" + thisID, transform.position.y);
         PlayerPrefs.SetFloat("SpawnedBoxPositionZ" + thisID, transform.position.z);

@@ -139,11 +139,12 @@ public class traffic : MonoBehaviour
             }
             else if (train == true && other.gameObject.name == "RailTeleporterRight")
             {
-                // Each carried box scores 150 and is destroyed. i-- offsets RemoveAt so no entry
-                // is skipped.
+                // Each carried box scores 150 and is destroyed, and its save slot goes with it so
+                // it is not restored and scored again. i-- offsets RemoveAt so no entry is skipped.
                 for (int i = 0; i < Boxes.Count; i++)
                 {
                     player.score.AddScore(150);
+                    PlayerPrefs.DeleteKey("SpawnedBox" + Boxes[i].GetComponent<box>().thisID);
                     Destroy(Boxes[i]);
                     Boxes.RemoveAt(i);
                     i--;

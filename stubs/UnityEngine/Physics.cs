@@ -115,7 +115,7 @@ namespace UnityEngine {
                 if (own != null && own.Live && rb.velocity.y < 0) {
                     Bounds b = own.bounds;
                     float drop = t.position.y - next.y, bottom = b.min.y;
-                    Collider floor = all.Where(o => !o.isTrigger && o.transform.root != t.root).Where(o => {
+                    Collider floor = all.Where(o => !o.isTrigger && o.attachedRigidbody != rb).Where(o => {
                         Bounds ob = o.bounds;
                         return ob.max.y <= bottom + 1e-3f && ob.max.y >= bottom - drop - 1e-3f &&
                             b.min.x <= ob.max.x && b.max.x >= ob.min.x && b.min.z <= ob.max.z && b.max.z >= ob.min.z;
@@ -133,7 +133,7 @@ namespace UnityEngine {
             foreach (Collider a in bodies)
                 foreach (Collider b in all) {
                     if (a == b || a.transform.root == b.transform.root && a.attachedRigidbody == b.attachedRigidbody) continue;
-                    if (!bounds[a].Intersects(bounds[b])) continue;
+                    if (!Touching(bounds[a], bounds[b])) continue;
                     var key = a.GetHashCode() < b.GetHashCode() ? (a, b) : (b, a);
                     now.Add(key);
                 }
@@ -144,6 +144,13 @@ namespace UnityEngine {
             foreach (var p in touching.ToList())
                 if (!now.Contains(p)) Pair(p, p.Item1.isTrigger || p.Item2.isTrigger ? "OnTriggerExit" : "OnCollisionExit", null);
             touching = now;
+        }
+
+        /// <summary>Overlap, or contact within a millimetre: a body resting on another keeps touching it
+        /// through the rounding of its moves.</summary>
+        static bool Touching(Bounds a, Bounds b) {
+            const float e = 1e-3f;
+            return a.min.x <= b.max.x + e && a.max.x >= b.min.x - e && a.min.y <= b.max.y + e && a.max.y >= b.min.y - e && a.min.z <= b.max.z + e && a.max.z >= b.min.z - e;
         }
 
         static void Pair((Collider a, Collider b) p, string message, object _) {
