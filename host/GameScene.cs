@@ -24,6 +24,8 @@ namespace Host {
             Transform canvas = Canvas = Ui("Canvas", null).transform;
             BuildMenu = Ui("BuildMenu", canvas).transform;
             World = Go("World");
+            // Steam starts before the scripts that ask whether it is running.
+            Go("SteamManager").Add<SteamManager>();
             Player = Go("Player", null, Vector3.zero, "Player");
             // The order of Start on the Player: resources, research, loanSystem, then the rest.
             Resources = Player.Add<resources>();
@@ -35,7 +37,6 @@ namespace Host {
             HSController scores = Player.Add<HSController>();
             Player.Add<Md5SumScript>();
             PlayerAudio = Player.Audio(Clip("music", 180));
-            Go("SteamManager").Add<SteamManager>();
 
             BuildCamera();
             BuildCompany(scores);
@@ -74,10 +75,11 @@ namespace Host {
         }
 
         void BuildCamera() {
+            // playerCamera takes the camera's world forward as its zoom axis in the rig, so the rig
+            // stays unturned; the camera looks down 45 degrees from 25 away, its starting zoom.
             CameraRig = Go("CameraRig", null, new Vector3(0, 0, 0));
-            CameraRig.transform.rotation = Quaternion.Euler(0, 45, 0);
-            MainCamera = Go("Main Camera", CameraRig.transform, new Vector3(0, 20, -20), "MainCamera");
-            MainCamera.transform.localRotation = Quaternion.Euler(40, 0, 0);
+            MainCamera = Go("Main Camera", CameraRig.transform, new Vector3(0, 17.6777f, -17.6777f), "MainCamera");
+            MainCamera.transform.localRotation = Quaternion.Euler(45, 0, 0);
             MainCamera.Add<Camera>();
             Icons = MainCamera.Add<mouseIcons>();
             Icons.cursorEntity = new Texture2D { name = "cursorEntity" };
