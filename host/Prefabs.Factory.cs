@@ -114,12 +114,15 @@ namespace Host {
             return root;
         }
 
-        /// <summary>A desk spot (tag FactoryDesk, turned with the factory): child 0 the desk, child 1 the
-        /// button a worker's hand presses, which makes a box at the spawn.</summary>
+        /// <summary>A desk spot (tag FactoryDesk, turned with the factory) with the desk at child 0, as the
+        /// offices have; the desk's child 0 is the button a worker's hand presses, which makes a box at
+        /// the spawn, its child 1 the broken look.</summary>
         static GameObject FactoryDesk(string name, Transform factory, Vector3 at, GameObject spawn) {
             GameObject spot = Part(name, factory, at, new Vector3(0.6f, 0.6f, 0.6f), "FactoryDesk", true, FactoryTurn);
-            Part("Desk", spot.transform, at).Add<officeDesk>();
-            GameObject button = Zone("Button", spot.transform, at + new Vector3(0.26f, 0.04f, 0), new Vector3(0.2f, 0.2f, 0.2f), "Button");
+            GameObject desk = Part("Desk", spot.transform, at);
+            desk.Add<officeDesk>();
+            GameObject button = Zone("Button", desk.transform, at + new Vector3(0.26f, 0.04f, 0), new Vector3(0.2f, 0.2f, 0.2f), "Button");
+            Go("Broken", desk.transform).SetActive(false);
             button.Audio(Clip("button"));
             spawnProduct p = button.Add<spawnProduct>();
             p.Spawn = spawn;

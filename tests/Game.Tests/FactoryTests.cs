@@ -14,6 +14,36 @@ namespace Game.Tests {
         static GameObject[] Boxes() => Engine.SceneObjects.Where(g => g.name == "Box(Clone)").ToArray();
 
         [Fact]
+        public void AFactoryWithItsPlantSodaMachineAndCraneComesBackAfterARestart() {
+            using Play play = new Play("game", Company(("BusinessType", 2)));
+            play.Do("frames 1", "click FactoryButton", "point FactoryPlate3", "press left",
+                "click Plant1", "point factory_block(Clone)/PlantBox0", "press left",
+                "click SodaButton", "point factory_block(Clone)/SodaBox1", "press left",
+                "click CraneButton", "point CranePlate3", "press left");
+            Assert.Equal("$30,000", Text("Canvas/Money"));
+            play.Restart("game");
+            play.Do("frames 3");
+            Transform f = Object("factory_block(Clone)").transform;
+            Assert.Equal((new Vector3(32, 0, 8), new Vector3(270, 0, 0)), (f.position, f.eulerAngles));
+            Assert.Equal("Base", Object("FactoryPlate3").tag);
+            Assert.Equal(f.Find("PlantBox0"), Object("Plant(Clone)").transform.parent);
+            Assert.Equal(f.Find("SodaBox1"), Object("Soda_machine(Clone)").transform.parent);
+            Assert.Equal(new Vector3(26.75f, 0, 8), Object("crane(Clone)").transform.position);
+        }
+
+        [Fact]
+        public void AFactoryPlateIsBoughtOnce() {
+            using Play play = new Play("game", Company(("BusinessType", 2)));
+            play.Do("frames 1", "click FactoryButton", "point FactoryPlate0", "press left", "click FactoryButton", "press left", "key Escape");
+            Assert.Equal("$75,000", Text("Canvas/Money"));
+            Assert.Equal("Base", Object("FactoryPlate0").tag);
+            play.Restart("game");
+            play.Do("frames 1");
+            Assert.Equal("Base", Object("FactoryPlate0").tag);
+            Assert.Single(Engine.SceneObjects, g => g.name == "factory_block(Clone)");
+        }
+
+        [Fact]
         public void TrafficLoopsAndKeepsItsPlaceWhileTheLightsFollowTheSun() {
             using Play play = new Play("game", Company(("DayTime", 236f)));
             play.Do("frames 1");
