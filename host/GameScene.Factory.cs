@@ -96,6 +96,8 @@ namespace Host {
             Police(Vehicle(Resources.policeCar, new Vector3(-1, 0.4f, 20), 2));
             Vehicle(Resources.ambulance, new Vector3(1, 0.7f, 30), 2, new Vector3(2.5f, 1.4f, 1.2f));
             Vehicle(Resources.fireTruck, new Vector3(-1, 0.7f, 36), 2, new Vector3(2.5f, 1.4f, 1.2f));
+            // The car that AddMoney now and then sends down the street, hidden again at its next jump.
+            Vehicle(Resources.funnyCarPeople, roadStarts[0].position, 1).tag = "SpecialTraffic";
             for (int i = 0; i < 4; i++) Go("StreetLight" + i, World.transform, new Vector3(i % 2 == 0 ? 2.5f : -2.5f, 4, 2 + 10 * i)).Add<Light>().gameObject.Add<nightLight>();
         }
 
@@ -107,8 +109,8 @@ namespace Host {
             BoxCollider c = g.Add<BoxCollider>();
             (c.size, c.isTrigger) = (size == Vector3.zero ? new Vector3(2, 0.8f, 1) : size, true);
             g.Add<Rigidbody>().isKinematic = true;
-            g.Add<MeshRenderer>().materials = Many(materials, i => new Material());
-            traffic t = g.Add<traffic>();
+            (g.GetComponent<MeshRenderer>() ?? g.Add<MeshRenderer>()).materials = Many(materials, i => new Material());
+            traffic t = g.GetComponent<traffic>() ?? g.Add<traffic>();
             t.teleporters = roadStarts;
             return t;
         }
