@@ -66,15 +66,15 @@ namespace Host {
             traffic t = Train.Add<traffic>();
             t.train = true;
             t.teleporters = new[] { start.transform };
-            Zone("Container", Train.transform, Train.transform.position + new Vector3(0, 0.8f, 0), new Vector3(0.8f, 1.4f, 24), "Container");
-            Zone("TrainDetection", Train.transform, Train.transform.position + new Vector3(0, 0.65f, 0), new Vector3(3, 1.5f, 24), "TrainDetection");
+            Sensor("Container", Train.transform, Train.transform.position + new Vector3(0, 0.8f, 0), new Vector3(0.8f, 1.4f, 24), "Container");
+            Sensor("TrainDetection", Train.transform, Train.transform.position + new Vector3(0, 0.65f, 0), new Vector3(3, 1.5f, 24), "TrainDetection");
             // The train halts 10 s with its front at the light (businessProgress shows the light with
             // the factory stage), and delivers at the rail's end.
             GameObject light = Business.TrainLight;
             (light.tag, light.layer) = ("TrainLight", 2);
             light.transform.position = new Vector3(25, 0.75f, 24.5f);
             Solid(light, Vector3.zero, new Vector3(3, 1.5f, 1), true);
-            Zone("RailTeleporterRight", World.transform, new Vector3(25, 0.75f, 45), new Vector3(3, 1.5f, 2), "roadTeleporter");
+            Sensor("RailTeleporterRight", World.transform, new Vector3(25, 0.75f, 45), new Vector3(3, 1.5f, 2), "roadTeleporter");
         }
 
         void BuildRoad() {
@@ -84,8 +84,8 @@ namespace Host {
                 Part("RoadStartSouth", World.transform, new Vector3(1, 0.4f, -11), turn: Quaternion.Euler(0, 90, 0)).transform,
                 Part("RoadStartNorth", World.transform, new Vector3(-1, 0.4f, 43), turn: Quaternion.Euler(0, -90, 0)).transform,
             };
-            Zone("RoadTeleporterSouth", World.transform, new Vector3(0, 0.5f, -14), new Vector3(6, 2, 2), "roadTeleporter");
-            Zone("RoadTeleporterNorth", World.transform, new Vector3(0, 0.5f, 46), new Vector3(6, 2, 2), "roadTeleporter");
+            Sensor("RoadTeleporterSouth", World.transform, new Vector3(0, 0.5f, -14), new Vector3(6, 2, 2), "roadTeleporter");
+            Sensor("RoadTeleporterNorth", World.transform, new Vector3(0, 0.5f, 46), new Vector3(6, 2, 2), "roadTeleporter");
             for (int i = 0; i < 4; i++) {
                 traffic car = Vehicle(Go("Car" + i, World.transform), new Vector3(i % 2 == 0 ? 1 : -1, 0.4f, 5 + 8 * i), 1);
                 car.car = true;

@@ -61,7 +61,7 @@ namespace Host {
         }
 
         /// <summary>A trigger the mouse passes through (layer 2).</summary>
-        internal static GameObject Zone(string name, Transform parent, Vector3 at, Vector3 size, string tag) {
+        internal static GameObject Sensor(string name, Transform parent, Vector3 at, Vector3 size, string tag) {
             GameObject g = Part(name, parent, at, size, tag, true);
             g.layer = 2;
             return g;
@@ -83,7 +83,7 @@ namespace Host {
 
             // Child 0: where the workers take their cars; its child 0 is the way back to work from the
             // exit, its child 1 the way home to the exit (a road teleporter).
-            GameObject park = Zone("ParkArea", t, new Vector3(-4.5f, 0.5f, 0), new Vector3(2, 1, 3), "FactoryCarSpawn");
+            GameObject park = Sensor("ParkArea", t, new Vector3(-4.5f, 0.5f, 0), new Vector3(2, 1, 3), "FactoryCarSpawn");
             Transform work = Go("WorkRoute", park.transform).transform;
             Part("Waypoint0", work, new Vector3(-6.5f, 0.3f, 1));
             Part("Waypoint1", work, new Vector3(-4.5f, 0.3f, 0));
@@ -91,7 +91,7 @@ namespace Host {
             Part("Waypoint0", home, new Vector3(-6.5f, 0.3f, -1));
             Part("Waypoint1", home, new Vector3(-8, 0.3f, 0));
             Go("Particles", t).Add<ParticleSystem>().playOnAwake = false;
-            Zone("FactoryExit", t, new Vector3(-8, 0.5f, 0), new Vector3(1.5f, 1, 1.5f), "roadTeleporter");
+            Sensor("FactoryExit", t, new Vector3(-8, 0.5f, 0), new Vector3(1.5f, 1, 1.5f), "roadTeleporter");
 
             GameObject spawn = Part("ProductSpawn", t, new Vector3(0.3f, 1.2f, 0), turn: Quaternion.Euler(0, 90, 0));
             Part("ProductRamp", t, new Vector3(1.625f, 0.55f, 0), new Vector3(3.25f, 0.1f, 0.8f), "ProductRamp");
@@ -105,7 +105,7 @@ namespace Host {
             data.decorationPlaces = new[] { plants[0], plants[1], sodas[0], sodas[1] };
 
             // The way in: the doors hide while a worker passes.
-            GameObject way = Zone("Doors", t, new Vector3(-2.5f, 0.75f, 0), new Vector3(0.6f, 1.5f, 2), null);
+            GameObject way = Sensor("Doors", t, new Vector3(-2.5f, 0.75f, 0), new Vector3(0.6f, 1.5f, 2), null);
             way.Add<Doors>().doors = Many(2, i => {
                 GameObject d = Part("Door" + i, way.transform, new Vector3(-2.5f, 0.75f, i == 0 ? -0.5f : 0.5f));
                 d.Add<MeshRenderer>();
@@ -121,7 +121,7 @@ namespace Host {
             GameObject spot = Part(name, factory, at, new Vector3(0.6f, 0.6f, 0.6f), "FactoryDesk", true, FactoryTurn);
             GameObject desk = Part("Desk", spot.transform, at);
             desk.Add<officeDesk>();
-            GameObject button = Zone("Button", desk.transform, at + new Vector3(0.26f, 0.04f, 0), new Vector3(0.2f, 0.2f, 0.2f), "Button");
+            GameObject button = Sensor("Button", desk.transform, at + new Vector3(0.26f, 0.04f, 0), new Vector3(0.2f, 0.2f, 0.2f), "Button");
             Go("Broken", desk.transform).SetActive(false);
             button.Audio(Clip("button"));
             spawnProduct p = button.Add<spawnProduct>();
