@@ -3,6 +3,7 @@
 // jib that turns while "Work" is set, carrying the magnet), the product box and the two previews.
 // The factory lies on its side like the offices (placed at x -90); its parts are laid out here in
 // world terms for a factory at (-90, 0, 180), whose ramp runs east (+x) out of the building.
+using System.Linq;
 using UnityEngine;
 using static Host.Build;
 
@@ -96,8 +97,11 @@ namespace Host {
             GameObject spawn = Part("ProductSpawn", t, new Vector3(0.3f, 1.2f, 0), turn: Quaternion.Euler(0, 90, 0));
             Part("ProductRamp", t, new Vector3(1.625f, 0.55f, 0), new Vector3(3.25f, 0.1f, 0.8f), "ProductRamp");
             data.officeAreas = Many(2, i => FactoryDesk("FactoryDesk" + i, t, new Vector3(-1.2f, 0.5f, i == 0 ? -1 : 1), spawn));
-            GameObject[] plants = Many(2, i => Part("PlantBox" + i, t, new Vector3(2, 0.75f, i == 0 ? 2 : -2), new Vector3(0.6f, 1.4f, 0.6f), "PlantBox", true));
-            GameObject[] sodas = Many(2, i => Part("SodaBox" + i, t, new Vector3(-2, 0.75f, i == 0 ? 2 : -2), new Vector3(0.6f, 1.4f, 0.6f), "SodaBox", true));
+            // A slot stands 0.55 over what is put in it (the placers put it there); its trigger is low,
+            // so the mouse reaches the desks over it.
+            GameObject[] plants = Many(2, i => Part("PlantBox" + i, t, new Vector3(2, 0.65f, i == 0 ? 2 : -2), tag: "PlantBox"));
+            GameObject[] sodas = Many(2, i => Part("SodaBox" + i, t, new Vector3(-2, 0.65f, i == 0 ? 2 : -2), tag: "SodaBox"));
+            foreach (GameObject slot in plants.Concat(sodas)) Solid(slot, new Vector3(0, -0.3f, 0), new Vector3(0.6f, 0.4f, 0.6f), true);
             for (int i = 0; i < 2; i++) {
                 plants[i].Add<PlaceAreaID>().ID = i;
                 sodas[i].Add<PlaceAreaID>().ID = i;

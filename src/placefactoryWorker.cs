@@ -65,7 +65,7 @@ public class placefactoryWorker : MonoBehaviour {
             priceText.text = price.ToString("$#,##0");
             priceGreen = true;
         }
-        else if (money.money < price && priceText.text == "LOCKED")
+        else if (money.money < price && priceText.text == "LOCKED" && placeWorkerButton.interactable == true)
         {
             priceText.text = price.ToString("$#,##0");
         }
@@ -107,14 +107,13 @@ public class placefactoryWorker : MonoBehaviour {
                     }
                     
                     // Root angles other than (270, 0, 0) get the -0.02 x nudge and face desk z
-                    // minus 180; the (270, 180, 0) case below can only be reached when this first
-                    // test fails.
+                    // minus 180; a factory at (270, 0, 0) gets the +0.02 nudge and faces desk z.
                     if (hit.transform.root.localEulerAngles != new Vector3(270, 0, 0))
                     {
                         worker.transform.position = new Vector3(temp.transform.localPosition.x - 0.02f, temp.transform.localPosition.y + 0.1f, temp.transform.localPosition.z);
                         worker.transform.rotation = Quaternion.Euler(0, hit.transform.localEulerAngles.z - 180, 0);
                     }
-                    else if (hit.transform.root.localEulerAngles == new Vector3(270, 180, 0))
+                    else if (hit.transform.root.localEulerAngles == new Vector3(270, 0, 0))
                     {
                         worker.transform.position = new Vector3(temp.transform.localPosition.x + 0.02f, temp.transform.localPosition.y + 0.1f, temp.transform.localPosition.z);
                         worker.transform.rotation = Quaternion.Euler(0, hit.transform.localEulerAngles.z, 0);
