@@ -136,7 +136,8 @@ public class playerCamera : MonoBehaviour {
                             {
                                 buildings[i].GetComponent<officeData>().officeAreas[n].layer = 2;
                             }
-                            if (buildings[i].transform.root.GetComponent<building>().hasElevator)
+                            // A factory in the list has no building, and no elevator.
+                            if (buildings[i].transform.root.GetComponent<building>() != null && buildings[i].transform.root.GetComponent<building>().hasElevator)
                             {
                                 // The floor's z angle, under or over 100, picks which of its two
                                 // elevator doors to hide.
@@ -198,7 +199,7 @@ public class playerCamera : MonoBehaviour {
                             buildings[i].GetComponent<officeData>().officeAreas[n].layer = 0;
                         }
 
-                        if (buildings[i].transform.root.GetComponent<building>().hasElevator)
+                        if (buildings[i].transform.root.GetComponent<building>() != null && buildings[i].transform.root.GetComponent<building>().hasElevator)
                         {
                             if (buildings[i].transform.localEulerAngles.z < 100)
                             {
@@ -300,7 +301,7 @@ public class playerCamera : MonoBehaviour {
                     {
                         buildings[i].GetComponent<officeData>().officeAreas[n].layer = 0;
                     }
-                    if (buildings[i].transform.root.GetComponent<building>().hasElevator)
+                    if (buildings[i].transform.root.GetComponent<building>() != null && buildings[i].transform.root.GetComponent<building>().hasElevator)
                     {
                         if (buildings[i].transform.localEulerAngles.z < 100)
                         {
@@ -370,7 +371,7 @@ public class playerCamera : MonoBehaviour {
                     {
                         buildings[i].GetComponent<officeData>().officeAreas[n].layer = 2;
                     }
-                    if (buildings[i].transform.root.GetComponent<building>().hasElevator)
+                    if (buildings[i].transform.root.GetComponent<building>() != null && buildings[i].transform.root.GetComponent<building>().hasElevator)
                     {
                         if (buildings[i].transform.localEulerAngles.z < 100)
                         {
@@ -400,7 +401,7 @@ public class playerCamera : MonoBehaviour {
                     {
                         buildings[i].GetComponent<officeData>().officeAreas[n].layer = 0;
                     }
-                    if (buildings[i].transform.root.GetComponent<building>().hasElevator)
+                    if (buildings[i].transform.root.GetComponent<building>() != null && buildings[i].transform.root.GetComponent<building>().hasElevator)
                     {
                         if (buildings[i].transform.localEulerAngles.z < 100)
                         {
@@ -457,7 +458,7 @@ public class playerCamera : MonoBehaviour {
                     {
                         buildings[i].GetComponent<officeData>().officeAreas[n].layer = 2;
                     }
-                    if (buildings[i].transform.root.GetComponent<building>().hasElevator)
+                    if (buildings[i].transform.root.GetComponent<building>() != null && buildings[i].transform.root.GetComponent<building>().hasElevator)
                     {
                         if (buildings[i].transform.localEulerAngles.z < 100)
                         {
@@ -487,7 +488,7 @@ public class playerCamera : MonoBehaviour {
                     {
                         buildings[i].GetComponent<officeData>().officeAreas[n].layer = 0;
                     }
-                    if (buildings[i].transform.root.GetComponent<building>().hasElevator)
+                    if (buildings[i].transform.root.GetComponent<building>() != null && buildings[i].transform.root.GetComponent<building>().hasElevator)
                     {
                         if (buildings[i].transform.localEulerAngles.z < 100)
                         {

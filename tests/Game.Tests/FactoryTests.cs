@@ -44,6 +44,17 @@ namespace Game.Tests {
         }
 
         [Fact]
+        public void EditingAnOfficeGhostsAndRestoresAFactoryToo() {
+            using Play play = new Play("game", Company(("BusinessType", 2)));
+            play.Do("frames 1", "click FactoryButton", "point FactoryPlate0", "press left",
+                "click OfficeButton", "point Plate0", "press left", "point Plate0", "press right");
+            BoxCollider c = Get<BoxCollider>("factory_block(Clone)");
+            Assert.False(c.enabled);
+            play.Do("key Escape");
+            Assert.True(c.enabled);
+        }
+
+        [Fact]
         public void TrafficLoopsAndKeepsItsPlaceWhileTheLightsFollowTheSun() {
             using Play play = new Play("game", Company(("DayTime", 236f)));
             play.Do("frames 1");
