@@ -125,7 +125,10 @@ namespace Host {
             GameObject spot = Part(name, factory, at, new Vector3(0.6f, 0.6f, 0.6f), "FactoryDesk", true, FactoryTurn);
             GameObject desk = Part("Desk", spot.transform, at);
             desk.Add<officeDesk>();
-            GameObject button = Sensor("Button", desk.transform, at + new Vector3(0.26f, 0.04f, 0), new Vector3(0.2f, 0.2f, 0.2f), "Button");
+            // Where a hired worker's hand presses: it stands 0.02 west of the desk and 0.34 up, facing
+            // south (placefactoryWorker), in a factory turned like this one.
+            Vector3 press = at + new Vector3(-0.02f, 0.34f, 0) + Quaternion.Euler(0, 180, 0) * HandPress;
+            GameObject button = Sensor("Button", desk.transform, press, new Vector3(0.2f, 0.2f, 0.2f), "Button");
             Go("Broken", desk.transform).SetActive(false);
             button.Audio(Clip("button"));
             spawnProduct p = button.Add<spawnProduct>();

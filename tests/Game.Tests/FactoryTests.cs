@@ -13,6 +13,58 @@ namespace Game.Tests {
 
         static GameObject[] Boxes() => Engine.SceneObjects.Where(g => g.name == "Box(Clone)").ToArray();
 
+        static Transform Worker() => Engine.SceneObjects.First(g => g.GetComponent<worker>() != null).transform;
+
+        [Fact]
+        public void AFactoryWorkersBoxesRideTheRampAndTheCraneLoadsThemOntoTheTrainThatDeliversThem() {
+            using Play play = new Play("game", Company(("CompanyLevel", 5)));
+            play.Do("frames 1", "click Business", "click Progress2", "click CloseBusiness",
+                "click FactoryButton", "point FactoryPlate0", "press left",
+                "click CraneButton", "point CranePlate0", "press left",
+                "click FactoryWorkerButton", "point factory_block(Clone)/FactoryDesk0", "press left");
+            Assert.Equal("$34,350", Text("Canvas/Money"));
+            Transform train = Object("Train").transform;
+            play.Do("frames 400");
+            Assert.Contains(Boxes(), b => b.transform.parent == train);
+            play.Do("frames 600");
+            Assert.Equal(12, train.position.z, 1);
+            play.Do("frames 800");
+            int carried = Boxes().Count(b => b.transform.parent == train), score = PlayerPrefs.GetInt("CompanyScore");
+            play.Do("frames 400");
+            Assert.Equal(score + 150 * carried, PlayerPrefs.GetInt("CompanyScore"));
+            Assert.DoesNotContain(Boxes(), b => b.transform.parent == train);
+        }
+
+        [Fact]
+        public void AWorkerHiredInAFactoryTurnedTo270_0_0StandsAtItsDeskFacingIt() {
+            using Play play = new Play("game", Company(("BusinessType", 2)));
+            play.Do("frames 1", "click FactoryButton", "point FactoryPlate3", "press left",
+                "click FactoryWorkerButton", "point factory_block(Clone)/FactoryDesk0", "press left");
+            Vector3 desk = Object("factory_block(Clone)/FactoryDesk0").transform.position;
+            Assert.Equal((desk + new Vector3(0.02f, 0.34f, 0), 0f), (Worker().position, Worker().eulerAngles.y));
+        }
+
+        [Fact]
+        public void TheFactoryWorkerPriceStaysLockedWhileMoneyIsShort() {
+            using Play play = new Play("game", ("CompanyName", "Acme"), ("CompanyMoney", 100));
+            play.Do("frames 2");
+            Assert.Equal("LOCKED", Text("FactoryWorkerButton/Price"));
+        }
+
+        [Fact]
+        public void TheFactoryDoorsHideWhileAWorkerPasses() {
+            using Play play = new Play("game", Company(("BusinessType", 2), ("DayTime", 700f)));
+            play.Do("frames 1", "click FactoryButton", "point FactoryPlate0", "press left",
+                "click FactoryWorkerButton", "point factory_block(Clone)/FactoryDesk0", "press left");
+            GameObject door = Object("factory_block(Clone)/Doors/Door0");
+            bool hidden = false;
+            for (int i = 0; i < 400 && !(hidden && door.activeSelf); i++) {
+                play.Do("frames 1");
+                hidden |= !door.activeSelf;
+            }
+            Assert.True(hidden && door.activeSelf);
+        }
+
         [Fact]
         public void AFactoryWithItsPlantSodaMachineAndCraneComesBackAfterARestart() {
             using Play play = new Play("game", Company(("BusinessType", 2)));
