@@ -184,14 +184,12 @@ public class robot : MonoBehaviour {
 		if (other.gameObject.tag == "OfficeDesk") {
 			if (!other.transform.GetChild (0).GetComponent<officeDesk> ().taken) {
 				if (!other.transform.GetChild (0).GetComponent<officeDesk> ().broken) {
-					// Keys are checked by hiredNumber but written by player.workers, so the two
-					// numbers can differ.
 					if (!PlayerPrefs.HasKey ("Robot" + hiredNumber + "x")) {
 						GetComponent<AudioSource> ().PlayOneShot (GetComponent<AudioSource>().clip);
-						PlayerPrefs.SetFloat ("Robot" + player.workers + "x", transform.position.x);
-						PlayerPrefs.SetFloat ("Robot" + player.workers + "y", transform.position.y);
-						PlayerPrefs.SetFloat ("Robot" + player.workers + "z", transform.position.z);
-						PlayerPrefs.SetFloat ("Robot" + player.workers + "Rotation",transform.eulerAngles.y);
+						PlayerPrefs.SetFloat ("Robot" + hiredNumber + "x", transform.position.x);
+						PlayerPrefs.SetFloat ("Robot" + hiredNumber + "y", transform.position.y);
+						PlayerPrefs.SetFloat ("Robot" + hiredNumber + "z", transform.position.z);
+						PlayerPrefs.SetFloat ("Robot" + hiredNumber + "Rotation",transform.eulerAngles.y);
 					}
 						working = true;
 						StartWork ();

@@ -108,9 +108,9 @@ public class ufo : MonoBehaviour {
 
 	void Destroy(){
 		for(var i = 0; i < entity.Count; i++){
-			// Clears the "taking" animator flag on everything still held before the saucer is
+			// Clears the "picked" animator flag on everything still held before the saucer is
 			// removed.
-			entity[i].GetComponent<Animator>().SetBool("taking",false);
+			entity[i].GetComponent<Animator>().SetBool("picked",false);
 		}
 
 		player.GetComponent<SteamData>().UpdateStats("ufo",1);

@@ -1,0 +1,51 @@
+// The events' part of the game scene: the robot's idle waypoints and window, the intruder's car,
+// the searchlight, the turret platforms and the turret's buy button.
+using UnityEngine;
+using UnityEngine.UI;
+using static Host.Build;
+
+namespace Host {
+    public partial class GameScene {
+        public GameObject Searchlight;
+
+        partial void BuildEvents() {
+            resources r = Resources;
+            Transform world = World.transform;
+            // The robot walks from its spawn to the waypoint on its side and stops there.
+            foreach (GameObject s in r.robotSpawn) {
+                string side = s.transform.position.x < 0 ? "Left" : "Right";
+                Box(side + "IdleWaypoint", world, s.transform.position + new Vector3(0, 0.5f, 4), Vector3.one, "IdleWaypoint", true);
+            }
+            // The dance music plays from the camera.
+            if (MainCamera.GetComponent<AudioSource>() == null) MainCamera.Audio();
+
+            robotWindow window = r.robotWindow.Add<robotWindow>();
+            Button dance = Button("Dance", r.robotWindow.transform, "DANCE", window, "Click");
+            dance.onClick.AddCall(r.robotWindow, "SetActive", false);
+            Button("CloseRobot", r.robotWindow.transform, "CLOSE", r.robotWindow, "SetActive", false);
+            r.danceLightImage.Add<Image>();
+
+            // UFOs come in low from the front, over the turrets, toward the offices.
+            r.ufoSpawns[0].transform.position = new Vector3(-6, 4, -14);
+            r.dinoSpawns[0].transform.position = new Vector3(6, 0, -4);
+            r.dinoSpawns[0].tag = "DinoSpawn";
+            // The searchlight sweeps the sky over the offices; a UFO flying in turns it on.
+            Searchlight = Box("Searchlight", world, new Vector3(0, 0, -12), new Vector3(30, 2, 1), null, true);
+            Searchlight.GetComponent<BoxCollider>().center = new Vector3(0, 4, 0);
+            Searchlight.layer = 2;
+            Searchlight.Add<Animator>();
+            searchLight light = Searchlight.Add<searchLight>();
+            light.beam = Go("Beam", Searchlight.transform);
+            light.beam.SetActive(false);
+
+            for (int i = 0; i < 2; i++)
+                Box("TurretPlatform" + i, world, new Vector3(i == 0 ? -2 : 2, 0.25f, -8), new Vector3(1.2f, 0.5f, 1.2f), "turretPlatform");
+            Button buy = PriceButton("TurretButton", r.defendButton.transform, "TURRET", "$10,500");
+            placeTurret place = buy.gameObject.Add<placeTurret>();
+            buy.onClick.AddCall(place, "click");
+            place.priceText = buy.transform.GetChild(1).GetComponent<Text>();
+            place.money = r;
+            place.buySound = Clip("buy");
+        }
+    }
+}

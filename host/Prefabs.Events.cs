@@ -1,0 +1,121 @@
+// The events' prefabs: the robot, the UFO, the dinosaur, the turret with its preview and bullet, and
+// the effects they leave.
+using System;
+using UnityEngine;
+using static Host.Build;
+
+namespace Host {
+    public static partial class Prefabs {
+        static partial void RegisterEvents() {
+            Engine.RegisterPrefab("workers/worker_robot", Robot);
+            Engine.RegisterPrefab("Attacks/ufo", Ufo);
+            Engine.RegisterPrefab("Attacks/Dinosaur", Dinosaur);
+            Engine.RegisterPrefab("temp/turret", () => {
+                GameObject g = Go("turret_temp");
+                Go("Turret", g.transform).Add<MeshRenderer>();
+                return g;
+            });
+            Engine.RegisterPrefab("Defend/turret", Turret);
+            Engine.RegisterPrefab("Defend/bullet", () => {
+                GameObject g = Box("bullet", null, Vector3.zero, Vector3.one * 0.2f, null, true);
+                g.Add<Rigidbody>().useGravity = false;
+                g.Add<bullet>();
+                g.layer = 2;
+                return g;
+            });
+            foreach (string name in new[] { "Explosion", "DinoExplosion", "BulletExplosion", "Confetti" })
+                Engine.RegisterPrefab("Effects/" + name, () => {
+                    GameObject g = Go(name);
+                    g.Add<ParticleSystem>().duration = 3;
+                    g.Add<ParticleSystemAutoDestroy>();
+                    return g;
+                });
+        }
+
+        /// <summary>An animator whose states are (tag, condition) pairs, first that holds wins.</summary>
+        public static Animator Controlled(this GameObject g, params (string tag, Func<Animator, bool> when)[] states) {
+            Animator a = g.Add<Animator>();
+            a.controller = new AnimatorController();
+            a.controller.states.AddRange(states);
+            return a;
+        }
+
+        static GameObject Robot() {
+            GameObject g = Box("worker_robot", null, Vector3.zero, new Vector3(0.3f, 0.6f, 0.3f), "Robot");
+            g.GetComponent<BoxCollider>().center = new Vector3(0, 0.3f, 0);
+            g.Audio(Clip("robot_seated"));
+            g.Add<Rigidbody>();
+            robot r = g.Add<robot>();
+            r.AIsystem = g.Add<RAIN.Core.AIRig>();
+            r.moneySound = Many(3, i => Clip("money" + i));
+            r.buttonSound = new[] { Clip("button") };
+            r.RobotMusic = Clip("robot_music", 25);
+            r.Exploded = Clip("exploded");
+            // The hand taps the desk's button while working: down for a quarter of each second.
+            GameObject hand = Box("Hand", g.transform, new Vector3(0, 0.5f, 0.2f), Vector3.one * 0.1f, null, true);
+            hand.Add<clickButton>().theRobot = r;
+            g.Controlled().controller.motion = a =>
+                a.transform.Find("Hand").localPosition = new Vector3(0, a.GetBool("work") && Time.time % 1 < 0.25f ? 0.2f : 0.5f, 0.2f);
+            g.Add<pickupObjects>().robot = true;
+            return g;
+        }
+
+        static GameObject Ufo() {
+            // The trigger reaches from the saucer down to the ground: what it sweeps over is taken.
+            // Triggers the mouse passes through (layer 2) leave only the saucer (UfoBase) to aim at.
+            GameObject g = Box("ufo", null, Vector3.zero, new Vector3(2, 4, 2), "Ufo", true);
+            g.layer = 2;
+            g.GetComponent<BoxCollider>().center = new Vector3(0, -2, 0);
+            g.Add<Rigidbody>().isKinematic = true;
+            g.Audio();
+            ufo u = g.Add<ufo>();
+            u.beam = Go("Beam", g.transform);
+            u.beam.SetActive(false);
+            u.idleSound = Clip("ufo_idle");
+            u.takeFemale = Clip("take_female");
+            u.takeMale = Clip("take_male");
+            u.drivingSound = Clip("ufo_driving");
+            Box("UfoBase", g.transform, new Vector3(0, 1, 0), new Vector3(2.4f, 2, 2.4f), "UfoBase", true);
+            return g;
+        }
+
+        static GameObject Dinosaur() {
+            GameObject g = Box("Dinosaur", null, Vector3.zero, new Vector3(1.2f, 3.5f, 2.5f), null, true);
+            g.layer = 2;
+            g.GetComponent<BoxCollider>().center = new Vector3(0, 1.75f, 0);
+            g.Add<Rigidbody>().isKinematic = true;
+            g.Controlled();
+            g.Audio();
+            dinosaur d = g.Add<dinosaur>();
+            d.AIsystem = g.Add<RAIN.Core.AIRig>();
+            d.eatSound = Clip("eat");
+            Box("Dinosaur", g.transform, new Vector3(0, 2, 0), new Vector3(1, 3, 2), "Dinosaur", true);
+            return g;
+        }
+
+        static GameObject Turret() {
+            GameObject g = Box("turret", null, Vector3.zero, new Vector3(0.6f, 1.2f, 0.6f));
+            g.GetComponent<BoxCollider>().center = new Vector3(0, 0.6f, 0);
+            Animator anim = g.Controlled(("fire", a => a.GetBool("active") && a.GetBool("fire")), ("active", a => a.GetBool("active")), ("idle", a => true));
+            turret t = g.Add<turret>();
+            t.circle = Go("Circle", g.transform);
+            t.circle.SetActive(false);
+            GameObject turretBase = Go("Base", g.transform, new Vector3(0, 0.8f, 0));
+            GameObject barrel = Go("Barrel", turretBase.transform);
+            // LookAt aims the base 90 above the pointed spot; the muzzle dips 68 from there, which
+            // meets a UFO 10 to 27 away and a dinosaur up to 7 away.
+            GameObject spawn = Go("Spawn", barrel.transform, new Vector3(0, 0, 0.4f));
+            spawn.transform.localRotation = Quaternion.Euler(68, 0, 0);
+            foreach (GameObject part in new[] { turretBase, barrel }) {
+                part.Audio();
+                autoAim aim = part.Add<autoAim>();
+                aim.turret = anim;
+                aim.turretBase = part == turretBase;
+                aim.activateSound = Clip("turret_activate");
+                aim.fireSound = Clip("turret_fire");
+                aim.spawn = spawn;
+            }
+            return g;
+        }
+    }
+}
