@@ -13,8 +13,9 @@ namespace Host {
             Transform world = World.transform;
             // The robot walks from its spawn to the waypoint on its side and stops there.
             foreach (GameObject s in r.robotSpawn) {
+                s.transform.position += new Vector3(0, 0.5f, 0);
                 string side = s.transform.position.x < 0 ? "Left" : "Right";
-                Box(side + "IdleWaypoint", world, s.transform.position + new Vector3(0, 0.5f, 4), Vector3.one, "IdleWaypoint", true);
+                Box(side + "IdleWaypoint", world, s.transform.position + new Vector3(0, 0, 4), Vector3.one, "IdleWaypoint", true).layer = 2;
             }
             // The dance music plays from the camera.
             if (MainCamera.GetComponent<AudioSource>() == null) MainCamera.Audio();
@@ -24,6 +25,8 @@ namespace Host {
             dance.onClick.AddCall(r.robotWindow, "SetActive", false);
             Button("CloseRobot", r.robotWindow.transform, "CLOSE", r.robotWindow, "SetActive", false);
             r.danceLightImage.Add<Image>();
+
+            BuildIntruder();
 
             // UFOs come in low from the front, over the turrets, toward the offices.
             r.ufoSpawns[0].transform.position = new Vector3(-6, 4, -14);
@@ -46,6 +49,34 @@ namespace Host {
             place.priceText = buy.transform.GetChild(1).GetComponent<Text>();
             place.money = r;
             place.buySound = Clip("buy");
+        }
+
+        /// <summary>The intruder's car waits off the left road with its engine off: each route rig drives the
+        /// car itself. The intruder waits, hidden, inside the office on plate 0, where he gets out.</summary>
+        void BuildIntruder() {
+            GameObject car = Resources.weirdGuyJoey = Box("WeirdGuyCar", World.transform, new Vector3(-24, 0.5f, -5), new Vector3(1, 0.6f, 2), null, true);
+            car.layer = 2;
+            car.Add<Rigidbody>().isKinematic = true;
+            car.Audio(Clip("weird_music", 30)).enabled = false;
+            Go("Engine", car.transform).Audio(Clip("engine", 5)).enabled = false;
+            weirdGuyCar c = car.Add<weirdGuyCar>();
+            GameObject Rig(string name) {
+                RAIN.Core.AIRig rig = Go(name, car.transform).Add<RAIN.Core.AIRig>();
+                rig.body = car.transform;
+                rig.enabled = false;
+                return rig.gameObject;
+            }
+            (c.ArriveLeft, c.ArriveRight, c.DepartLeft, c.DepartRight) = (Rig("ArriveLeft"), Rig("ArriveRight"), Rig("DepartLeft"), Rig("DepartRight"));
+
+            GameObject joey = c.Joey = Box("Joey", World.transform, new Vector3(-4.2f, 0.5f, -1.2f), new Vector3(0.25f, 1, 0.25f), "Enemy");
+            joey.Add<Rigidbody>().isKinematic = true;
+            joey.Audio();
+            weirdGuy guy = joey.Add<weirdGuy>();
+            guy.AISystem = joey.Add<RAIN.Core.AIRig>();
+            guy.animator = joey.Add<Animator>();
+            guy.scream = Clip("scream");
+            guy.car = car;
+            joey.SetActive(false);
         }
     }
 }

@@ -40,22 +40,27 @@ namespace Host {
             return a;
         }
 
+        /// <summary>The robot is shaped as a worker and seated as one; while "work" is set its hand taps the
+        /// desk's button ten times a second.</summary>
         static GameObject Robot() {
-            GameObject g = Box("worker_robot", null, Vector3.zero, new Vector3(0.3f, 0.6f, 0.3f), "Robot");
-            g.GetComponent<BoxCollider>().center = new Vector3(0, 0.3f, 0);
+            GameObject g = Box("worker_robot", null, Vector3.zero, new Vector3(0.25f, 1, 0.25f), "Robot");
             g.Audio(Clip("robot_seated"));
-            g.Add<Rigidbody>();
+            Rigidbody body = g.Add<Rigidbody>();
+            body.isKinematic = true;
+            body.useGravity = false;
             robot r = g.Add<robot>();
             r.AIsystem = g.Add<RAIN.Core.AIRig>();
             r.moneySound = Many(3, i => Clip("money" + i));
             r.buttonSound = new[] { Clip("button") };
             r.RobotMusic = Clip("robot_music", 25);
             r.Exploded = Clip("exploded");
-            // The hand taps the desk's button while working: down for a quarter of each second.
-            GameObject hand = Box("Hand", g.transform, new Vector3(0, 0.5f, 0.2f), Vector3.one * 0.1f, null, true);
+            Vector3 rest = new Vector3(0, 0.4f, 0), press = new Vector3(-0.28f, -0.15f, 0);
+            GameObject hand = Box("Hand", g.transform, rest, Vector3.one * 0.08f, null, true);
+            hand.layer = 2;
+            hand.Add<Rigidbody>().isKinematic = true;
             hand.Add<clickButton>().theRobot = r;
             g.Controlled().controller.motion = a =>
-                a.transform.Find("Hand").localPosition = new Vector3(0, a.GetBool("work") && Time.time % 1 < 0.25f ? 0.2f : 0.5f, 0.2f);
+                a.transform.Find("Hand").localPosition = a.GetBool("work") && Time.time % 0.1f < 0.05f ? press : rest;
             g.Add<pickupObjects>().robot = true;
             return g;
         }

@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 using Xunit;
 using static Game.Tests.Play;
@@ -20,10 +21,13 @@ namespace Game.Tests {
             play.Do("click CloseDaily");
         }
 
-        /// <summary>Holds fire at the target: a shot is due 0.8 s after the button goes down, and again each
-        /// 0.82 s while it is held (100 frames: 3 shots, 340: 9, 40: 1).</summary>
-        static void Burst(Play play, string target, int frames) =>
-            play.Do("point " + target, "down left", "frames " + frames, "up left", "frames 150");
+        /// <summary>Holds fire at the target, following it with the mouse: a shot is due 0.8 s after the
+        /// button goes down, and again each 0.82 s while it is held (100 frames: 3 shots, 340: 9, 40: 1).</summary>
+        static void Burst(Play play, string target, int frames) {
+            play.Do("point " + target, "down left");
+            for (int i = 0; i < frames; i += 5) play.Do("point " + target, "frames 5");
+            play.Do("up left", "frames 150");
+        }
 
         [Fact]
         public void FourHitsBringAUfoDown() {
@@ -47,6 +51,71 @@ namespace Game.Tests {
             Burst(play, "Dinosaur(Clone)/Dinosaur", 40);
             Assert.Null(Host.Shell.Find("Dinosaur(Clone)", false));
             Assert.NotNull(Object("DinoExplosion(Clone)"));
+        }
+    
+        /// <summary>A company with an office on plate 0 whose daily report, rolled with seed 2, sends a robot
+        /// to the left spawn; the report is closed.</summary>
+        static Play RobotDay() {
+            Play play = new Play("game", ("CompanyName", "Acme"), ("DayTime", 1439.7f));
+            play.Do("frames 1");
+            UnityEngine.Random.InitState(2);
+            play.Do("frames 1", "click CloseDaily", "click OfficeButton", "point Plate0", "press left");
+            return play;
+        }
+
+        /// <summary>Drags the object to above the target (where the mouse shows the target at the object's
+        /// depth) and lets it fall.</summary>
+        static void Drop(Play play, string what, string target) {
+            Camera cam = Camera.main;
+            Vector3 at = Object(target).transform.position;
+            float depth = cam.WorldToScreenPoint(Object(what).transform.position).z, z0 = cam.WorldToScreenPoint(at).z;
+            at += Vector3.up * (depth - z0) / (cam.WorldToScreenPoint(at + Vector3.up).z - z0);
+            play.Do("point " + what, "down left", "frames 1", FormattableString.Invariant($"point {at.x} {at.y} {at.z}"), "frames 1", "up left", "frames 60");
+        }
+
+        [Fact(Skip = "AddMoney needs resources.funnyCarPeople, which comes with issue 6")]
+        public void ARobotWorksAtADeskAndExplodes200SecondsLater() {
+            using Play play = RobotDay();
+            Assert.Equal(Object("RobotSpawnLeft").transform.position, Object("worker_robot(Clone)").transform.position);
+            GameObject robot = Object("worker_robot(Clone)");
+            Drop(play, "worker_robot(Clone)", "Floor0/OfficeDesk1");
+            Assert.Equal("Untagged", robot.tag);
+            Assert.True(PlayerPrefs.HasKey("Robot0x"));
+            play.Do("frames 100");
+            Assert.True(Get<resources>("Player").money > 5500);
+            play.Do("slide SpeedSlider 3", "frames 3270");
+            Assert.True(robot != null);
+            play.Do("frames 10");
+            Assert.True(robot == null);
+            Assert.True(Get<officeDesk>("Floor0/OfficeDesk1/Desk").broken);
+            Assert.False(PlayerPrefs.HasKey("Robot0x"));
+        }
+    
+        [Fact]
+        public void TheRobotWindowStartsADanceThatEnds25SecondsLaterInTheExplosion() {
+            using Play play = RobotDay();
+            Drop(play, "worker_robot(Clone)", "Floor0/OfficeDesk1");
+            play.Do("point worker_robot(Clone)", "press right", "click Dance");
+            Assert.False(Object("RobotWindow").activeSelf);
+            Assert.True(Object("DanceLight").activeSelf);
+            Assert.Equal("robot_music", Get<AudioSource>("Main Camera").clip.name);
+            play.Do("frames 1240");
+            Assert.True(Object("DanceLight").activeSelf);
+            play.Do("frames 10");
+            Assert.False(Object("DanceLight").activeSelf);
+            Assert.Null(Host.Shell.Find("worker_robot(Clone)", false));
+            Assert.True(Get<officeDesk>("Floor0/OfficeDesk1/Desk").broken);
+        }
+
+        [Fact]
+        public void ARobotLeftStandingFor300SecondsGoesAway() {
+            using Play play = RobotDay();
+            GameObject robot = Object("worker_robot(Clone)");
+            play.Do("slide SpeedSlider 3", "frames 4990");
+            Assert.True(robot != null);
+            play.Do("frames 10");
+            Assert.True(robot == null);
+            Assert.False(Get<officeDesk>("Floor0/OfficeDesk1/Desk").broken);
         }
     }
 }
