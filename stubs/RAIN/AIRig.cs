@@ -1,6 +1,6 @@
 // Stand-in for the AI navigation middleware: an AIRig with a working memory that walks its body
-// toward "moveTarget" or along the waypoints of "OneWayRoute". It never reports arrival: the
-// scripts learn of it from their own trigger messages.
+// toward "moveTarget" (into a building by its front doors) or along the waypoints of
+// "OneWayRoute". It never reports arrival: the scripts learn of it from their own trigger messages.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -26,7 +26,7 @@ namespace RAIN.Core {
     }
 
     public class AIRig : MonoBehaviour {
-        public const float WalkSpeed = 2.5f, StopRadius = 0.2f;
+        public const float WalkSpeed = 2.5f, StopRadius = 0.05f;
         public AI AI = new AI();
         /// <summary>The body the rig moves: its own object, or the root that carries it when it drives a car.</summary>
         public Transform body;
@@ -34,6 +34,7 @@ namespace RAIN.Core {
         protected override void OnCloned(System.Func<object, object> remap) {
             AI copy = new AI();
             foreach (var item in AI.WorkingMemory.items) copy.WorkingMemory.items[item.Key] = remap(item.Value);
+            copy.WorkingMemory.waypoint = AI.WorkingMemory.waypoint;
             AI = copy;
         }
 
@@ -46,11 +47,32 @@ namespace RAIN.Core {
                 if (r.childCount == 0) return;
                 if (m.waypoint < 0) m.waypoint = Nearest(r, t.position);
                 if (m.waypoint >= r.childCount) return;
-                if (Step(t, r.GetChild(m.waypoint).position, false)) m.waypoint++;
+                if (Step(t, r.GetChild(m.waypoint).position, false, 0)) m.waypoint++;
                 return;
             }
             GameObject target = m.GetItem<GameObject>("moveTarget");
-            if (target != null) Step(t, target.transform.position, true);
+            if (target == null) return;
+            if (target != leg) { leg = target; door = Entrance(target.transform, t); last = t.position; }
+            if (door != null && t.position == last && !Step(t, door.position, true, StopRadius)) { last = t.position; return; }
+            door = null;
+            Step(t, target.transform.position, true, StopRadius);
+        }
+
+        // The way into a building, as the middleware's navigation mesh leads: a body outside the
+        // building that holds its target first walks to the building's "FrontDoors". A move by
+        // the scripts (a teleport) ends that part of the way.
+        GameObject leg;
+        Transform door;
+        Vector3 last;
+
+        static Transform Entrance(Transform target, Transform body) {
+            Transform root = target.root, doors = root.Find("FrontDoors");
+            if (doors == null || body.root == root) return null;
+            Collider ground = root.GetComponent<Collider>();
+            if (ground == null) return doors;
+            Bounds b = ground.bounds;
+            Vector3 p = body.position;
+            return p.x >= b.min.x && p.x <= b.max.x && p.z >= b.min.z && p.z <= b.max.z ? null : doors;
         }
 
         static int Nearest(Transform route, Vector3 p) {
@@ -60,16 +82,18 @@ namespace RAIN.Core {
             return best;
         }
 
-        /// <summary>Moves toward the point (horizontally when flat) and faces it; true once there.</summary>
-        static bool Step(Transform t, Vector3 goal, bool flat) {
+        /// <summary>Moves toward the point (horizontally when flat) and faces it, stopping short by
+        /// the radius; true once there.</summary>
+        static bool Step(Transform t, Vector3 goal, bool flat, float stop) {
             if (flat) goal.y = t.position.y;
             Vector3 d = goal - t.position;
             float dist = d.magnitude, step = WalkSpeed * Time.deltaTime;
-            if (dist <= StopRadius) return true;
+            if (dist <= stop + 1e-4f) return true;
             Vector3 face = new Vector3(d.x, 0, d.z);
             if (face.sqrMagnitude > 1e-6f) t.rotation = Quaternion.LookRotation(face);
-            t.position = step >= dist - StopRadius ? goal - d / dist * StopRadius : t.position + d / dist * step;
-            return false;
+            if (step < dist - stop) { t.position += d / dist * step; return false; }
+            t.position = goal - d / dist * stop;
+            return true;
         }
     }
 }
