@@ -73,19 +73,21 @@ namespace Game.Tests {
             play.Do("point " + what, "down left", "frames 1", FormattableString.Invariant($"point {at.x} {at.y} {at.z}"), "frames 1", "up left", "frames 60");
         }
 
-        [Fact(Skip = "AddMoney needs resources.funnyCarPeople, which comes with issue 6")]
+        [Fact]
         public void ARobotWorksAtADeskAndExplodes200SecondsLater() {
             using Play play = RobotDay();
-            Assert.Equal(Object("RobotSpawnLeft").transform.position, Object("worker_robot(Clone)").transform.position);
             GameObject robot = Object("worker_robot(Clone)");
+            play.Do("frames 100");
+            Assert.True((Object("LeftIdleWaypoint").transform.position - robot.transform.position).magnitude < 0.5f);
+            Assert.False(robot.GetComponent<Animator>().GetBool("walk"));
             Drop(play, "worker_robot(Clone)", "Floor0/OfficeDesk1");
             Assert.Equal("Untagged", robot.tag);
             Assert.True(PlayerPrefs.HasKey("Robot0x"));
             play.Do("frames 100");
             Assert.True(Get<resources>("Player").money > 5500);
-            play.Do("slide SpeedSlider 3", "frames 3270");
+            play.Do("slide SpeedSlider 3", "frames 3275");
             Assert.True(robot != null);
-            play.Do("frames 10");
+            play.Do("frames 25");
             Assert.True(robot == null);
             Assert.True(Get<officeDesk>("Floor0/OfficeDesk1/Desk").broken);
             Assert.False(PlayerPrefs.HasKey("Robot0x"));
