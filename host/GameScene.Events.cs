@@ -28,8 +28,8 @@ namespace Host {
 
             BuildIntruder();
 
-            // UFOs come in low from the front, over the turrets, toward the offices.
-            r.ufoSpawns[0].transform.position = new Vector3(-6, 4, -14);
+            // UFOs come in low from the front left and fan out over the left guard area and offices.
+            r.ufoSpawns[0].transform.position = new Vector3(-14, 4, -14);
             r.dinoSpawns[0].transform.position = new Vector3(6, 0, -4);
             r.dinoSpawns[0].tag = "DinoSpawn";
             // The searchlight sweeps the sky over the offices; a UFO flying in turns it on.
@@ -42,7 +42,7 @@ namespace Host {
             light.beam.SetActive(false);
 
             for (int i = 0; i < 2; i++)
-                Box("TurretPlatform" + i, world, new Vector3(i == 0 ? -2 : 2, 0.25f, -8), new Vector3(1.2f, 0.5f, 1.2f), "turretPlatform");
+                Box("TurretPlatform" + i, world, i == 0 ? new Vector3(-13.5f, 0.25f, -12.5f) : new Vector3(2, 0.25f, -8), new Vector3(1.2f, 0.5f, 1.2f), "turretPlatform");
             Button buy = PriceButton("TurretButton", r.defendButton.transform, "TURRET", "$10,500");
             placeTurret place = buy.gameObject.Add<placeTurret>();
             buy.onClick.AddCall(place, "click");

@@ -109,8 +109,8 @@ public class ufo : MonoBehaviour {
 	void Destroy(){
 		for(var i = 0; i < entity.Count; i++){
 			// Clears the "picked" animator flag on everything still held before the saucer is
-			// removed.
-			entity[i].GetComponent<Animator>().SetBool("picked",false);
+			// removed; a worker already taken is gone.
+			if(entity[i] != null) entity[i].GetComponent<Animator>().SetBool("picked",false);
 		}
 
 		player.GetComponent<SteamData>().UpdateStats("ufo",1);

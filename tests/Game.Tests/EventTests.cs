@@ -1,21 +1,30 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 using static Game.Tests.Play;
 
 namespace Game.Tests {
     public class EventTests {
-        /// <summary>An epic company at its daily report, with the camera come to rest and a turret saved on
-        /// platform 0 or 1, selected.</summary>
-        static Play EpicNight(int platform) {
-            Play play = new Play("game", ("CompanyName", "Acme"), ("CompanyMode", 2), ("DayTime", 1439.9f),
-                ("PlacedTurret0", 0), ("PlacedTurretPositionX0", platform == 0 ? -2f : 2f), ("PlacedTurretPositionY0", 0f), ("PlacedTurretPositionZ0", -8f));
-            // Selecting the turret is a click, which fires a shot: it flies off before the attack comes.
-            play.Do("frames 250", "point turret(Clone)", "press left", "frames 60");
+        /// <summary>An epic company at its daily report with $20,000, a guard on the left guard area if asked,
+        /// and a turret saved on platform 0 or 1 (none for -1).</summary>
+        static Play EpicNight(int platform, bool guard) {
+            var prefs = new List<(string, object)> { ("CompanyName", "Acme"), ("CompanyMode", 2), ("DayTime", 1439.9f), ("CompanyMoney", 20000) };
+            if (platform >= 0)
+                prefs.AddRange(new (string, object)[] { ("PlacedTurret0", 0), ("PlacedTurretPositionX0", platform == 0 ? -13.5f : 2f),
+                    ("PlacedTurretPositionY0", 0f), ("PlacedTurretPositionZ0", platform == 0 ? -12.5f : -8f) });
+            Play play = new Play("game", prefs.ToArray());
+            play.Do("frames 2");
+            if (guard) play.Do("click GuardButton", "point GuardAreaLeft", "press left");
+            if (platform >= 0) Select(play);
             return play;
         }
 
-        /// <summary>Closes the daily report with the dice set: seed 44 sends one UFO, seed 4 one dinosaur.</summary>
+        /// <summary>Selecting the turret is a click, which fires a shot: it flies off before anything comes.</summary>
+        static void Select(Play play) => play.Do("point turret(Clone)", "press left", "frames 60");
+
+        /// <summary>Closes the daily report with the dice set: seed 20 sends one UFO, over the left guard area;
+        /// seed 4 one dinosaur.</summary>
         static void Attack(Play play, int seed) {
             UnityEngine.Random.InitState(seed);
             play.Do("click CloseDaily");
@@ -25,15 +34,38 @@ namespace Game.Tests {
         /// button goes down, and again each 0.82 s while it is held (100 frames: 3 shots, 340: 9, 40: 1).</summary>
         static void Burst(Play play, string target, int frames) {
             play.Do("point " + target, "down left");
-            for (int i = 0; i < frames; i += 5) play.Do("point " + target, "frames 5");
+            for (int i = 0; i < frames; i++) play.Do("point " + target, "frames 1");
             play.Do("up left", "frames 150");
         }
 
         [Fact]
+        public void AUfoTakesTheGuardUnderTheSearchlightAndATurretShootsItDown() {
+            using Play play = EpicNight(-1, true);
+            GameObject guard = Get<resources>("Player").hiredWorkers[0];
+            play.Do("click TurretButton", "point TurretPlatform0", "frames 1", "press left");
+            Assert.Equal("$5,000", Text("Canvas/Money"));
+            Assert.Equal(-12.5f, PlayerPrefs.GetFloat("PlacedTurretPositionZ0"));
+            Select(play);
+            Assert.True(Object("turret(Clone)/Circle").activeSelf);
+            Attack(play, 20);
+            play.Do("frames 100");
+            Assert.True(Object("Searchlight/Beam").activeSelf);
+            play.Do("frames 300");
+            Assert.True(guard.GetComponent<Animator>().GetBool("picked"));
+            play.Do("frames 470");
+            Assert.True(guard == null);
+            Assert.Empty(Get<resources>("Player").hiredWorkers);
+            Assert.EndsWith("has been taken by aliens!", Get<TextMesh>("NotEnoughMoney(Clone)").text);
+            Burst(play, "ufo(Clone)/UfoBase", 170);
+            Assert.Null(Host.Shell.Find("ufo(Clone)", false));
+            Assert.Equal(1, PlayerPrefs.GetInt("TotalUfos"));
+        }
+
+        [Fact]
         public void FourHitsBringAUfoDown() {
-            using Play play = EpicNight(0);
-            Attack(play, 44);
-            play.Do("frames 400");
+            using Play play = EpicNight(0, true);
+            Attack(play, 20);
+            play.Do("frames 375");
             Burst(play, "ufo(Clone)/UfoBase", 100);
             Assert.NotNull(Object("ufo(Clone)"));
             Assert.False(PlayerPrefs.HasKey("TotalUfos"));
@@ -41,10 +73,10 @@ namespace Game.Tests {
             Assert.Null(Host.Shell.Find("ufo(Clone)", false));
             Assert.Equal(1, PlayerPrefs.GetInt("TotalUfos"));
         }
-    
+
         [Fact]
         public void TenHitsKillADinosaur() {
-            using Play play = EpicNight(1);
+            using Play play = EpicNight(1, false);
             Attack(play, 4);
             Burst(play, "Dinosaur(Clone)/Dinosaur", 340);
             Assert.NotNull(Object("Dinosaur(Clone)"));
