@@ -52,7 +52,7 @@ namespace Host {
         }
 
         /// <summary>The intruder's car waits off the left road with its engine off: each route rig drives the
-        /// car itself. The intruder waits, hidden, inside the office on plate 0, where he gets out.</summary>
+        /// car itself. The intruder waits, hidden, at the front door of the office on plate 0, where he gets out.</summary>
         void BuildIntruder() {
             GameObject car = Resources.weirdGuyJoey = Box("WeirdGuyCar", World.transform, new Vector3(-24, 0.5f, -5), new Vector3(1, 0.6f, 2), null, true);
             car.layer = 2;
@@ -68,7 +68,7 @@ namespace Host {
             }
             (c.ArriveLeft, c.ArriveRight, c.DepartLeft, c.DepartRight) = (Rig("ArriveLeft"), Rig("ArriveRight"), Rig("DepartLeft"), Rig("DepartRight"));
 
-            GameObject joey = c.Joey = Box("Joey", World.transform, new Vector3(-4.2f, 0.5f, -1.2f), new Vector3(0.25f, 1, 0.25f), "Enemy");
+            GameObject joey = c.Joey = Box("Joey", World.transform, new Vector3(-3.9f, 0.5f, 0), new Vector3(0.25f, 1, 0.25f), "Enemy");
             joey.Add<Rigidbody>().isKinematic = true;
             joey.Audio();
             weirdGuy guy = joey.Add<weirdGuy>();

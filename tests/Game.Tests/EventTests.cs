@@ -75,6 +75,21 @@ namespace Game.Tests {
         }
 
         [Fact]
+        public void ADinosaurEatsAWorkersCarAndGoesBack() {
+            using Play play = new Play("game", ("CompanyName", "Acme"), ("CompanyMode", 2), ("CompanyMoney", 20000), ("DayTime", 1439f));
+            // The worker, hired at night, is sent home at once when the day begins.
+            play.Do("frames 1", "click OfficeButton", "point Plate0", "press left", "click WorkerButton", "point Floor0/OfficeDesk1", "press left", "frames 50");
+            GameObject worker = Get<resources>("Player").hiredWorkers[0];
+            Attack(play, 4);
+            play.Do("frames 560");
+            Assert.True(worker == null);
+            Assert.Null(GameObject.FindGameObjectWithTag("WorkersCar"));
+            Assert.EndsWith("has been fired.", Get<TextMesh>("NotEnoughMoney(Clone)").text);
+            play.Do("frames 500");
+            Assert.True((Object("DinoSpawn").transform.position - Object("Dinosaur(Clone)").transform.position).magnitude < 0.1f);
+        }
+
+        [Fact]
         public void TenHitsKillADinosaur() {
             using Play play = EpicNight(1, false);
             Attack(play, 4);
@@ -97,12 +112,12 @@ namespace Game.Tests {
 
         /// <summary>Drags the object to above the target (where the mouse shows the target at the object's
         /// depth) and lets it fall.</summary>
-        static void Drop(Play play, string what, string target) {
+        static void Drop(Play play, GameObject what, GameObject target) {
             Camera cam = Camera.main;
-            Vector3 at = Object(target).transform.position;
-            float depth = cam.WorldToScreenPoint(Object(what).transform.position).z, z0 = cam.WorldToScreenPoint(at).z;
+            Vector3 at = target.transform.position;
+            float depth = cam.WorldToScreenPoint(what.transform.position).z, z0 = cam.WorldToScreenPoint(at).z;
             at += Vector3.up * (depth - z0) / (cam.WorldToScreenPoint(at + Vector3.up).z - z0);
-            play.Do("point " + what, "down left", "frames 1", FormattableString.Invariant($"point {at.x} {at.y} {at.z}"), "frames 1", "up left", "frames 60");
+            play.Do("point " + what.name, "down left", "frames 1", FormattableString.Invariant($"point {at.x} {at.y} {at.z}"), "frames 1", "up left", "frames 60");
         }
 
         [Fact]
@@ -112,7 +127,7 @@ namespace Game.Tests {
             play.Do("frames 100");
             Assert.True((Object("LeftIdleWaypoint").transform.position - robot.transform.position).magnitude < 0.5f);
             Assert.False(robot.GetComponent<Animator>().GetBool("walk"));
-            Drop(play, "worker_robot(Clone)", "Floor0/OfficeDesk1");
+            Drop(play, robot, Object("Floor0/OfficeDesk1"));
             Assert.Equal("Untagged", robot.tag);
             Assert.True(PlayerPrefs.HasKey("Robot0x"));
             play.Do("frames 100");
@@ -128,7 +143,7 @@ namespace Game.Tests {
         [Fact]
         public void TheRobotWindowStartsADanceThatEnds25SecondsLaterInTheExplosion() {
             using Play play = RobotDay();
-            Drop(play, "worker_robot(Clone)", "Floor0/OfficeDesk1");
+            Drop(play, Object("worker_robot(Clone)"), Object("Floor0/OfficeDesk1"));
             play.Do("point worker_robot(Clone)", "press right", "click Dance");
             Assert.False(Object("RobotWindow").activeSelf);
             Assert.True(Object("DanceLight").activeSelf);
@@ -150,6 +165,66 @@ namespace Game.Tests {
             play.Do("frames 10");
             Assert.True(robot == null);
             Assert.False(Get<officeDesk>("Floor0/OfficeDesk1/Desk").broken);
+        }
+    
+        /// <summary>Runs until the intruder gets out of his car, then rolls his dice with the seed: 0 for a
+        /// desk, 1 for a plant.</summary>
+        static GameObject Arrive(Play play, int seed) {
+            GameObject joey = Object("Joey");
+            for (int i = 0; i < 500 && !joey.activeSelf; i++) play.Do("frames 1");
+            UnityEngine.Random.InitState(seed);
+            play.Do("frames 1");
+            return joey;
+        }
+
+        /// <summary>An epic company with an office on plate 0 whose daily report, closed with seed 5, brings
+        /// the intruder alone.</summary>
+        static Play Intruded() {
+            Play play = new Play("game", ("CompanyName", "Acme"), ("CompanyMode", 2), ("CompanyMoney", 20000), ("DayTime", 1439.5f));
+            play.Do("frames 1", "click OfficeButton", "point Plate0", "press left", "frames 5");
+            Attack(play, 5);
+            return play;
+        }
+
+        [Fact]
+        public void TheIntruderBreaksADeskGoesHomeAndOnHisSecondVisitAGuardArrestsHim() {
+            using Play play = Intruded();
+            GameObject car = Object("WeirdGuyCar");
+            Assert.True(car.GetComponent<AudioSource>().enabled);
+            GameObject joey = Arrive(play, 0);
+            play.Do("frames 60");
+            Assert.True(Get<officeDesk>("Floor0/OfficeDesk2/Desk").broken);
+            play.Do("frames 500");
+            Assert.False(joey.activeSelf);
+            Assert.False(car.GetComponent<AudioSource>().enabled);
+
+            play.Do("slide SpeedSlider 3");
+            for (int i = 0; i < 3000 && !Object("DailyWindow").activeSelf; i++) play.Do("frames 1");
+            play.Do("slide SpeedSlider 1", "click GuardButton", "point GuardAreaLeft", "press left");
+            worker guard = Get<resources>("Player").hiredWorkers[0].GetComponent<worker>();
+            Attack(play, 5);
+            Arrive(play, 0);
+            Drop(play, guard.gameObject, joey);
+            Assert.Equal("scream", joey.GetComponent<AudioSource>().lastPlayed.name);
+            play.Do("frames 300");
+            Assert.Equal(1, guard.totalIncome);
+            Assert.False(joey.activeSelf);
+            Assert.False(Get<officeDesk>("Floor0/OfficeDesk1/Desk").broken);
+        }
+
+        [Fact]
+        public void TheIntruderSetsAPlantOnFireThatBurnsOut15SecondsLater() {
+            using Play play = Intruded();
+            play.Do("click Plant1", "point Floor0/PlantArea1", "press left");
+            GameObject plant = Object("Plant(Clone)");
+            Arrive(play, 1);
+            play.Do("frames 150");
+            Assert.True(plant.GetComponent<fireObject>().OnFire);
+            Assert.True(Object("Plant(Clone)/Fire").activeSelf);
+            play.Do("frames 670");
+            Assert.True(plant != null);
+            play.Do("frames 30");
+            Assert.True(plant == null);
         }
     }
 }
