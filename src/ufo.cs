@@ -54,6 +54,7 @@ public class ufo : MonoBehaviour {
 
 	void enableBeam(){
 		for(var i = 0; i < entity.Count; i++){
+			if(entity[i] == null) continue; // a worker already taken is gone
 			if(entity[i].GetComponent<gender>().female && entity[i] != null){
 				entity[i].GetComponent<AudioSource>().PlayOneShot(takeFemale);
 			}else if(!entity[i].GetComponent<gender>().female && entity[i] != null){
@@ -84,6 +85,7 @@ public class ufo : MonoBehaviour {
 		beam.SetActive(false);
 		GetComponent<AudioSource>().PlayOneShot(drivingSound);
 		for(var i = 0; i < entity.Count; i++){ 
+			if(entity[i] == null) continue; // a worker already taken is gone
 			if(entity[i].gameObject.tag == "Worker"){
 				// Workers stay in the list after being handed to workerHasBeenTaken.
 				entity[i].GetComponent<worker>().workerHasBeenTaken();

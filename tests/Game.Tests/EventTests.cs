@@ -24,7 +24,7 @@ namespace Game.Tests {
         static void Select(Play play) => play.Do("point turret(Clone)", "press left", "frames 60");
 
         /// <summary>Closes the daily report with the dice set: seed 20 sends one UFO, over the left guard area;
-        /// seed 4 one dinosaur.</summary>
+        /// seed 4 one dinosaur; seed 5 the intruder alone.</summary>
         static void Attack(Play play, int seed) {
             UnityEngine.Random.InitState(seed);
             play.Do("click CloseDaily");
@@ -72,6 +72,19 @@ namespace Game.Tests {
             Burst(play, "ufo(Clone)/UfoBase", 40);
             Assert.Null(Host.Shell.Find("ufo(Clone)", false));
             Assert.Equal(1, PlayerPrefs.GetInt("TotalUfos"));
+        }
+
+        [Fact]
+        public void AUfoThatHasTakenAWorkerLiftsTheNext() {
+            using Play play = new Play("game", ("CompanyName", "Acme"), ("CompanyMode", 2), ("CompanyMoney", 20000), ("DayTime", 1439.5f));
+            // Janitors work at night; seed 218 sends one UFO over the office on plate 0.
+            play.Do("frames 1", "click OfficeButton", "point Plate0", "press left");
+            foreach (string desk in new[] { "OfficeDesk1", "OfficeDesk2" }) play.Do("click JanitorButton", "point Floor0/" + desk, "press left");
+            GameObject first = Get<resources>("Player").hiredWorkers[0], next = Get<resources>("Player").hiredWorkers[1];
+            Attack(play, 218);
+            play.Do("frames 900");
+            Assert.True(first == null);
+            Assert.True(next.GetComponent<Animator>().GetBool("picked"));
         }
 
         [Fact]
