@@ -89,7 +89,7 @@ namespace Host {
             g.layer = 2;
             g.GetComponent<BoxCollider>().center = new Vector3(0, 1.75f, 0);
             g.Add<Rigidbody>().isKinematic = true;
-            g.Controlled();
+            g.Add<Animator>();
             g.Audio();
             dinosaur d = g.Add<dinosaur>();
             d.AIsystem = g.Add<RAIN.Core.AIRig>();

@@ -112,7 +112,7 @@ namespace Game.Tests {
             Assert.Null(Host.Shell.Find("Dinosaur(Clone)", false));
             Assert.NotNull(Object("DinoExplosion(Clone)"));
         }
-    
+
         /// <summary>A company with an office on plate 0 whose daily report, rolled with seed 2, sends a robot
         /// to the left spawn; the report is closed.</summary>
         static Play RobotDay() {
@@ -152,7 +152,7 @@ namespace Game.Tests {
             Assert.True(Get<officeDesk>("Floor0/OfficeDesk1/Desk").broken);
             Assert.False(PlayerPrefs.HasKey("Robot0x"));
         }
-    
+
         [Fact]
         public void TheRobotWindowStartsADanceThatEnds25SecondsLaterInTheExplosion() {
             using Play play = RobotDay();
@@ -179,7 +179,7 @@ namespace Game.Tests {
             Assert.True(robot == null);
             Assert.False(Get<officeDesk>("Floor0/OfficeDesk1/Desk").broken);
         }
-    
+
         /// <summary>Runs until the intruder gets out of his car, then rolls his dice with the seed: 0 for a
         /// desk, 1 for a plant.</summary>
         static GameObject Arrive(Play play, int seed) {
