@@ -80,7 +80,8 @@ namespace Host {
             u.takeFemale = Clip("take_female");
             u.takeMale = Clip("take_male");
             u.drivingSound = Clip("ufo_driving");
-            Box("UfoBase", g.transform, new Vector3(0, 1, 0), new Vector3(2.4f, 2, 2.4f), "UfoBase", true);
+            // The saucer the bullets hit is a body of its own, so what it touches is not the trigger's.
+            Box("UfoBase", g.transform, new Vector3(0, 1, 0), new Vector3(2.4f, 2, 2.4f), "UfoBase", true).Add<Rigidbody>().isKinematic = true;
             return g;
         }
 
@@ -94,7 +95,8 @@ namespace Host {
             dinosaur d = g.Add<dinosaur>();
             d.AIsystem = g.Add<RAIN.Core.AIRig>();
             d.eatSound = Clip("eat");
-            Box("Dinosaur", g.transform, new Vector3(0, 2, 0), new Vector3(1, 3, 2), "Dinosaur", true);
+            // The body the bullets hit is a body of its own, so the cars it touches are eaten once.
+            Box("Dinosaur", g.transform, new Vector3(0, 2, 0), new Vector3(1, 3, 2), "Dinosaur", true).Add<Rigidbody>().isKinematic = true;
             return g;
         }
 

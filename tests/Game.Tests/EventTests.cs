@@ -98,6 +98,7 @@ namespace Game.Tests {
             Assert.True(worker == null);
             Assert.Null(GameObject.FindGameObjectWithTag("WorkersCar"));
             Assert.EndsWith("has been fired.", Get<TextMesh>("NotEnoughMoney(Clone)").text);
+            Assert.Equal("0", Text("Canvas/Workers"));
             play.Do("frames 500");
             Assert.True((Object("DinoSpawn").transform.position - Object("Dinosaur(Clone)").transform.position).magnitude < 0.1f);
         }
