@@ -48,6 +48,8 @@ public class dinosaur : MonoBehaviour {
 			// stops steering the car while it is being eaten.
 			other.transform.GetChild(0).GetComponent<WorkerCar>().AIGoHome.enabled=false;
 			other.transform.GetChild(0).GetComponent<WorkerCar>().DestroyWorkerAndCar();
+			// An eaten car is no longer a "WorkersCar", so no dinosaur eats it (and fires its worker) again.
+			other.gameObject.tag = "Untagged";
 			GetComponent<AudioSource>().PlayOneShot(eatSound);
 			animator.SetBool("Walk", false);
 			animator.SetBool ("Eat", true);

@@ -93,7 +93,8 @@ namespace Game.Tests {
             // The worker, hired at night, is sent home at once when the day begins.
             play.Do("frames 1", "click OfficeButton", "point Plate0", "press left", "click WorkerButton", "point Floor0/OfficeDesk1", "press left", "frames 50");
             GameObject worker = Get<resources>("Player").hiredWorkers[0];
-            Attack(play, 4);
+            // Seed 14 sends two dinosaurs, side by side: the car is eaten once.
+            Attack(play, 14);
             play.Do("frames 560");
             Assert.True(worker == null);
             Assert.Null(GameObject.FindGameObjectWithTag("WorkersCar"));
