@@ -54,6 +54,7 @@ public class ufo : MonoBehaviour {
 
 	void enableBeam(){
 		for(var i = 0; i < entity.Count; i++){
+			if(entity[i] == null) continue; // a worker already taken is gone
 			if(entity[i].GetComponent<gender>().female && entity[i] != null){
 				entity[i].GetComponent<AudioSource>().PlayOneShot(takeFemale);
 			}else if(!entity[i].GetComponent<gender>().female && entity[i] != null){
@@ -84,6 +85,7 @@ public class ufo : MonoBehaviour {
 		beam.SetActive(false);
 		GetComponent<AudioSource>().PlayOneShot(drivingSound);
 		for(var i = 0; i < entity.Count; i++){ 
+			if(entity[i] == null) continue; // a worker already taken is gone
 			if(entity[i].gameObject.tag == "Worker"){
 				// Workers stay in the list after being handed to workerHasBeenTaken.
 				entity[i].GetComponent<worker>().workerHasBeenTaken();
@@ -108,9 +110,9 @@ public class ufo : MonoBehaviour {
 
 	void Destroy(){
 		for(var i = 0; i < entity.Count; i++){
-			// Clears the "taking" animator flag on everything still held before the saucer is
-			// removed.
-			entity[i].GetComponent<Animator>().SetBool("taking",false);
+			// Clears the "picked" animator flag on everything still held before the saucer is
+			// removed; a worker already taken is gone.
+			if(entity[i] != null) entity[i].GetComponent<Animator>().SetBool("picked",false);
 		}
 
 		player.GetComponent<SteamData>().UpdateStats("ufo",1);

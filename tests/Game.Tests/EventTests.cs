@@ -1,0 +1,245 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+using static Game.Tests.Play;
+
+namespace Game.Tests {
+    public class EventTests {
+        /// <summary>An epic company at its daily report with $20,000, a guard on the left guard area if asked,
+        /// and a turret saved on platform 0 or 1 (none for -1).</summary>
+        static Play EpicNight(int platform, bool guard) {
+            var prefs = new List<(string, object)> { ("CompanyName", "Acme"), ("CompanyMode", 2), ("DayTime", 1439.9f), ("CompanyMoney", 20000) };
+            if (platform >= 0)
+                prefs.AddRange(new (string, object)[] { ("PlacedTurret0", 0), ("PlacedTurretPositionX0", platform == 0 ? -13.5f : 2f),
+                    ("PlacedTurretPositionY0", 0f), ("PlacedTurretPositionZ0", platform == 0 ? -12.5f : -8f) });
+            Play play = new Play("game", prefs.ToArray());
+            play.Do("frames 2");
+            if (guard) play.Do("click GuardButton", "point GuardAreaLeft", "press left");
+            if (platform >= 0) Select(play);
+            return play;
+        }
+
+        /// <summary>Selecting the turret is a click, which fires a shot: it flies off before anything comes.</summary>
+        static void Select(Play play) => play.Do("point turret(Clone)", "press left", "frames 60");
+
+        /// <summary>Closes the daily report with the dice set: seed 20 sends one UFO, over the left guard area;
+        /// seed 4 one dinosaur; seed 5 the intruder alone.</summary>
+        static void Attack(Play play, int seed) {
+            UnityEngine.Random.InitState(seed);
+            play.Do("click CloseDaily");
+        }
+
+        /// <summary>Holds fire at the target, following it with the mouse: a shot is due 0.8 s after the
+        /// button goes down, and again each 0.82 s while it is held (100 frames: 3 shots, 340: 9, 40: 1).</summary>
+        static void Burst(Play play, string target, int frames) {
+            play.Do("point " + target, "down left");
+            for (int i = 0; i < frames; i++) play.Do("point " + target, "frames 1");
+            play.Do("up left", "frames 150");
+        }
+
+        [Fact]
+        public void AUfoTakesTheGuardUnderTheSearchlightAndATurretShootsItDown() {
+            using Play play = EpicNight(-1, true);
+            GameObject guard = Get<resources>("Player").hiredWorkers[0];
+            play.Do("click TurretButton", "point TurretPlatform0", "frames 1", "press left");
+            Assert.Equal("$5,000", Text("Canvas/Money"));
+            Assert.Equal(-12.5f, PlayerPrefs.GetFloat("PlacedTurretPositionZ0"));
+            Select(play);
+            Assert.True(Object("turret(Clone)/Circle").activeSelf);
+            Attack(play, 20);
+            play.Do("frames 100");
+            Assert.True(Object("Searchlight/Beam").activeSelf);
+            play.Do("frames 300");
+            Assert.True(guard.GetComponent<Animator>().GetBool("picked"));
+            play.Do("frames 470");
+            Assert.True(guard == null);
+            Assert.Empty(Get<resources>("Player").hiredWorkers);
+            Assert.EndsWith("has been taken by aliens!", Get<TextMesh>("NotEnoughMoney(Clone)").text);
+            Burst(play, "ufo(Clone)/UfoBase", 170);
+            Assert.Null(Host.Shell.Find("ufo(Clone)", false));
+            Assert.Equal(1, PlayerPrefs.GetInt("TotalUfos"));
+        }
+
+        [Fact]
+        public void FourHitsBringAUfoDown() {
+            using Play play = EpicNight(0, true);
+            Attack(play, 20);
+            play.Do("frames 375");
+            Burst(play, "ufo(Clone)/UfoBase", 100);
+            Assert.NotNull(Object("ufo(Clone)"));
+            Assert.False(PlayerPrefs.HasKey("TotalUfos"));
+            Burst(play, "ufo(Clone)/UfoBase", 40);
+            Assert.Null(Host.Shell.Find("ufo(Clone)", false));
+            Assert.Equal(1, PlayerPrefs.GetInt("TotalUfos"));
+        }
+
+        [Fact]
+        public void AUfoThatHasTakenAWorkerLiftsTheNext() {
+            using Play play = new Play("game", ("CompanyName", "Acme"), ("CompanyMode", 2), ("CompanyMoney", 20000), ("DayTime", 1439.5f));
+            // Janitors work at night; seed 218 sends one UFO over the office on plate 0.
+            play.Do("frames 1", "click OfficeButton", "point Plate0", "press left");
+            foreach (string desk in new[] { "OfficeDesk1", "OfficeDesk2" }) play.Do("click JanitorButton", "point Floor0/" + desk, "press left");
+            GameObject first = Get<resources>("Player").hiredWorkers[0], next = Get<resources>("Player").hiredWorkers[1];
+            Attack(play, 218);
+            play.Do("frames 900");
+            Assert.True(first == null);
+            Assert.True(next.GetComponent<Animator>().GetBool("picked"));
+        }
+
+        [Fact]
+        public void ADinosaurEatsAWorkersCarAndGoesBack() {
+            using Play play = new Play("game", ("CompanyName", "Acme"), ("CompanyMode", 2), ("CompanyMoney", 20000), ("DayTime", 1439f));
+            // The worker, hired at night, is sent home at once when the day begins.
+            play.Do("frames 1", "click OfficeButton", "point Plate0", "press left", "click WorkerButton", "point Floor0/OfficeDesk1", "press left", "frames 50");
+            GameObject worker = Get<resources>("Player").hiredWorkers[0];
+            // Seed 14 sends two dinosaurs, side by side: the car is eaten once.
+            Attack(play, 14);
+            play.Do("frames 560");
+            Assert.True(worker == null);
+            Assert.Null(GameObject.FindGameObjectWithTag("WorkersCar"));
+            Assert.EndsWith("has been fired.", Get<TextMesh>("NotEnoughMoney(Clone)").text);
+            Assert.Equal("0", Text("Canvas/Workers"));
+            play.Do("frames 500");
+            Assert.True((Object("DinoSpawn").transform.position - Object("Dinosaur(Clone)").transform.position).magnitude < 0.1f);
+        }
+
+        [Fact]
+        public void TenHitsKillADinosaur() {
+            using Play play = EpicNight(1, false);
+            Attack(play, 4);
+            Burst(play, "Dinosaur(Clone)/Dinosaur", 340);
+            Assert.NotNull(Object("Dinosaur(Clone)"));
+            Burst(play, "Dinosaur(Clone)/Dinosaur", 40);
+            Assert.Null(Host.Shell.Find("Dinosaur(Clone)", false));
+            Assert.NotNull(Object("DinoExplosion(Clone)"));
+        }
+
+        /// <summary>A company with an office on plate 0 whose daily report, rolled with seed 2, sends a robot
+        /// to the left spawn; the report is closed.</summary>
+        static Play RobotDay() {
+            Play play = new Play("game", ("CompanyName", "Acme"), ("DayTime", 1439.7f));
+            play.Do("frames 1");
+            UnityEngine.Random.InitState(2);
+            play.Do("frames 1", "click CloseDaily", "click OfficeButton", "point Plate0", "press left");
+            return play;
+        }
+
+        /// <summary>Drags the object to above the target (where the mouse shows the target at the object's
+        /// depth) and lets it fall.</summary>
+        static void Drop(Play play, GameObject what, GameObject target) {
+            Camera cam = Camera.main;
+            Vector3 at = target.transform.position;
+            float depth = cam.WorldToScreenPoint(what.transform.position).z, z0 = cam.WorldToScreenPoint(at).z;
+            at += Vector3.up * (depth - z0) / (cam.WorldToScreenPoint(at + Vector3.up).z - z0);
+            play.Do("point " + what.name, "down left", "frames 1", FormattableString.Invariant($"point {at.x} {at.y} {at.z}"), "frames 1", "up left", "frames 60");
+        }
+
+        [Fact]
+        public void ARobotWorksAtADeskAndExplodes200SecondsLater() {
+            using Play play = RobotDay();
+            GameObject robot = Object("worker_robot(Clone)");
+            play.Do("frames 100");
+            Assert.True((Object("LeftIdleWaypoint").transform.position - robot.transform.position).magnitude < 0.5f);
+            Assert.False(robot.GetComponent<Animator>().GetBool("walk"));
+            Drop(play, robot, Object("Floor0/OfficeDesk1"));
+            Assert.Equal("Untagged", robot.tag);
+            Assert.True(PlayerPrefs.HasKey("Robot0x"));
+            play.Do("frames 100");
+            Assert.True(Get<resources>("Player").money > 5500);
+            play.Do("slide SpeedSlider 3", "frames 3275");
+            Assert.True(robot != null);
+            play.Do("frames 25");
+            Assert.True(robot == null);
+            Assert.True(Get<officeDesk>("Floor0/OfficeDesk1/Desk").broken);
+            Assert.False(PlayerPrefs.HasKey("Robot0x"));
+        }
+
+        [Fact]
+        public void TheRobotWindowStartsADanceThatEnds25SecondsLaterInTheExplosion() {
+            using Play play = RobotDay();
+            Drop(play, Object("worker_robot(Clone)"), Object("Floor0/OfficeDesk1"));
+            play.Do("point worker_robot(Clone)", "press right", "click Dance");
+            Assert.False(Object("RobotWindow").activeSelf);
+            Assert.True(Object("DanceLight").activeSelf);
+            Assert.Equal("robot_music", Get<AudioSource>("Main Camera").clip.name);
+            play.Do("frames 1240");
+            Assert.True(Object("DanceLight").activeSelf);
+            play.Do("frames 10");
+            Assert.False(Object("DanceLight").activeSelf);
+            Assert.Null(Host.Shell.Find("worker_robot(Clone)", false));
+            Assert.True(Get<officeDesk>("Floor0/OfficeDesk1/Desk").broken);
+        }
+
+        [Fact]
+        public void ARobotLeftStandingFor300SecondsGoesAway() {
+            using Play play = RobotDay();
+            GameObject robot = Object("worker_robot(Clone)");
+            play.Do("slide SpeedSlider 3", "frames 4990");
+            Assert.True(robot != null);
+            play.Do("frames 10");
+            Assert.True(robot == null);
+            Assert.False(Get<officeDesk>("Floor0/OfficeDesk1/Desk").broken);
+        }
+
+        /// <summary>Runs until the intruder gets out of his car, then rolls his dice with the seed: 0 for a
+        /// desk, 1 for a plant.</summary>
+        static GameObject Arrive(Play play, int seed) {
+            GameObject joey = Object("Joey");
+            for (int i = 0; i < 500 && !joey.activeSelf; i++) play.Do("frames 1");
+            UnityEngine.Random.InitState(seed);
+            play.Do("frames 1");
+            return joey;
+        }
+
+        /// <summary>An epic company with an office on plate 0 whose daily report, closed with seed 5, brings
+        /// the intruder alone.</summary>
+        static Play Intruded() {
+            Play play = new Play("game", ("CompanyName", "Acme"), ("CompanyMode", 2), ("CompanyMoney", 20000), ("DayTime", 1439.5f));
+            play.Do("frames 1", "click OfficeButton", "point Plate0", "press left", "frames 5");
+            Attack(play, 5);
+            return play;
+        }
+
+        [Fact]
+        public void TheIntruderBreaksADeskGoesHomeAndOnHisSecondVisitAGuardArrestsHim() {
+            using Play play = Intruded();
+            GameObject car = Object("WeirdGuyCar");
+            Assert.True(car.GetComponent<AudioSource>().enabled);
+            GameObject joey = Arrive(play, 0);
+            play.Do("frames 60");
+            Assert.True(Get<officeDesk>("Floor0/OfficeDesk2/Desk").broken);
+            play.Do("frames 500");
+            Assert.False(joey.activeSelf);
+            Assert.False(car.GetComponent<AudioSource>().enabled);
+
+            play.Do("slide SpeedSlider 3");
+            for (int i = 0; i < 3000 && !Object("DailyWindow").activeSelf; i++) play.Do("frames 1");
+            play.Do("slide SpeedSlider 1", "click GuardButton", "point GuardAreaLeft", "press left");
+            worker guard = Get<resources>("Player").hiredWorkers[0].GetComponent<worker>();
+            Attack(play, 5);
+            Arrive(play, 0);
+            Drop(play, guard.gameObject, joey);
+            Assert.Equal("scream", joey.GetComponent<AudioSource>().lastPlayed.name);
+            play.Do("frames 300");
+            Assert.Equal(1, guard.totalIncome);
+            Assert.False(joey.activeSelf);
+            Assert.False(Get<officeDesk>("Floor0/OfficeDesk1/Desk").broken);
+        }
+
+        [Fact]
+        public void TheIntruderSetsAPlantOnFireThatBurnsOut15SecondsLater() {
+            using Play play = Intruded();
+            play.Do("click Plant1", "point Floor0/PlantArea1", "press left");
+            GameObject plant = Object("Plant(Clone)");
+            Arrive(play, 1);
+            play.Do("frames 150");
+            Assert.True(plant.GetComponent<fireObject>().OnFire);
+            Assert.True(Object("Plant(Clone)/Fire").activeSelf);
+            play.Do("frames 670");
+            Assert.True(plant != null);
+            play.Do("frames 30");
+            Assert.True(plant == null);
+        }
+    }
+}
