@@ -27,6 +27,9 @@ namespace Host {
                 g.Add<Rigidbody>();
                 g.Add<box>();
                 g.Add<pickupObjects>().Box = true;
+                randomColor tint = g.Add<randomColor>();
+                tint.box = true;
+                tint.colors = new[] { g };
                 return g;
             });
         }

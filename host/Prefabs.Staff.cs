@@ -58,7 +58,11 @@ namespace Host {
             hand.layer = 2;
             hand.Add<Rigidbody>().isKinematic = true;
             hand.Add<clickButton>().theWorker = w;
-            Go("Body", g.transform).Add<SkinnedMeshRenderer>();
+            GameObject skin = Go("Body", g.transform);
+            skin.Add<SkinnedMeshRenderer>();
+            randomColor tint = g.Add<randomColor>();
+            tint.worker = true;
+            tint.colors = new[] { skin };
             GameObject Icon(string name) { GameObject i = Go(name, g.transform, new Vector3(0, 0.9f, 0)); i.SetActive(false); return i; }
             w.thoughtCloud = Icon("ThoughtCloud");
             w.happyIcon = Icon("HappyIcon");

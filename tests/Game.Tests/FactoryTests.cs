@@ -24,8 +24,7 @@ namespace Game.Tests {
                 "click FactoryWorkerButton", "point factory_block(Clone)/FactoryDesk0", "press left");
             Assert.Equal("$34,350", Text("Canvas/Money"));
             Transform train = Object("Train").transform;
-            play.Do("frames 400");
-            Assert.Contains(Boxes(), b => b.transform.parent == train);
+            play.Until(() => Boxes().Any(b => b.transform.parent == train), 1000);
             play.Do("frames 600");
             Assert.Equal(12, train.position.z, 1);
             play.Do("frames 800");

@@ -44,6 +44,12 @@ namespace Game.Tests {
             return output;
         }
 
+        /// <summary>Runs frames until the condition holds, at most the given number; fails if it never does.</summary>
+        public void Until(Func<bool> done, int frames) {
+            for (int i = 0; i < frames && !done(); i++) Do("frames 1");
+            Assert.True(done());
+        }
+
         public static GameObject Object(string name) => Shell.Find(name);
         public static T Get<T>(string name) => Shell.Find(name).GetComponent<T>();
         public static string Text(string name) => Get<UnityEngine.UI.Text>(name).text;

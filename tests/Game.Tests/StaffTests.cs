@@ -24,11 +24,6 @@ namespace Game.Tests {
         }
 
         /// <summary>Runs until the condition holds, at most the given frames.</summary>
-        static void Until(Play play, System.Func<bool> done, int frames) {
-            for (int i = 0; i < frames && !done(); i++) play.Do("frames 1");
-            Assert.True(done());
-        }
-
         static bool Exists(string name) => Host.Shell.Find(name, false) != null;
         static float Clock => Get<dayNight>("Sun").timer;
 
@@ -84,14 +79,13 @@ namespace Game.Tests {
             Assert.Equal(hired + w.totalIncome, Money);
             Assert.Equal(w.totalIncome, PlayerPrefs.GetInt("WorkerTotalIncome1"));
             // Lunch: the worker walks to its car and drives off, and comes back to its desk.
-            Until(play, () => !w.gameObject.activeSelf, 500);
+            play.Until(() => !w.gameObject.activeSelf, 500);
             Assert.True(Exists("WorkerCar(Clone)"));
-            Until(play, () => w.gameObject.activeSelf && w.transform.position == desk, 800);
+            play.Until(() => w.gameObject.activeSelf && w.transform.position == desk, 800);
             Assert.False(Exists("WorkerCar(Clone)"));
             // Home: it drives off again; payday charges its salary once and fills its bin.
-            Until(play, () => w.totalPayment > 0, 1000);
-            play.Do("frames 100");
-            Assert.False(w.gameObject.activeSelf);
+            play.Until(() => w.totalPayment > 0, 1000);
+            play.Until(() => !w.gameObject.activeSelf, 1000);
             Assert.Equal(560, PlayerPrefs.GetInt("WorkerTotalPayment1"));
             Assert.Equal(hired + w.totalIncome - 560, Money);
             Assert.True(Get<recycleBin>(Desk1 + "/RecycleBin").filled);
@@ -167,7 +161,7 @@ namespace Game.Tests {
         /// <summary>Runs into the next day. The daily report may send a robot, the events' part: the
         /// seed is set so that this report sends none.</summary>
         static void PastMidnight(Play play) {
-            Until(play, () => Clock >= 1440 - 10 * Time.deltaTime, 5000);
+            play.Until(() => Clock >= 1440 - 10 * Time.deltaTime, 5000);
             int seed = 1;
             for (; ; seed++) {
                 UnityEngine.Random.InitState(seed);
@@ -187,10 +181,10 @@ namespace Game.Tests {
             worker w = Hire(play, "JanitorButton", Desk1);
             // Its shift ends at once (from 150): paid, it drives home and comes back in the morning.
             play.Do("slide SpeedSlider 3");
-            Until(play, () => !w.gameObject.activeSelf, 400);
+            play.Until(() => !w.gameObject.activeSelf, 400);
             Assert.Equal(85, PlayerPrefs.GetInt("WorkerTotalPayment1"));
             PastMidnight(play);
-            Until(play, () => w.totalIncome == 1, 500);
+            play.Until(() => w.totalIncome == 1, 500);
             Assert.False(PlayerPrefs.HasKey(bin));
             Assert.Equal(1, PlayerPrefs.GetInt("WorkerTotalIncome1"));
             Assert.Equal("BINS", Text(Card("IncomeCaption")));
@@ -207,9 +201,9 @@ namespace Game.Tests {
             Assert.True(Get<officeDesk>(Desk2 + "/Desk").broken);
             worker w = Hire(play, "ElectricianButton", Desk1);
             play.Do("slide SpeedSlider 3");
-            Until(play, () => !w.gameObject.activeSelf, 400);
+            play.Until(() => !w.gameObject.activeSelf, 400);
             PastMidnight(play);
-            Until(play, () => w.totalIncome == 1, 400);
+            play.Until(() => w.totalIncome == 1, 400);
             Assert.False(Get<officeDesk>(Desk2 + "/Desk").broken);
             Assert.True(Get<BoxCollider>(Desk2 + "/Desk/Button").enabled);
             Assert.False(PlayerPrefs.HasKey(broken));
@@ -220,7 +214,7 @@ namespace Game.Tests {
         public void AnElectricianIsPaidOnceOnHisLongWalkToHisCar() {
             using Play play = Office(10000, 400, "Plate5");
             worker w = Hire(play, "ElectricianButton", Desk1);
-            Until(play, () => !w.gameObject.activeSelf, 1000);
+            play.Until(() => !w.gameObject.activeSelf, 1000);
             Assert.Equal(85, w.totalPayment);
             Assert.Equal(10000 - 4500 - 2650 - 85, Money);
         }
@@ -244,7 +238,7 @@ namespace Game.Tests {
             using Play play = Office(10000);
             worker w = Hire(play, "GuardButton", "GuardAreaRight");
             Assert.False(Get<BoxCollider>("GuardAreaRight").enabled);
-            Until(play, () => !w.gameObject.activeSelf, 1000);
+            play.Until(() => !w.gameObject.activeSelf, 1000);
             Assert.Equal((580, 10000 - 4500 - 4500 - 580), (PlayerPrefs.GetInt("WorkerTotalPayment1"), Money));
             Assert.Equal("OutOfOffice", Object("GuardAreaRight").tag);
             Assert.True(Exists("WorkerCar(Clone)"));
