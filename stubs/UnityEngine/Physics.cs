@@ -133,11 +133,13 @@ namespace UnityEngine {
             HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
             List<Collider> bodies = all.Where(c => c.attachedRigidbody != null).ToList();
             Dictionary<Collider, Bounds> bounds = all.ToDictionary(c => c, c => c.bounds);
+            Dictionary<Collider, int> order = all.Select((c, i) => (c, i)).ToDictionary(x => x.c, x => x.i);
             foreach (Collider a in bodies)
                 foreach (Collider b in all) {
                     if (a == b || a.transform.root == b.transform.root && a.attachedRigidbody == b.attachedRigidbody) continue;
                     if (!Touching(bounds[a], bounds[b])) continue;
-                    var key = a.GetHashCode() < b.GetHashCode() ? (a, b) : (b, a);
+                    // the pair in scene order, so messages go out in the same order every run
+                    var key = order[a] < order[b] ? (a, b) : (b, a);
                     now.Add(key);
                 }
             foreach (var p in now.ToList()) {
