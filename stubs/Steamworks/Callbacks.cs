@@ -29,10 +29,6 @@ namespace Steamworks {
             return callback;
         }
 
-        public void Unregister() {
-            registered.Remove(this);
-        }
-
         internal static void Dispatch(T value) {
             foreach (Callback<T> callback in registered.ToArray())
                 callback.func(value);

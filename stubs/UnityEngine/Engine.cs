@@ -33,7 +33,6 @@ namespace UnityEngine {
         // ---- registration (the host's part) ----
         public static void RegisterScene(string name, Action build) { scenes[name] = build; }
         public static void RegisterPrefab(string path, Func<GameObject> build) { prefabBuilders[path] = build; }
-        public static IEnumerable<string> PrefabPaths => prefabBuilders.Keys;
 
         internal static GameObject Prefab(string path) {
             if (prefabs.TryGetValue(path, out GameObject g)) return g;

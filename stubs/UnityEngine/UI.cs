@@ -13,7 +13,6 @@ namespace UnityEngine.Events {
     public class UnityEventBase {
         internal List<(Object target, string method, object[] args, Delegate d)> calls = new List<(Object, string, object[], Delegate)>();
         public void AddCall(Object target, string method, params object[] args) => calls.Add((target, method, args, null));
-        public void RemoveAllListeners() => calls.RemoveAll(c => c.d != null);
         protected void Run(object value, bool passValue) {
             foreach (var c in calls.ToList()) {
                 if (c.d != null) { if (passValue) c.d.DynamicInvoke(value); else c.d.DynamicInvoke(); continue; }
@@ -44,7 +43,6 @@ namespace UnityEngine.UI {
 
     public class Graphic : MonoBehaviour {
         public Color color = Color.white;
-        public RectTransform rectTransform => transform as RectTransform;
     }
     public class Text : Graphic {
         public string text = "";
