@@ -122,7 +122,6 @@ namespace Host {
             r.totalmoney = Label("Money", Canvas, "$10,000");
             r.totalWorkers = Label("Workers", Canvas, "0");
             r.companyName = Label("CompanyName", Canvas);
-            r.totalScore = Label("TotalScore", Canvas);
             HighScore score = r.score = Ui("Score", Canvas).Add<HighScore>();
             score.scoreText = Label("Text", score.transform, "0");
             r.happySlider = Slider("HappySlider", Canvas, 0);
