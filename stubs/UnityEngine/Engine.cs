@@ -253,7 +253,7 @@ namespace UnityEngine {
         }
 
         // ---- Invoke and coroutines ----
-        internal static void AddInvoke(MonoBehaviour mb, string name, float time, float repeat) {
+        internal static void AddInvoke(MonoBehaviour mb, string name, float time) {
             invokes.Add(new Invocation { target = mb, method = name, at = Time.time + time });
         }
         internal static void CancelInvoke(MonoBehaviour mb, string name) =>

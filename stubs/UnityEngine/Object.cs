@@ -149,7 +149,7 @@ namespace UnityEngine {
 
     public class MonoBehaviour : Behaviour {
         internal bool started, awoken, enabledSent;
-        public void Invoke(string methodName, float time) => Engine.AddInvoke(this, methodName, time, -1);
+        public void Invoke(string methodName, float time) => Engine.AddInvoke(this, methodName, time);
         public void CancelInvoke() => Engine.CancelInvoke(this, null);
         public void CancelInvoke(string methodName) => Engine.CancelInvoke(this, methodName);
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);

@@ -143,11 +143,11 @@ namespace UnityEngine {
                     now.Add(key);
                 }
             foreach (var p in now.ToList()) {
-                if (touching.Contains(p)) { if (p.Item1.isTrigger || p.Item2.isTrigger) Pair(p, "OnTriggerStay", null); }
-                else Pair(p, p.Item1.isTrigger || p.Item2.isTrigger ? "OnTriggerEnter" : "OnCollisionEnter", null);
+                if (touching.Contains(p)) { if (p.Item1.isTrigger || p.Item2.isTrigger) Pair(p, "OnTriggerStay"); }
+                else Pair(p, p.Item1.isTrigger || p.Item2.isTrigger ? "OnTriggerEnter" : "OnCollisionEnter");
             }
             foreach (var p in touching.ToList())
-                if (!now.Contains(p)) Pair(p, p.Item1.isTrigger || p.Item2.isTrigger ? "OnTriggerExit" : "OnCollisionExit", null);
+                if (!now.Contains(p)) Pair(p, p.Item1.isTrigger || p.Item2.isTrigger ? "OnTriggerExit" : "OnCollisionExit");
             touching = now;
         }
 
@@ -158,7 +158,7 @@ namespace UnityEngine {
             return a.min.x <= b.max.x + e && a.max.x >= b.min.x - e && a.min.y <= b.max.y + e && a.max.y >= b.min.y - e && a.min.z <= b.max.z + e && a.max.z >= b.min.z - e;
         }
 
-        static void Pair((Collider a, Collider b) p, string message, object _) {
+        static void Pair((Collider a, Collider b) p, string message) {
             bool trigger = message.StartsWith("OnTrigger");
             Deliver(p.a, p.b, message, trigger);
             Deliver(p.b, p.a, message, trigger);
