@@ -141,6 +141,8 @@ namespace Host {
             r.musicButton = sound.gameObject;
             sound.text = Label("Text", sound.transform, "MUSIC ON");
             sound.gameObject.Add<UnityEngine.UI.Button>().onClick.AddCall(sound, "OnOff", PlayerAudio);
+            // The player's own click also tells the company (the game's own onClick.Invoke calls do not).
+            sound.gameObject.Add<UnityEngine.EventSystems.EventTrigger>().pointerClick.AddCall(r, "MusicStatus");
             r.defendButton = Ui("DefendButton", Canvas, false);
             r.employeeContent = Ui("EmployeeContent", Canvas);
             r.workerWindow = Window("WorkerWindow");
@@ -167,6 +169,13 @@ namespace Host {
             traffic funny = r.funnyCarPeople.Add<traffic>();
             funny.car = funny.special = true;
             r.funnyCarPeople.SetActive(false);
+
+            // The version corner: the special edition (listed Steam accounts) signs it and turns it gold.
+            steamPlayer edition = Ui("Version", Canvas).Add<steamPlayer>();
+            edition.game = true;
+            edition.background = edition.gameObject.Add<Image>();
+            edition.version = Label("Text", edition.transform, "VERSION 1.0");
+            edition.signature = Ui("Signature", Canvas, false);
 
             GameObject multiplayer = scores.multiplayerWindow = Window("MultiplayerWindow");
             scores.ScoreBoardPanel = Ui("ScoreBoardPanel", multiplayer.transform);

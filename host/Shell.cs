@@ -30,6 +30,7 @@ namespace Host {
                         Input.SetButton(Button(w[1]), false); Frames(1);
                         return "";
                     case "key": Input.HoldKey(Enum.Parse<KeyCode>(w[1], true)); Frames(1); return "";
+                    case "axis": Input.SetAxis(string.Join(" ", w[1..^1]), float.Parse(w[^1], Inv)); Frames(1); return "";
                     case "show": return Show(Find(string.Join(" ", w.Skip(1))));
                     case "prefs": return Prefs(w.Length > 1 ? string.Join(" ", w.Skip(1)) : null);
                     case "scene": return Engine.SceneName;
@@ -88,7 +89,7 @@ namespace Host {
             GameObject g = Active(name);
             if (g.GetComponent<Button>() is Button b) {
                 if (!b.enabled || !b.interactable) return "error: '" + name + "' is not interactable";
-                b.onClick.Invoke();
+                Engine.Click(g);
             } else if (g.GetComponent<Toggle>() is Toggle t) {
                 if (!t.interactable) return "error: '" + name + "' is not interactable";
                 t.isOn = !t.isOn;
@@ -145,6 +146,10 @@ namespace Host {
                 s.Append("  offsets: ").Append(rt.offsetMin).Append(' ').Append(rt.offsetMax).AppendLine();
             if (g.GetComponent<Image>() is Image im) s.Append("  color: ").Append(im.color).AppendLine();
             else if (g.GetComponent<Renderer>() is Renderer rd && rd.sharedMaterial != null) s.Append("  color: ").Append(rd.sharedMaterial.color).AppendLine();
+            if (g.GetComponent<Light>() is Light li) s.Append("  light: ").Append(li.enabled ? "on" : "off").Append(", intensity ").AppendLine(li.intensity.ToString("0.###", Inv));
+            if (g.GetComponent<Renderer>() is Renderer re) s.Append("  renderer: ").AppendLine(re.enabled ? "on" : "off");
+            if (g.GetComponent<AudioSource>() is AudioSource au)
+                s.Append("  audio: ").Append(au.clip?.name ?? "none").Append(au.isPlaying ? ", playing" : ", stopped").AppendLine(au.mute ? ", muted" : ", unmuted");
             if (g.GetComponent<Camera>() != null) s.Append("  cursor: ").AppendLine(Cursor.current?.name ?? "default");
             foreach (Component c in g.GetComponents<Component>().Where(c => c.GetType().Assembly == typeof(resources).Assembly)) {
                 s.Append("  ").Append(c.GetType().Name).AppendLine(":");

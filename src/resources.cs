@@ -104,7 +104,7 @@ public class resources : MonoBehaviour {
 		companyName.text = PlayerPrefs.GetString ("CompanyName");
 		companyColors.UpdateMoney ();
 
-		if (PlayerPrefs.HasKey ("TotalIncomeDaily")) {
+		if (PlayerPrefs.HasKey ("TotalIncomeDaily") || PlayerPrefs.HasKey ("TotalSpentDaily")) {
 			totalIncomeDaily = PlayerPrefs.GetInt("TotalIncomeDaily");
 			totalSpentDaily = PlayerPrefs.GetInt("TotalSpentDaily");
 		}

@@ -81,6 +81,10 @@ namespace UnityEngine {
                 if (pointed != null) foreach (IPointerEnterHandler h in Handlers<IPointerEnterHandler>(pointed)) h.OnPointerEnter(e);
             }
         }
+        /// <summary>A click on a UI element (the host's "click"): every pointer-click handler it has.</summary>
+        public static void Click(GameObject g) {
+            foreach (IPointerClickHandler h in Handlers<IPointerClickHandler>(g)) h.OnPointerClick(new PointerEventData());
+        }
         static IEnumerable<T> Handlers<T>(GameObject g) {
             for (Transform t = g.transform; t != null; t = t.parent) {
                 T[] hs = t.gameObject.GetComponents<T>();
@@ -113,4 +117,11 @@ namespace UnityEngine.EventSystems {
     public class PointerEventData { }
     public interface IPointerEnterHandler { void OnPointerEnter(PointerEventData eventData); }
     public interface IPointerExitHandler { void OnPointerExit(PointerEventData eventData); }
+    public interface IPointerClickHandler { void OnPointerClick(PointerEventData eventData); }
+
+    /// <summary>Calls its listeners when its element is clicked (of the engine's event triggers, pointer click only).</summary>
+    public class EventTrigger : MonoBehaviour, IPointerClickHandler {
+        public Events.UnityEvent pointerClick = new Events.UnityEvent();
+        public void OnPointerClick(PointerEventData eventData) => pointerClick.Invoke();
+    }
 }

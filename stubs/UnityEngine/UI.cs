@@ -61,9 +61,10 @@ namespace UnityEngine.UI {
         public ColorBlock colors = new ColorBlock { normalColor = Color.white, highlightedColor = Color.white, pressedColor = Color.white, disabledColor = Color.white, colorMultiplier = 1 };
     }
 
-    public class Button : Selectable {
+    public class Button : Selectable, EventSystems.IPointerClickHandler {
         public class ButtonClickedEvent : UnityEvent { }
         public ButtonClickedEvent onClick = new ButtonClickedEvent();
+        public void OnPointerClick(EventSystems.PointerEventData eventData) { if (interactable) onClick.Invoke(); }
         protected internal override void OnCloned(Func<object, object> remap) { onClick = (ButtonClickedEvent)onClick.CloneFor(remap); }
     }
 

@@ -80,9 +80,10 @@ namespace Game.Tests {
             Assert.Equal("wall", Get<MeshRenderer>("Floor1").materials[0].name);
             Assert.True(Get<BoxCollider>("Floor1").enabled);
             Assert.Equal(new Vector3(0, 0.5f, 0), Object("CameraRig").transform.position);
-            Input.SetAxis("Mouse ScrollWheel", 1);
-            play.Do("frames 100");
-            Assert.InRange(Object("Main Camera").transform.localPosition.magnitude, 15, 17);
+            play.Do("axis Mouse ScrollWheel 1", "axis Mouse ScrollWheel 1", "axis Mouse ScrollWheel 1", "frames 200");
+            Assert.Equal(10, Object("Main Camera").transform.localPosition.magnitude, 1);
+            play.Do("axis Mouse ScrollWheel -6", "frames 200");
+            Assert.Equal(60, Object("Main Camera").transform.localPosition.magnitude, 1);
             play.Do("slide SpeedSlider 2");
             Assert.Equal(2, Time.timeScale);
         }

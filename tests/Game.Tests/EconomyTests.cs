@@ -53,6 +53,15 @@ namespace Game.Tests {
         }
 
         [Fact]
+        public void ADaysSpendingWithNoIncomeIsReportedAfterARestart() {
+            using Play play = new Play("game", ("CompanyName", "Acme"), ("DayTime", 1430f));
+            play.Do("frames 1", "click OfficeButton", "point Plate0", "press left");
+            play.Restart("game");
+            play.Do("frames 60");
+            Assert.Contains("Spent: - $4,500", play.Do("show DailyWindow"));
+        }
+
+        [Fact]
         public void BankruptcyPostsTheScoreAndEndsTheGame() {
             ScoreBoardServer server = new ScoreBoardServer();
             TcpListener probe = new TcpListener(IPAddress.Loopback, 0);

@@ -228,6 +228,23 @@ namespace Game.Tests {
         }
 
         [Fact]
+        public void AnAttackMutesTheMusicTillTheNextIncomeButThePlayersMuteStays() {
+            using Play play = new Play("game", ("CompanyName", "Acme"), ("CompanyMode", 2), ("CompanyMoney", 20000), ("DayTime", 1439.7f));
+            play.Do("frames 1", "click OfficeButton", "point Plate0", "press left", "frames 1");
+            // Seed 5 brings the intruder; a robot came with the report.
+            Attack(play, 5);
+            Assert.Contains("audio: epic_mode_music, playing, muted", play.Do("show Player"));
+            resources company = Get<resources>("Player");
+            Drop(play, Object("worker_robot(Clone)"), Object("Floor0/OfficeDesk1"));
+            play.Until(() => company.totalIncomeDaily > 0, 300);
+            Assert.Contains("playing, unmuted", play.Do("show Player"));
+            play.Do("click MusicButton");
+            int income = company.totalIncomeDaily;
+            play.Until(() => company.totalIncomeDaily > income, 300);
+            Assert.Contains("playing, muted", play.Do("show Player"));
+        }
+
+        [Fact]
         public void TheIntruderSetsAPlantOnFireThatBurnsOut15SecondsLater() {
             using Play play = Intruded();
             play.Do("click Plant1", "point Floor0/PlantArea1", "press left");

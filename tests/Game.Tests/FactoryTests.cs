@@ -107,19 +107,25 @@ namespace Game.Tests {
 
         [Fact]
         public void TrafficLoopsAndKeepsItsPlaceWhileTheLightsFollowTheSun() {
-            using Play play = new Play("game", Company(("DayTime", 236f)));
+            // Dusk falls at 19:03 (the sun below 0.4), and morning comes at 4:00.
+            using Play play = new Play("game", Company(("DayTime", 1135f)));
             play.Do("frames 1");
-            Assert.True(Get<Light>("StreetLight0").enabled);
-            Assert.True(Get<MeshRenderer>("Car0/Beams").enabled);
+            Assert.Contains("light: off", play.Do("show StreetLight0"));
+            Assert.Contains("renderer: off", play.Do("show Car0/Beams"));
+            play.Do("frames 50");
+            Assert.Contains("light: on", play.Do("show StreetLight0"));
+            Assert.Contains("renderer: on", play.Do("show Car0/Beams"));
             Light[] sirens = { Get<Light>("PoliceCar0/Siren1"), Get<Light>("PoliceCar0/Siren2") };
             play.Do("frames 10");
             Assert.True(sirens[0].intensity > sirens[1].intensity);
             play.Do("frames 25");
             Assert.True(sirens[1].intensity > sirens[0].intensity);
-            Assert.False(Get<Light>("StreetLight0").enabled);
-            Assert.False(Get<MeshRenderer>("Car0/Beams").enabled);
-            // Car0 drives north from z 5 and reaches the road's end teleporter after 390 frames.
-            play.Do("frames 400");
+            play.Do("slide SpeedSlider 3");
+            for (int i = 0; i < 1000 && !play.Do("show Time").Contains("text: 4:"); i++) play.Do("frames 1");
+            play.Do("slide SpeedSlider 1", "frames 1");
+            Assert.Contains("light: off", play.Do("show StreetLight0"));
+            Assert.Contains("renderer: off", play.Do("show Car0/Beams"));
+            // By morning Car0 has been through the road's teleporters.
             Assert.True(PlayerPrefs.HasKey("TrafficPositionCar0Rotation"));
             Vector3 at = Object("Car0").transform.position;
             Assert.True(at.z < 40);

@@ -87,6 +87,9 @@ namespace Game.Tests {
             play.Do("frames 3");
             Assert.True(SteamUserStats.GetAchievement("ach_10_hires", out bool unlocked) && unlocked);
             Assert.Single(play.Log, "Achievement 'ach_10_hires' unlocked!");
+            // The stand-in's user is not a special-edition account.
+            Assert.Contains("Text: VERSION 1.0\n", play.Do("show Version"));
+            Assert.Contains("active no", play.Do("show Signature"));
         }
     }
 }
