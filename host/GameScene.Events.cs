@@ -42,7 +42,7 @@ namespace Host {
             light.beam.SetActive(false);
 
             for (int i = 0; i < 2; i++)
-                Box("TurretPlatform" + i, world, i == 0 ? new Vector3(-13.5f, 0.25f, -12.5f) : new Vector3(2, 0.25f, -8), new Vector3(1.2f, 0.5f, 1.2f), "turretPlatform");
+                Box("TurretPlatform" + i, world, i == 0 ? new Vector3(-13.5f, 0.25f, -12.5f) : new Vector3(-4, 0.25f, -10), new Vector3(1.2f, 0.5f, 1.2f), "turretPlatform");
             Button buy = PriceButton("TurretButton", r.defendButton.transform, "TURRET", "$10,500");
             placeTurret place = buy.gameObject.Add<placeTurret>();
             buy.onClick.AddCall(place, "click");

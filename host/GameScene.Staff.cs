@@ -67,7 +67,8 @@ namespace Host {
 
         /// <summary>Each side has a volume over its offices (a worker's first one fixes its side); behind
         /// the offices a car spawn holding the marker the workers walk to, a home route ending in a
-        /// road teleporter and a work route from there back to the spawn; and a guard area.</summary>
+        /// road teleporter and a work route from there back to the spawn; and a guard area on the
+        /// intruder's way from the offices back to his car.</summary>
         void BuildCommute() {
             foreach (string side in new[] { "Left", "Right" }) {
                 float s = side == "Left" ? -1 : 1;
@@ -81,7 +82,7 @@ namespace Host {
                 Transform work = Go("GoWork" + side, World.transform, Vector3.zero, "GoWork" + side).transform;
                 Go("Waypoint0", work, new Vector3(20 * s, 0.5f, -5));
                 Go("Waypoint1", work, new Vector3(9 * s, 0.5f, -4));
-                Box("GuardArea" + side, World.transform, new Vector3(11 * s, 0.5f, 0), new Vector3(1.5f, 1, 1.5f), "GuardArea", true);
+                Box("GuardArea" + side, World.transform, new Vector3(8 * s, 0.5f, -2.8f), new Vector3(1.5f, 1, 1.5f), "GuardArea", true);
             }
         }
     }

@@ -80,8 +80,9 @@ namespace Host {
             u.takeFemale = Clip("take_female");
             u.takeMale = Clip("take_male");
             u.drivingSound = Clip("ufo_driving");
-            // The saucer the bullets hit is a body of its own, so what it touches is not the trigger's.
-            Box("UfoBase", g.transform, new Vector3(0, 1, 0), new Vector3(2.4f, 2, 2.4f), "UfoBase", true).Add<Rigidbody>().isKinematic = true;
+            // The saucer the bullets hit is a body of its own, so what it touches is not the trigger's. It is
+            // wide: the turret turns to where the mouse meets its top, off its middle.
+            Box("UfoBase", g.transform, new Vector3(0, 1, 0), new Vector3(4, 2, 4), "UfoBase", true).Add<Rigidbody>().isKinematic = true;
             return g;
         }
 
@@ -107,12 +108,17 @@ namespace Host {
             turret t = g.Add<turret>();
             t.circle = Go("Circle", g.transform);
             t.circle.SetActive(false);
-            GameObject turretBase = Go("Base", g.transform, new Vector3(0, 0.8f, 0));
+            // LookAt aims the base 90 above the pointed spot: it stands almost upright, leaning toward
+            // the target. The barrel hangs from it upside down and tipped 45, and the muzzle turns
+            // the shot toward the target, about 13 above the horizon. "Mouse Y" pitches the barrel
+            // (up lowers it) while autoAim's band lets it: from about 2 to 25 above the horizon
+            // toward the north, higher toward the sides, which meets a UFO from about 8 away and a
+            // dinosaur from close by to about 20 away.
+            GameObject turretBase = Go("Base", g.transform, new Vector3(0, 1, 0));
             GameObject barrel = Go("Barrel", turretBase.transform);
-            // LookAt aims the base 90 above the pointed spot; the muzzle dips 68 from there, which
-            // meets a UFO 10 to 27 away and a dinosaur up to 7 away.
-            GameObject spawn = Go("Spawn", barrel.transform, new Vector3(0, 0, 0.4f));
-            spawn.transform.localRotation = Quaternion.Euler(68, 0, 0);
+            barrel.transform.localRotation = Quaternion.Euler(45, 0, 180);
+            GameObject spawn = Go("Spawn", barrel.transform);
+            spawn.transform.localRotation = Quaternion.Euler(-26, 0, 180);
             foreach (GameObject part in new[] { turretBase, barrel }) {
                 part.Audio();
                 autoAim aim = part.Add<autoAim>();

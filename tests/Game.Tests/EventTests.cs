@@ -6,54 +6,61 @@ using static Game.Tests.Play;
 
 namespace Game.Tests {
     public class EventTests {
-        /// <summary>An epic company at its daily report with $20,000, a guard on the left guard area if asked,
-        /// and a turret saved on platform 0 or 1 (none for -1).</summary>
-        static Play EpicNight(int platform, bool guard) {
+        /// <summary>An epic company at its daily report with $20,000, where the player has done the commands
+        /// (a guard hired, a worker), and a turret saved on platform 0 or 1 (none for -1).</summary>
+        static Play EpicNight(int platform, params string[] commands) {
             var prefs = new List<(string, object)> { ("CompanyName", "Acme"), ("CompanyMode", 2), ("DayTime", 1439.9f), ("CompanyMoney", 20000) };
             if (platform >= 0)
-                prefs.AddRange(new (string, object)[] { ("PlacedTurret0", 0), ("PlacedTurretPositionX0", platform == 0 ? -13.5f : 2f),
-                    ("PlacedTurretPositionY0", 0f), ("PlacedTurretPositionZ0", platform == 0 ? -12.5f : -8f) });
+                prefs.AddRange(new (string, object)[] { ("PlacedTurret0", 0), ("PlacedTurretPositionX0", platform == 0 ? -13.5f : -4f),
+                    ("PlacedTurretPositionY0", 0f), ("PlacedTurretPositionZ0", platform == 0 ? -12.5f : -10f) });
             Play play = new Play("game", prefs.ToArray());
             play.Do("frames 2");
-            if (guard) play.Do("click GuardButton", "point GuardAreaLeft", "press left");
+            play.Do(commands);
             if (platform >= 0) Select(play);
             return play;
         }
 
+        static readonly string[] Guard = { "click GuardButton", "point GuardAreaLeft", "press left" };
+
         /// <summary>Selecting the turret is a click, which fires a shot: it flies off before anything comes.</summary>
         static void Select(Play play) => play.Do("point turret(Clone)", "press left", "frames 60");
 
-        /// <summary>Closes the daily report with the dice set: seed 20 sends one UFO, over the left guard area;
+        /// <summary>Closes the daily report with the dice set: seed 218 sends one UFO, over the left guard area;
         /// seed 4 one dinosaur; seed 5 the intruder alone.</summary>
         static void Attack(Play play, int seed) {
             UnityEngine.Random.InitState(seed);
             play.Do("click CloseDaily");
         }
 
-        /// <summary>Holds fire at the target, following it with the mouse: a shot is due 0.8 s after the
-        /// button goes down, and again each 0.82 s while it is held (100 frames: 3 shots, 340: 9, 40: 1).</summary>
+        static float Elevation(Vector3 v) => (float)(Math.Atan2(v.y, new Vector3(v.x, 0, v.z).magnitude) * 180 / Math.PI);
+
+        /// <summary>Holds fire at the target, following it with the mouse and moving the barrel toward it with
+        /// "Mouse Y" (up lowers it), till it is gone: a shot is due 0.8 s after the button goes down, and again
+        /// each 0.82 s while it is held (100 frames: 3 shots, 340: 9, 40: 1).</summary>
         static void Burst(Play play, string target, int frames) {
+            Transform muzzle = Object("turret(Clone)/Base/Barrel/Spawn").transform;
             play.Do("point " + target, "down left");
-            for (int i = 0; i < frames; i++) play.Do("point " + target, "frames 1");
+            for (int i = 0; i < frames && Host.Shell.Find(target, false) != null; i++) {
+                float high = Elevation(muzzle.forward) - Elevation(Object(target).GetComponent<Collider>().bounds.center - muzzle.position);
+                play.Do("point " + target, Math.Abs(high) < 1 ? "frames 1" : FormattableString.Invariant($"axis Mouse Y {Math.Clamp(high / 3, -0.9f, 1.9f)}"));
+            }
             play.Do("up left", "frames 150");
         }
 
         [Fact]
         public void AUfoTakesTheGuardUnderTheSearchlightAndATurretShootsItDown() {
-            using Play play = EpicNight(-1, true);
+            using Play play = EpicNight(-1, Guard);
             GameObject guard = Get<resources>("Player").hiredWorkers[0];
             play.Do("click TurretButton", "point TurretPlatform0", "frames 1", "press left");
             Assert.Equal("$5,000", Text("Canvas/Money"));
             Assert.Equal(-12.5f, PlayerPrefs.GetFloat("PlacedTurretPositionZ0"));
             Select(play);
             Assert.True(Object("turret(Clone)/Circle").activeSelf);
-            Attack(play, 20);
+            Attack(play, 218);
             play.Do("frames 100");
             Assert.True(Object("Searchlight/Beam").activeSelf);
-            play.Do("frames 300");
-            Assert.True(guard.GetComponent<Animator>().GetBool("picked"));
-            play.Do("frames 470");
-            Assert.True(guard == null);
+            play.Until(() => guard.GetComponent<Animator>().GetBool("picked"), 400);
+            play.Until(() => guard == null, 600);
             Assert.Empty(Get<resources>("Player").hiredWorkers);
             Assert.EndsWith("has been taken by aliens!", Get<TextMesh>("NotEnoughMoney(Clone)").text);
             Burst(play, "ufo(Clone)/UfoBase", 170);
@@ -63,9 +70,9 @@ namespace Game.Tests {
 
         [Fact]
         public void FourHitsBringAUfoDown() {
-            using Play play = EpicNight(0, true);
-            Attack(play, 20);
-            play.Do("frames 375");
+            using Play play = EpicNight(0, Guard);
+            Attack(play, 218);
+            play.Until(() => Object("ufo(Clone)/Beam").activeSelf, 600);
             Burst(play, "ufo(Clone)/UfoBase", 100);
             Assert.NotNull(Object("ufo(Clone)"));
             Assert.False(PlayerPrefs.HasKey("TotalUfos"));
@@ -105,12 +112,16 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void TenHitsKillADinosaur() {
-            using Play play = EpicNight(1, false);
+        public void TenHitsKillADinosaurHuntingACar() {
+            // The worker, hired at night, drives home at once: the dinosaur goes after his car.
+            using Play play = EpicNight(1, "click OfficeButton", "point Plate0", "press left", "click WorkerButton", "point Floor0/OfficeDesk1", "press left");
             Attack(play, 4);
             Burst(play, "Dinosaur(Clone)/Dinosaur", 340);
             Assert.NotNull(Object("Dinosaur(Clone)"));
-            Burst(play, "Dinosaur(Clone)/Dinosaur", 40);
+            Assert.NotEqual(Object("DinoSpawn").transform.position, Object("Dinosaur(Clone)").transform.position);
+            // It dodges a shot crossing in front of the turret, and on its way back from the car it is
+            // too low for the barrel until it comes nearer.
+            Burst(play, "Dinosaur(Clone)/Dinosaur", 400);
             Assert.Null(Host.Shell.Find("Dinosaur(Clone)", false));
             Assert.NotNull(Object("DinoExplosion(Clone)"));
         }
@@ -219,12 +230,12 @@ namespace Game.Tests {
             worker guard = Get<resources>("Player").hiredWorkers[0].GetComponent<worker>();
             Attack(play, 5);
             Arrive(play, 0);
-            Drop(play, guard.gameObject, joey);
-            Assert.Equal("scream", joey.GetComponent<AudioSource>().lastPlayed.name);
+            // He breaks the other desk and runs into the guard on his way back to the car.
+            play.Until(() => joey.GetComponent<AudioSource>().lastPlayed?.name == "scream", 400);
+            Assert.True(Get<officeDesk>("Floor0/OfficeDesk1/Desk").broken);
             play.Do("frames 300");
             Assert.Equal(1, guard.totalIncome);
             Assert.False(joey.activeSelf);
-            Assert.False(Get<officeDesk>("Floor0/OfficeDesk1/Desk").broken);
         }
 
         [Fact]
