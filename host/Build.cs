@@ -68,9 +68,10 @@ namespace Host {
 
         public static AudioClip Clip(string name, float length = 1) => AudioClip.Create(name, length);
 
-        public static AudioSource Audio(this GameObject g, AudioClip clip = null) {
+        public static AudioSource Audio(this GameObject g, AudioClip clip = null, bool loop = false) {
             AudioSource a = g.Add<AudioSource>();
             a.clip = clip;
+            a.loop = loop;
             return a;
         }
 

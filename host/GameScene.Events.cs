@@ -17,8 +17,6 @@ namespace Host {
                 string side = s.transform.position.x < 0 ? "Left" : "Right";
                 Box(side + "IdleWaypoint", world, s.transform.position + new Vector3(0, 0, 4), Vector3.one, "IdleWaypoint", true).layer = 2;
             }
-            // The dance music plays from the camera.
-            if (MainCamera.GetComponent<AudioSource>() == null) MainCamera.Audio();
 
             robotWindow window = r.robotWindow.Add<robotWindow>();
             Button dance = Button("Dance", r.robotWindow.transform, "DANCE", window, "Click");
@@ -57,8 +55,8 @@ namespace Host {
             GameObject car = Resources.weirdGuyJoey = Box("WeirdGuyCar", World.transform, new Vector3(-24, 0.5f, -5), new Vector3(1, 0.6f, 2), null, true);
             car.layer = 2;
             car.Add<Rigidbody>().isKinematic = true;
-            car.Audio(Clip("weird_music", 30)).enabled = false;
-            Go("Engine", car.transform).Audio(Clip("engine", 5)).enabled = false;
+            car.Audio(Clip("weird_music", 30), true).enabled = false;
+            Go("Engine", car.transform).Audio(Clip("engine", 5), true).enabled = false;
             weirdGuyCar c = car.Add<weirdGuyCar>();
             GameObject Rig(string name) {
                 RAIN.Core.AIRig rig = Go(name, car.transform).Add<RAIN.Core.AIRig>();

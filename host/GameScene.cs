@@ -16,7 +16,7 @@ namespace Host {
         public colorTheme Colors;
         public playerCamera CameraSystem;
         public mouseIcons Icons;
-        public AudioSource PlayerAudio;
+        public AudioSource Music;
         /// <summary>Windows that keep the cursor plain while open (mouseIcons.menuWindow).</summary>
         public List<GameObject> Windows = new List<GameObject>();
 
@@ -36,7 +36,7 @@ namespace Host {
             Player.Add<SteamData>();
             HSController scores = Player.Add<HSController>();
             Player.Add<Md5SumScript>();
-            PlayerAudio = Player.Audio(Clip("music", 180));
+            Player.Audio(); // the company's one-shots (buying, hiring)
 
             BuildCamera();
             BuildCompany(scores);
@@ -81,6 +81,8 @@ namespace Host {
             MainCamera = Go("Main Camera", CameraRig.transform, new Vector3(0, 17.6777f, -17.6777f), "MainCamera");
             MainCamera.transform.localRotation = Quaternion.Euler(45, 0, 0);
             MainCamera.Add<Camera>();
+            // The game's music plays from the camera (the robot's dance swaps its clip).
+            Music = MainCamera.Audio(Clip("music", 180), true);
             Icons = MainCamera.Add<mouseIcons>();
             Icons.cursorEntity = new Texture2D { name = "cursorEntity" };
             Icons.cursorDrag = new Texture2D { name = "cursorDrag" };
@@ -111,7 +113,7 @@ namespace Host {
 
         void BuildCompany(HSController scores) {
             resources r = Resources;
-            r.player = PlayerAudio;
+            r.player = Music;
             r.scoreSystem = scores;
             r.SteamProgress = Player.GetComponent<SteamData>();
             r.companyColors = Colors;
@@ -140,7 +142,7 @@ namespace Host {
             soundButton sound = Ui("MusicButton", Canvas).Add<soundButton>();
             r.musicButton = sound.gameObject;
             sound.text = Label("Text", sound.transform, "MUSIC ON");
-            sound.gameObject.Add<UnityEngine.UI.Button>().onClick.AddCall(sound, "OnOff", PlayerAudio);
+            sound.gameObject.Add<UnityEngine.UI.Button>().onClick.AddCall(sound, "OnOff", Music);
             // The player's own click also tells the company (the game's own onClick.Invoke calls do not).
             sound.gameObject.Add<UnityEngine.EventSystems.EventTrigger>().pointerClick.AddCall(r, "MusicStatus");
             r.defendButton = Ui("DefendButton", Canvas, false);

@@ -44,10 +44,7 @@ namespace Host {
             Go("SteamManager").Add<SteamManager>();
             GameObject cam = MainCamera(new Vector3(0, 10, -10), new Vector3(45, 0, 0));
             cam.Add<moveCamera>();
-            GameObject music = Go("Music");
-            AudioSource musicSource = music.Audio(Clip("menu_music", 120));
-            musicSource.loop = true;
-            musicSource.Play();
+            AudioSource musicSource = Go("Music").Audio(Clip("menu_music", 120), true);
 
             Transform canvas = Ui("Canvas", null).transform;
             steamPlayer greeting = Ui("Steam", canvas).Add<steamPlayer>();

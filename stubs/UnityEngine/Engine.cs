@@ -63,6 +63,7 @@ namespace UnityEngine {
             loading = true;
             try { build(); } finally { loading = false; }
             foreach (MonoBehaviour mb in behaviours.ToList()) Wake(mb);
+            Sound(Objects.SelectMany(g => g.components.OfType<AudioSource>()), true);
         }
         internal static void RequestScene(string name) { pendingScene = name; }
 
@@ -99,9 +100,15 @@ namespace UnityEngine {
                 foreach (MonoBehaviour mb in o.components.OfType<MonoBehaviour>().ToList()) {
                     if (now) Wake(mb); else Sleep(mb);
                 }
+                Sound(o.components.OfType<AudioSource>(), now);
             }
         }
         internal static void EnabledChanged(MonoBehaviour mb, bool now) { if (now) Wake(mb); else Sleep(mb); }
+        /// <summary>Sources play on awake: when their object wakes active or they are enabled again; they stop when either ends.</summary>
+        internal static void Sound(IEnumerable<AudioSource> sources, bool now) {
+            foreach (AudioSource a in sources.ToList())
+                if (!now) a.Stop(); else if (a.playOnAwake && a.enabled && a.gameObject.activeInHierarchy) a.Play();
+        }
 
         internal static IEnumerable<GameObject> Tree(GameObject g) {
             yield return g;
@@ -125,7 +132,10 @@ namespace UnityEngine {
             copy.transform.position = position ?? source.transform.position;
             copy.transform.rotation = rotation ?? source.transform.rotation;
             if (!source.isTemplate || copy.activeInHierarchy)
-                foreach (GameObject g in Tree(copy)) foreach (MonoBehaviour mb in g.components.OfType<MonoBehaviour>().ToList()) Wake(mb);
+                foreach (GameObject g in Tree(copy)) {
+                    foreach (MonoBehaviour mb in g.components.OfType<MonoBehaviour>().ToList()) Wake(mb);
+                    Sound(g.components.OfType<AudioSource>(), true);
+                }
             return original is GameObject ? copy : (Object)map[original];
         }
 

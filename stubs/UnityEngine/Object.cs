@@ -143,6 +143,7 @@ namespace UnityEngine {
                 _enabled = value;
                 if (this is MonoBehaviour mb && gameObject != null && gameObject.activeInHierarchy && !gameObject.isTemplate)
                     Engine.EnabledChanged(mb, value);
+                if (this is AudioSource a && gameObject != null && !gameObject.isTemplate) Engine.Sound(new[] { a }, value);
             }
         }
     }

@@ -66,7 +66,7 @@ namespace UnityEngine {
         public void Play() { lastPlayed = clip; endsAt = clip == null ? 0 : Time.realtimeSinceStartup + clip.length; }
         public void PlayOneShot(AudioClip c) { lastPlayed = c; }
         public void Stop() { endsAt = float.NegativeInfinity; }
-        public bool isPlaying => clip != null && (loop ? endsAt > float.NegativeInfinity : Time.realtimeSinceStartup < endsAt);
+        public bool isPlaying => clip != null && enabled && gameObject.activeInHierarchy && (loop ? endsAt > float.NegativeInfinity : Time.realtimeSinceStartup < endsAt);
     }
 
     /// <summary>What a prefab supplies for its Animator: states with a tag and the condition on the

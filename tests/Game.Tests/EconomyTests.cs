@@ -19,7 +19,7 @@ namespace Game.Tests {
             Assert.Equal("$10,000", Text("Canvas/Money"));
             Assert.Equal(new Color(1, 0, 0), Get<Image>("Background0").color);
             Assert.True(Object("PoliceCarEpic").activeSelf && Object("FireTruck").activeSelf && Object("DefendButton").activeSelf);
-            Assert.Equal("epic_mode_music", Get<AudioSource>("Player").clip.name);
+            Assert.Contains("audio: epic_mode_music, playing", play.Do("show Main Camera"));
             Company.AddMoney(500);  // a worker's click
             Company.buy(4500);      // an office
             play.Do("click Loans", "click Loan50");

@@ -170,14 +170,18 @@ namespace Game.Tests {
         public void TheRobotWindowStartsADanceThatEnds25SecondsLaterInTheExplosion() {
             using Play play = RobotDay();
             Drop(play, Object("worker_robot(Clone)"), Object("Floor0/OfficeDesk1"));
+            Assert.Contains("audio: music, playing, unmuted", play.Do("show Main Camera"));
+            play.Do("click MusicButton");
+            Assert.Contains("audio: music, playing, muted", play.Do("show Main Camera"));
             play.Do("point worker_robot(Clone)", "press right", "click Dance");
             Assert.False(Object("RobotWindow").activeSelf);
             Assert.True(Object("DanceLight").activeSelf);
-            Assert.Equal("robot_music", Get<AudioSource>("Main Camera").clip.name);
+            Assert.Contains("audio: robot_music, playing, unmuted", play.Do("show Main Camera"));
             play.Do("frames 1240");
             Assert.True(Object("DanceLight").activeSelf);
             play.Do("frames 10");
             Assert.False(Object("DanceLight").activeSelf);
+            Assert.Contains("audio: music, playing", play.Do("show Main Camera"));
             Assert.Null(Host.Shell.Find("worker_robot(Clone)", false));
             Assert.True(Get<officeDesk>("Floor0/OfficeDesk1/Desk").broken);
         }
@@ -215,14 +219,15 @@ namespace Game.Tests {
         [Fact]
         public void TheIntruderBreaksADeskGoesHomeAndOnHisSecondVisitAGuardArrestsHim() {
             using Play play = Intruded();
-            GameObject car = Object("WeirdGuyCar");
-            Assert.True(car.GetComponent<AudioSource>().enabled);
+            Assert.Contains("audio: weird_music, playing", play.Do("show WeirdGuyCar"));
+            Assert.Contains("audio: engine, playing", play.Do("show WeirdGuyCar/Engine"));
             GameObject joey = Arrive(play, 0);
             play.Do("frames 60");
             Assert.True(Get<officeDesk>("Floor0/OfficeDesk2/Desk").broken);
             play.Do("frames 500");
             Assert.False(joey.activeSelf);
-            Assert.False(car.GetComponent<AudioSource>().enabled);
+            Assert.Contains("audio: weird_music, stopped", play.Do("show WeirdGuyCar"));
+            Assert.Contains("audio: engine, stopped", play.Do("show WeirdGuyCar/Engine"));
 
             play.Do("slide SpeedSlider 3");
             for (int i = 0; i < 3000 && !Object("DailyWindow").activeSelf; i++) play.Do("frames 1");
@@ -244,15 +249,15 @@ namespace Game.Tests {
             play.Do("frames 1", "click OfficeButton", "point Plate0", "press left", "frames 1");
             // Seed 5 brings the intruder; a robot came with the report.
             Attack(play, 5);
-            Assert.Contains("audio: epic_mode_music, playing, muted", play.Do("show Player"));
+            Assert.Contains("audio: epic_mode_music, playing, muted", play.Do("show Main Camera"));
             resources company = Get<resources>("Player");
             Drop(play, Object("worker_robot(Clone)"), Object("Floor0/OfficeDesk1"));
             play.Until(() => company.totalIncomeDaily > 0, 300);
-            Assert.Contains("playing, unmuted", play.Do("show Player"));
+            Assert.Contains("playing, unmuted", play.Do("show Main Camera"));
             play.Do("click MusicButton");
             int income = company.totalIncomeDaily;
             play.Until(() => company.totalIncomeDaily > income, 300);
-            Assert.Contains("playing, muted", play.Do("show Player"));
+            Assert.Contains("playing, muted", play.Do("show Main Camera"));
         }
 
         [Fact]

@@ -66,7 +66,7 @@ namespace Game.Tests {
             play.Do("click Fullscreen");
             Assert.False(Screen.fullScreen);
             play.Do("click MusicButton");
-            Assert.True(Get<AudioSource>("Music").mute);
+            Assert.Contains("audio: menu_music, playing, muted", play.Do("show Music"));
             Assert.Equal("MUSIC OFF", Text("MusicButton/Text"));
             play.Do("click Quit");
             Assert.True(Engine.QuitRequested);
