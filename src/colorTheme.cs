@@ -31,9 +31,9 @@ public class colorTheme : MonoBehaviour {
             }
             else
             {
-                // Button index 4 is enabled only when some non-neutral colour is active, without a
+                // Button index 0 is enabled only when some non-neutral colour is active, without a
                 // money check.
-                if(i == 4)
+                if(i == 0)
                 {
                     if(PlayerPrefs.GetInt("CompanyColor") != 0)
                     {
@@ -136,7 +136,7 @@ public class colorTheme : MonoBehaviour {
             }
             else
             {
-                if (i == 4)
+                if (i == 0)
                 {
                     if (PlayerPrefs.GetInt("CompanyColor") != 0)
                     {
@@ -225,7 +225,7 @@ public class colorTheme : MonoBehaviour {
             }
             else
             {
-                if (i == 4)
+                if (i == 0)
                 {
                     if (PlayerPrefs.GetInt("CompanyColor") != 0)
                     {
@@ -254,7 +254,7 @@ public class colorTheme : MonoBehaviour {
         for (int i = 0; i < buttons.Length; i++)
         {
             
-            if (i != 4)
+            if (i != 0)
             {
                 if (money < 25000)
                 {
@@ -276,7 +276,7 @@ public class colorTheme : MonoBehaviour {
         }
         for (int i = 0; i < buttons.Length; i++)
         {
-            if (i != 4)
+            if (i != 0)
             {
                 if (money >= 25000)
                 {
@@ -381,7 +381,7 @@ public class colorTheme : MonoBehaviour {
         {
             for (int i = 0; i < buttons.Length; i++)
             {
-                if (i != 4)
+                if (i != 0)
                 {
                     buttons[i].interactable = true;
                 }

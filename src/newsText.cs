@@ -23,6 +23,7 @@ public class newsText : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
             if (text[i].gameObject != gameObject) {
                 if (GetComponent<Text>().text == text[i].text) {
                     GetComponent<Text>().text = news[Random.Range(0, news.Length)];
+                    i = -1;
                 }
             }
         }
@@ -46,6 +47,7 @@ public class newsText : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
                 if (text[i].gameObject != gameObject) {
                     if (GetComponent<Text>().text == text[i].text) {
                         GetComponent<Text>().text = news[Random.Range(0, news.Length)];
+                        i = -1;
                     }
                 }
             }

@@ -109,9 +109,7 @@ public class resources : MonoBehaviour {
 			totalSpentDaily = PlayerPrefs.GetInt("TotalSpentDaily");
 		}
 
-		// At exactly zero neither branch runs, so the label keeps its scene default colour and
-		// text.
-		if (money > 0) {
+		if (money >= 0) {
 			totalmoney.color = new Color (1, 1, 1);
 			totalmoney.text = money.ToString ("$#,##0");
 		} else if (money < 0) {

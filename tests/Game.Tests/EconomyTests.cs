@@ -134,7 +134,8 @@ namespace Game.Tests {
             Assert.Equal(blue, Get<playerCamera>("CameraRig").wall.color);
             Assert.Contains("not interactable", play.Shell.Run("click ColorRed"));
             play.Restart("game");
-            play.Do("frames 2", "click ColorGreen");
+            play.Do("frames 2");
+            Assert.Contains("not interactable", play.Shell.Run("click ColorGreen"));
             Assert.Equal("$500", Text("Canvas/Money"));
             Assert.Equal(blue, Get<MeshRenderer>("Floor0").materials[0].color);
         }
