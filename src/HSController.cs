@@ -59,7 +59,7 @@ public class HSController : MonoBehaviour
 
         if (hs_get.error != null) {
             print("There was an error getting the high score: " + hs_get.error);
-        } else {
+        } else if (hs_get.text != "") {
             string[] scores = hs_get.text.Split('\n');
 
             for (int i = 0; i < scores.Length; i++) {
@@ -85,7 +85,7 @@ public class HSController : MonoBehaviour
                     string score = Regex.Match(scores[0], @"\d+").Value;
                     playerScore = int.Parse(score);
 
-                    if (scoreBoard[0].GetComponent<scoreBoard>().score > playerScore) {
+                    if (scoreBoard[0].GetComponent<scoreBoard>().score != playerScore) {
 
                         for (int j = 0; j < scoreBoard.Count; j++) {
                             Destroy(scoreBoard[j]);
@@ -97,6 +97,7 @@ public class HSController : MonoBehaviour
                         }
 
                         loadedScoreBoard = false;
+                        i = -1;
                     }
                 }
             }

@@ -243,6 +243,7 @@ public class SteamData : MonoBehaviour
 
         //Update it
         current += distance;
+        GetType().GetField(type).SetValue(this, current);
 
         m_bStoreStats = true; //set the flag to store the data on the next update()
     }

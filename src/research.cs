@@ -57,10 +57,10 @@ public class research : MonoBehaviour {
 				sizeButton.interactable = false;
 				sizeButton.transform.GetChild(1).GetComponent<Text>().text = "ALL UNLOCKED";
 			}
-		if (companyLevel < 10) {
+		if (companyLevel < 10 && !upgradingCompany) {
 			companyButton.transform.GetChild(1).GetComponent<Text>().text = "UPGRADE COMPANY";
 			companyButton.interactable = true;
-		} else {
+		} else if (companyLevel >= 10) {
 			companyButton.transform.GetChild(1).GetComponent<Text>().text = "ALL UNLOCKED";
 			companyButton.interactable = false;
 		}
@@ -174,9 +174,7 @@ public class research : MonoBehaviour {
 				level.text = "LEVEL " + companyLevel.ToString();
 				fireworks.Play();
 				loanWindow.RefreshLoan();
-				// This re-enables the button even at level 10 or more, after the block above set
-				// it to not interactable.
-				companyButton.interactable = true;
+				companyButton.interactable = companyLevel < 10;
 				companyResearchTimer = 0;
 				upgradingCompany = false;
 			}
@@ -224,8 +222,7 @@ public class research : MonoBehaviour {
 			if(heightResearchTimer >= 30 * 100 * heightLevel)
 			{
 								heightResearchSlider.gameObject.SetActive(false);
-								// heightLevel is not raised here, so a later height study in the
-								// same session uses the same duration until Start runs again.
+								heightLevel++;
 								player.research("ResearchHeight");
 								if (player.ResearchHeight < 2) {
 										heightButton.transform.GetChild (1).GetComponent<Text> ().text = "UPRADE BUILDHEIGHT";
@@ -285,13 +282,12 @@ public class research : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Effort goes to one track when only that one applies; with all three running, roughly one
-	/// time in three it goes to company and size, otherwise to height.
+	/// Effort goes to company whenever it runs with at most one other track, else to height, else to
+	/// size; with all three running, roughly one time in three it goes to company and size,
+	/// otherwise to height.
 	/// </summary>
 	public void AddUpgradePoints(int value){
-		// If company and height both run without size, or company and size without height, no
-		// branch matches and the points are lost.
-		if (upgradingCompany == true && upgradingHeight == false && upgradingCompanySize == false) {
+		if (upgradingCompany == true && (upgradingHeight == false || upgradingCompanySize == false)) {
 			companyResearchTimer += value;
 				} else if (upgradingHeight == true && upgradingCompany == false) {
 						heightResearchTimer += value;

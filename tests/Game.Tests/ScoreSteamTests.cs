@@ -36,19 +36,25 @@ namespace Game.Tests {
         [Fact]
         public void LeaderboardShowsTheServersRowsAndGameOverPostsTheScore() {
             server.Start(port);
+            using Play play = Bankrupt();
+            Transform panel = Object("ScoreBoardPanel").transform;
+            string[] Rows() => Enumerable.Range(0, panel.childCount).Select(i => panel.GetChild(i).GetComponent<scoreBoard>())
+                .Select(r => r.number.text + " " + r.companyName.text + " " + r.scoreText.text).ToArray();
+            play.Do("frames 1", "click Leaderboard", "frames 1", "click CloseLeaderboard");
+            Assert.Empty(Rows());  // no scores yet
             Post("Beta Corp", 500);
             Post("Acme", 1200);
-            using Play play = Bankrupt();
-            play.Do("frames 1", "click Leaderboard", "frames 1");
-            Transform panel = Object("ScoreBoardPanel").transform;
-            Assert.Equal(new[] { "1 Acme 1,200", "2 Beta Corp 500" }, Enumerable.Range(0, panel.childCount)
-                .Select(i => panel.GetChild(i).GetComponent<scoreBoard>())
-                .Select(r => r.number.text + " " + r.companyName.text + " " + r.scoreText.text));
+            play.Do("click Leaderboard", "frames 1");
+            Assert.Equal(new[] { "1 Acme 1,200", "2 Beta Corp 500" }, Rows());
             play.Do("click CloseLeaderboard", "click Leaderboard", "frames 1");
             Assert.Equal(2, panel.childCount);
+            // A higher score posted meanwhile replaces the board at the next opening.
+            Post("Delta", 2000);
+            play.Do("click CloseLeaderboard", "click Leaderboard", "frames 1");
+            Assert.Equal(new[] { "1 Delta 2,000", "2 Acme 1,200", "3 Beta Corp 500" }, Rows());
             play.Do("click CloseLeaderboard", "slide GameOverSlider 100", "frames 1");
             Assert.Equal("gameover", play.Do("scene"));
-            Assert.Equal("Acme\t1200\nGamma Inc\t800\nBeta Corp\t500", server.Display());
+            Assert.Equal("Delta\t2000\nAcme\t1200\nGamma Inc\t800\nBeta Corp\t500", server.Display());
         }
 
         [Fact]

@@ -230,6 +230,9 @@ namespace Game.Tests {
             // The study moves a step a frame, and by the researcher's points besides.
             Assert.Equal(Engine.FrameCount - start + w.totalIncome, PlayerPrefs.GetInt("UpgradingCompany"));
             Assert.Equal(w.totalIncome, PlayerPrefs.GetInt("WorkerTotalIncome1"));
+            // With the height study running too, the points still go to the company study.
+            play.Do("click Research", "click UpgradeHeight", "click CloseResearch", "frames 300");
+            Assert.Equal(Engine.FrameCount - start + w.totalIncome, PlayerPrefs.GetInt("UpgradingCompany"));
             Assert.Equal(w.totalIncome.ToString(), Text(Card("IncomeCaption/TotalIncome")));
         }
 
