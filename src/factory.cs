@@ -16,39 +16,39 @@ public class factory : MonoBehaviour {
         player.companyColors.UpdateOffices();
         for (int a = 0; a < 4; a++)
         {
-            // Keys join "0", the slot a and officeID with no separator, so slot 1 of office 12 and
-            // slot 11 of office 2 both give "PlacedPlant0112".
-            if (PlayerPrefs.HasKey("PlacedPlant" + 0 + a + "" + officeID))
+            // Keys join "F", the slot a and officeID with no separator, e.g. "PlacedPlantF13" for
+            // slot 1 of factory 3; the "F" keeps them apart from the offices' floor-0 keys.
+            if (PlayerPrefs.HasKey("PlacedPlant" + "F" + a + "" + officeID))
             {
                 // Stored value picks the plant model: 1 Plant, 2 cone, 3 star, 4 donut; other
                 // values spawn nothing.
-                if (PlayerPrefs.GetInt("PlacedPlant" + 0 + a + "" + officeID) == 1)
+                if (PlayerPrefs.GetInt("PlacedPlant" + "F" + a + "" + officeID) == 1)
                 {
-                    GameObject tempPlant = (GameObject)Instantiate(Resources.Load("buildings/Placements/Plant"), new Vector3(PlayerPrefs.GetFloat("PlacedPlantPositionX" + 0 + a + officeID), PlayerPrefs.GetFloat("PlacedPlantPositionY" + 0 + a + officeID), PlayerPrefs.GetFloat("PlacedPlantPositionZ" + 0 + a + officeID)), Quaternion.Euler(-90, 0, -180));
+                    GameObject tempPlant = (GameObject)Instantiate(Resources.Load("buildings/Placements/Plant"), new Vector3(PlayerPrefs.GetFloat("PlacedPlantPositionX" + "F" + a + officeID), PlayerPrefs.GetFloat("PlacedPlantPositionY" + "F" + a + officeID), PlayerPrefs.GetFloat("PlacedPlantPositionZ" + "F" + a + officeID)), Quaternion.Euler(-90, 0, -180));
                     // Rotation is reapplied with the saved z angle; the spawn rotation only fixes
                     // the -90 x tilt.
-                    tempPlant.transform.rotation = (Quaternion.Euler(-90, 0, PlayerPrefs.GetFloat("PlacedPlantRotationZ" + 0 + a + officeID)));
+                    tempPlant.transform.rotation = (Quaternion.Euler(-90, 0, PlayerPrefs.GetFloat("PlacedPlantRotationZ" + "F" + a + officeID)));
                 }
-                else if (PlayerPrefs.GetInt("PlacedPlant" + 0 + a + "" + officeID) == 2)
+                else if (PlayerPrefs.GetInt("PlacedPlant" + "F" + a + "" + officeID) == 2)
                 {
-                    GameObject tempPlant = (GameObject)Instantiate(Resources.Load("buildings/Placements/Plant_cone"), new Vector3(PlayerPrefs.GetFloat("PlacedPlantPositionX" + 0 + a + officeID), PlayerPrefs.GetFloat("PlacedPlantPositionY" + 0 + a + officeID), PlayerPrefs.GetFloat("PlacedPlantPositionZ" + 0 + a + officeID)), Quaternion.Euler(-90, 0, -180));
-                    tempPlant.transform.rotation = (Quaternion.Euler(-90, 0, PlayerPrefs.GetFloat("PlacedPlantRotationZ" + 0 + a + officeID)));
+                    GameObject tempPlant = (GameObject)Instantiate(Resources.Load("buildings/Placements/Plant_cone"), new Vector3(PlayerPrefs.GetFloat("PlacedPlantPositionX" + "F" + a + officeID), PlayerPrefs.GetFloat("PlacedPlantPositionY" + "F" + a + officeID), PlayerPrefs.GetFloat("PlacedPlantPositionZ" + "F" + a + officeID)), Quaternion.Euler(-90, 0, -180));
+                    tempPlant.transform.rotation = (Quaternion.Euler(-90, 0, PlayerPrefs.GetFloat("PlacedPlantRotationZ" + "F" + a + officeID)));
                 }
-                else if (PlayerPrefs.GetInt("PlacedPlant" + 0 + a + "" + officeID) == 3)
+                else if (PlayerPrefs.GetInt("PlacedPlant" + "F" + a + "" + officeID) == 3)
                 {
-                    GameObject tempPlant = (GameObject)Instantiate(Resources.Load("buildings/Placements/Plant_star"), new Vector3(PlayerPrefs.GetFloat("PlacedPlantPositionX" + 0 + a + officeID), PlayerPrefs.GetFloat("PlacedPlantPositionY" + 0 + a + officeID), PlayerPrefs.GetFloat("PlacedPlantPositionZ" + 0 + a + officeID)), Quaternion.Euler(-90, 0, -180));
-                    tempPlant.transform.rotation = (Quaternion.Euler(-90, 0, PlayerPrefs.GetFloat("PlacedPlantRotationZ" + 0 + a + officeID)));
+                    GameObject tempPlant = (GameObject)Instantiate(Resources.Load("buildings/Placements/Plant_star"), new Vector3(PlayerPrefs.GetFloat("PlacedPlantPositionX" + "F" + a + officeID), PlayerPrefs.GetFloat("PlacedPlantPositionY" + "F" + a + officeID), PlayerPrefs.GetFloat("PlacedPlantPositionZ" + "F" + a + officeID)), Quaternion.Euler(-90, 0, -180));
+                    tempPlant.transform.rotation = (Quaternion.Euler(-90, 0, PlayerPrefs.GetFloat("PlacedPlantRotationZ" + "F" + a + officeID)));
                 }
-                else if (PlayerPrefs.GetInt("PlacedPlant" + 0 + a + "" + officeID) == 4)
+                else if (PlayerPrefs.GetInt("PlacedPlant" + "F" + a + "" + officeID) == 4)
                 {
-                    GameObject tempPlant = (GameObject)Instantiate(Resources.Load("buildings/Placements/Plant_donut"), new Vector3(PlayerPrefs.GetFloat("PlacedPlantPositionX" + 0 + a + officeID), PlayerPrefs.GetFloat("PlacedPlantPositionY" + 0 + a + officeID), PlayerPrefs.GetFloat("PlacedPlantPositionZ" + 0 + a + officeID)), Quaternion.Euler(-90, 0, -180));
-                    tempPlant.transform.rotation = (Quaternion.Euler(-90, 0, PlayerPrefs.GetFloat("PlacedPlantRotationZ" + 0 + a + officeID)));
+                    GameObject tempPlant = (GameObject)Instantiate(Resources.Load("buildings/Placements/Plant_donut"), new Vector3(PlayerPrefs.GetFloat("PlacedPlantPositionX" + "F" + a + officeID), PlayerPrefs.GetFloat("PlacedPlantPositionY" + "F" + a + officeID), PlayerPrefs.GetFloat("PlacedPlantPositionZ" + "F" + a + officeID)), Quaternion.Euler(-90, 0, -180));
+                    tempPlant.transform.rotation = (Quaternion.Euler(-90, 0, PlayerPrefs.GetFloat("PlacedPlantRotationZ" + "F" + a + officeID)));
                 }
             }
-            if (PlayerPrefs.HasKey("PlacedMachine" + 0 + a + "" + officeID))
+            if (PlayerPrefs.HasKey("PlacedMachine" + "F" + a + "" + officeID))
             {
                 // A machine is spawned whenever its key exists, whatever value it holds.
-                GameObject tempMachine = (GameObject)Instantiate(Resources.Load("buildings/Placements/Soda_machine"), new Vector3(PlayerPrefs.GetFloat("PlacedMachinePositionX" + 0 + a + officeID), PlayerPrefs.GetFloat("PlacedMachinePositionY" + 0 + a + officeID), PlayerPrefs.GetFloat("PlacedMachinePositionZ" + 0 + a + officeID)), Quaternion.Euler(-90, 0, PlayerPrefs.GetFloat("PlacedMachineRotationY" + 0 + a + officeID)));
+                GameObject tempMachine = (GameObject)Instantiate(Resources.Load("buildings/Placements/Soda_machine"), new Vector3(PlayerPrefs.GetFloat("PlacedMachinePositionX" + "F" + a + officeID), PlayerPrefs.GetFloat("PlacedMachinePositionY" + "F" + a + officeID), PlayerPrefs.GetFloat("PlacedMachinePositionZ" + "F" + a + officeID)), Quaternion.Euler(-90, 0, PlayerPrefs.GetFloat("PlacedMachineRotationY" + "F" + a + officeID)));
             }
         }
     }

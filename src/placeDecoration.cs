@@ -125,9 +125,8 @@ public class placeDecoration : MonoBehaviour {
 					buyText.GetComponent<TextMesh>().text="- "+price.ToString("C0");
 					money.GetComponent<AudioSource>().PlayOneShot(buySound);
 					money.buy(price);
-					// Key is floor, area ID and the building's officeID joined with no separator,
-					// so for example floor 1 with area 12 and floor 11 with area 2 produce the
-					// same key.
+					// Key is floor, area ID and the building's officeID joined with no separator;
+					// each is one digit (floors 0-7, areas 1-2, plates 0-8), so keys stay apart.
 					PlayerPrefs.SetInt("PlacedPlant"+hit.transform.parent.GetComponent<officeData>().officeFloor.ToString()+hit.collider.GetComponent<PlaceAreaID>().ID.ToString()+hit.transform.root.GetComponent<building>().officeID,plantType);
 					PlayerPrefs.SetFloat("PlacedPlantPositionX"+hit.collider.transform.parent.GetComponent<officeData>().officeFloor.ToString()+hit.collider.GetComponent<PlaceAreaID>().ID.ToString()+hit.transform.root.GetComponent<building>().officeID,plant.transform.position.x);
 					PlayerPrefs.SetFloat("PlacedPlantPositionY"+hit.collider.transform.parent.GetComponent<officeData>().officeFloor.ToString()+hit.collider.GetComponent<PlaceAreaID>().ID.ToString()+hit.transform.root.GetComponent<building>().officeID,plant.transform.position.y);
@@ -167,15 +166,15 @@ public class placeDecoration : MonoBehaviour {
 					buyText.GetComponent<TextMesh>().text="- "+price.ToString("C0");
 					money.GetComponent<AudioSource>().PlayOneShot(buySound);
 					money.buy(price);
-					// Factory plant boxes always use floor 0 in the key, and read the officeID
-					// from a factory component rather than a building component.
-					PlayerPrefs.SetInt("PlacedPlant"+0+hit.collider.GetComponent<PlaceAreaID>().ID.ToString()+hit.transform.root.GetComponent<factory>().officeID,plantType);
-					PlayerPrefs.SetFloat("PlacedPlantPositionX"+0+hit.collider.GetComponent<PlaceAreaID>().ID.ToString()+hit.transform.root.GetComponent<factory>().officeID,plant.transform.position.x);
-					PlayerPrefs.SetFloat("PlacedPlantPositionY"+0+hit.collider.GetComponent<PlaceAreaID>().ID.ToString()+hit.transform.root.GetComponent<factory>().officeID,plant.transform.position.y);
-					PlayerPrefs.SetFloat("PlacedPlantPositionZ"+0+hit.collider.GetComponent<PlaceAreaID>().ID.ToString()+hit.transform.root.GetComponent<factory>().officeID,plant.transform.position.z);
+					// Factory plant boxes use "F" for the floor in the key, apart from the office
+					// on the same plate number, and read the officeID from a factory component.
+					PlayerPrefs.SetInt("PlacedPlant"+"F"+hit.collider.GetComponent<PlaceAreaID>().ID.ToString()+hit.transform.root.GetComponent<factory>().officeID,plantType);
+					PlayerPrefs.SetFloat("PlacedPlantPositionX"+"F"+hit.collider.GetComponent<PlaceAreaID>().ID.ToString()+hit.transform.root.GetComponent<factory>().officeID,plant.transform.position.x);
+					PlayerPrefs.SetFloat("PlacedPlantPositionY"+"F"+hit.collider.GetComponent<PlaceAreaID>().ID.ToString()+hit.transform.root.GetComponent<factory>().officeID,plant.transform.position.y);
+					PlayerPrefs.SetFloat("PlacedPlantPositionZ"+"F"+hit.collider.GetComponent<PlaceAreaID>().ID.ToString()+hit.transform.root.GetComponent<factory>().officeID,plant.transform.position.z);
 					// Rotation is only stored for PlantBox placements, and it is read from this
 					// script's own transform, not from the hit box.
-					PlayerPrefs.SetFloat("PlacedPlantRotationZ"+0+hit.collider.GetComponent<PlaceAreaID>().ID.ToString()+hit.transform.root.GetComponent<factory>().officeID,transform.localRotation.z);
+					PlayerPrefs.SetFloat("PlacedPlantRotationZ"+"F"+hit.collider.GetComponent<PlaceAreaID>().ID.ToString()+hit.transform.root.GetComponent<factory>().officeID,transform.localRotation.z);
 				}else if(money.money<price){
 					temp.GetComponent<MeshRenderer>().material.color=new Color(1f,1f,0f,0.5f);
 					if(Input.GetMouseButtonDown(0)){

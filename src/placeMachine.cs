@@ -78,8 +78,8 @@ public class placeMachine : MonoBehaviour {
                     money.buy(price);
 
                     // The save keys join floor, spot ID and building officeID as text with no
-                    // separator. So floor 1 with ID 23 and floor 12 with ID 3 both give "123…" and
-                    // write to the same key. Whatever loads these must build keys the same way.
+                    // separator; each is one digit (floors 0-7, spots 1-2, plates 0-8), so no two
+                    // spots share a key. Whatever loads these must build keys the same way.
                     PlayerPrefs.SetInt("PlacedMachine" + hit.transform.parent.GetComponent<officeData>().officeFloor + hit.collider.GetComponent<PlaceAreaID>().ID + hit.transform.root.GetComponent<building>().officeID, 1);
                     PlayerPrefs.SetFloat("PlacedMachineRotationY" + hit.collider.transform.parent.GetComponent<officeData>().officeFloor + hit.collider.GetComponent<PlaceAreaID>().ID + hit.transform.root.GetComponent<building>().officeID, machine.transform.eulerAngles.y);
                     PlayerPrefs.SetFloat("PlacedMachinePositionX" + hit.collider.transform.parent.GetComponent<officeData>().officeFloor + hit.collider.GetComponent<PlaceAreaID>().ID + hit.transform.root.GetComponent<building>().officeID, machine.transform.position.x);
@@ -122,14 +122,14 @@ public class placeMachine : MonoBehaviour {
                     money.GetComponent<AudioSource>().PlayOneShot(buySound);
                     money.buy(price);
 
-                    // Factory spots have no floor, so a literal 0 takes the floor's place in the
-                    // key. The officeID here comes from the factory component instead of the
-                    // building one.
-                    PlayerPrefs.SetInt("PlacedMachine" + 0 + hit.collider.GetComponent<PlaceAreaID>().ID + hit.transform.root.GetComponent<factory>().officeID, 1);
-                    PlayerPrefs.SetFloat("PlacedMachineRotationY" + 0 + hit.collider.GetComponent<PlaceAreaID>().ID + hit.transform.root.GetComponent<factory>().officeID, machine.transform.eulerAngles.y);
-                    PlayerPrefs.SetFloat("PlacedMachinePositionX" + 0 + hit.collider.GetComponent<PlaceAreaID>().ID + hit.transform.root.GetComponent<factory>().officeID, machine.transform.position.x);
-                    PlayerPrefs.SetFloat("PlacedMachinePositionY" + 0 + hit.collider.GetComponent<PlaceAreaID>().ID + hit.transform.root.GetComponent<factory>().officeID, machine.transform.position.y);
-                    PlayerPrefs.SetFloat("PlacedMachinePositionZ" + 0 + hit.collider.GetComponent<PlaceAreaID>().ID + hit.transform.root.GetComponent<factory>().officeID, machine.transform.position.z);
+                    // Factory spots have no floor, so an "F" takes the floor's place in the key; a
+                    // 0 would give the key of the office on the same plate number. The officeID
+                    // here comes from the factory component instead of the building one.
+                    PlayerPrefs.SetInt("PlacedMachine" + "F" + hit.collider.GetComponent<PlaceAreaID>().ID + hit.transform.root.GetComponent<factory>().officeID, 1);
+                    PlayerPrefs.SetFloat("PlacedMachineRotationY" + "F" + hit.collider.GetComponent<PlaceAreaID>().ID + hit.transform.root.GetComponent<factory>().officeID, machine.transform.eulerAngles.y);
+                    PlayerPrefs.SetFloat("PlacedMachinePositionX" + "F" + hit.collider.GetComponent<PlaceAreaID>().ID + hit.transform.root.GetComponent<factory>().officeID, machine.transform.position.x);
+                    PlayerPrefs.SetFloat("PlacedMachinePositionY" + "F" + hit.collider.GetComponent<PlaceAreaID>().ID + hit.transform.root.GetComponent<factory>().officeID, machine.transform.position.y);
+                    PlayerPrefs.SetFloat("PlacedMachinePositionZ" + "F" + hit.collider.GetComponent<PlaceAreaID>().ID + hit.transform.root.GetComponent<factory>().officeID, machine.transform.position.z);
                 }
                 else if (money.money < price)
                 {

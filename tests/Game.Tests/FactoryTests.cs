@@ -72,13 +72,17 @@ namespace Game.Tests {
                 "click SodaButton", "point factory_block(Clone)/SodaBox1", "press left",
                 "click CraneButton", "point CranePlate3", "press left");
             Assert.Equal("$30,000", Text("Canvas/Money"));
+            // An office on plate 3 keeps its own machine on the same slot number.
+            play.Do("click OfficeButton", "point Plate3", "press left", "click SodaButton", "point Floor0/PlantArea1", "press left");
             play.Restart("game");
             play.Do("frames 3");
+            Assert.Equal(2, Engine.SceneObjects.Count(g => g.name == "Soda_machine(Clone)"));
+            Assert.NotNull(Object("Floor0/PlantArea1/Soda_machine(Clone)"));
             Transform f = Object("factory_block(Clone)").transform;
             Assert.Equal((new Vector3(32, 0, 8), new Vector3(270, 0, 0)), (f.position, f.eulerAngles));
             Assert.Equal("Base", Object("FactoryPlate3").tag);
             Assert.Equal(f.Find("PlantBox0"), Object("Plant(Clone)").transform.parent);
-            Assert.Equal(f.Find("SodaBox1"), Object("Soda_machine(Clone)").transform.parent);
+            Assert.NotNull(Object("factory_block(Clone)/SodaBox1/Soda_machine(Clone)"));
             Assert.Equal(new Vector3(26.75f, 0, 8), Object("crane(Clone)").transform.position);
         }
 
