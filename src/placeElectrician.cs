@@ -34,11 +34,11 @@ public class placeElectrician : MonoBehaviour {
 
 	void Update () {
 		// The label only changes when priceGreen flips, so the colour is not re-set every frame.
-		// When money equals the price exactly, neither branch runs and the colour stays as it was.
+		// Money equal to the price turns it green, as hiring allows.
 		if (money.money < price && priceGreen == true) {
 			priceText.color = new Color(1f,0f,0f);
 			priceGreen = false;
-		} else if (money.money > price && priceGreen == false) {
+		} else if (money.money >= price && priceGreen == false) {
 			priceText.color = new Color(0f,1f,0f);
 			priceGreen = true;
 		}
@@ -79,6 +79,8 @@ public class placeElectrician : MonoBehaviour {
 					temp.GetComponent<MeshRenderer> ().material.color = new Color (0f, 1f, 0f, 0.5f);
 				}
 				if (Input.GetMouseButtonDown (0) && isPlacing && money.money >= price) {
+					// A row still waiting for the last hire is made now, before worker changes.
+					if (IsInvoking ("AddWorkerList")) { CancelInvoke ("AddWorkerList"); AddWorkerList (); }
 					// Random.Range with int bounds excludes the upper one, so bd is 0 or 1 with
 					// equal odds.
 					int bd = Random.Range (0, 2);
@@ -131,8 +133,7 @@ public class placeElectrician : MonoBehaviour {
 					money.AddWorker ();
                     money.hiredWorkers.Add(worker);
 					// The employee list entry is built 0.2 seconds later. It reads the worker
-					// field at that moment, so a second hire inside that delay would make both
-					// entries show the newer worker.
+					// field at that moment, so a second hire inside that delay makes it first.
 					Invoke ("AddWorkerList", 0.2f);
 				} else if (money.money < price) {
 					temp.GetComponent<MeshRenderer> ().material.color = new Color (1f, 1f, 0f, 0.5f);

@@ -31,14 +31,14 @@ public class placeResearcher : MonoBehaviour {
 	
     void Update()
     {
-        // When money exactly equals the price, neither branch runs and the price text keeps its
-        // last colour. The priceGreen flag limits colour writes to threshold crossings.
+        // Money at the price is affordable and turns the text green, as hiring allows. The
+        // priceGreen flag limits colour writes to threshold crossings.
         if (money.money < price && priceGreen == true)
         {
             priceText.color = new Color(1,0,0);
             priceGreen = false;
         }
-        else if (money.money > price && priceGreen == false)
+        else if (money.money >= price && priceGreen == false)
         {
             priceText.color = new Color(0, 1, 0);
             priceGreen = true;
@@ -108,6 +108,8 @@ public class placeResearcher : MonoBehaviour {
                 // a desk, with money at or above the price.
                 if (Input.GetMouseButtonDown(0) && isPlacing == true && money.money >= price)
                 {
+                    // A row still waiting for the last hire is made now, before worker changes.
+                    if (IsInvoking("AddWorkerList")) { CancelInvoke("AddWorkerList"); AddWorkerList(); }
                     // Random.Range with int bounds excludes the upper bound, so the result is 0 or
                     // 1. That gives an even chance of the female or male model.
                     int random = Random.Range(0, 2);
@@ -182,7 +184,7 @@ public class placeResearcher : MonoBehaviour {
                     money.AddWorker();
                     money.hiredWorkers.Add(worker);
                     // The roster entry is added after 0.2 s. AddWorkerList reads the worker field
-                    // at that moment, not at the time of the click.
+                    // at that moment; a hire before then makes this entry first.
                     Invoke("AddWorkerList", 0.2f);
                 }
                 else if (money.money < price)

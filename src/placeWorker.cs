@@ -29,14 +29,13 @@ public class placeWorker : MonoBehaviour {
 	
     void Update()
     {
-        // At exactly 250 the colour is left unchanged. Only crossing below or above the price
-        // flips it.
+        // At 250 or more the colour is green, as hiring allows. Only crossing the price flips it.
         if (money.money < price && priceGreen == true)
         {
             priceText.color = new Color(1,0,0);
             priceGreen = false;
         }
-        else if (money.money > price && priceGreen == false)
+        else if (money.money >= price && priceGreen == false)
         {
             priceText.color = new Color(0, 1, 0);
             priceGreen = true;
@@ -97,6 +96,8 @@ public class placeWorker : MonoBehaviour {
                 }
                 if (Input.GetMouseButtonDown(0) && isPlacing == true && money.money >= price)
                 {
+                    // A row still waiting for the last hire is made now, before worker changes.
+                    if (IsInvoking("AddWorkerList")) { CancelInvoke("AddWorkerList"); AddWorkerList(); }
                     // Range(0, 2) yields only 0 or 1, picking the female or male prefab with equal
                     // odds.
                     int random = Random.Range(0, 2);
@@ -172,8 +173,8 @@ public class placeWorker : MonoBehaviour {
                     money.buy(price);
                     money.AddWorker();
                     money.hiredWorkers.Add(worker);
-                    // After the 0.2 s delay, the roster row is built from whatever worker the
-                    // field then holds.
+                    // After the 0.2 s delay, the roster row is built from the worker field; a
+                    // hire before then makes this row first.
                     Invoke("AddWorkerList", 0.2f);
                 }
                 else if (money.money < price)

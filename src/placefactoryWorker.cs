@@ -52,14 +52,13 @@ public class placefactoryWorker : MonoBehaviour {
 
     void Update()
     {
-        // The strict comparisons leave money equal to the price out of both the red and green
-        // branches, so the label keeps its last colour at that exact amount.
+        // Money equal to the price turns the label green, as placement accepts it.
         if (money.money < price && priceGreen == true)
         {
             priceText.color = new Color(1f, 0f, 0f);
             priceGreen = false;
         }
-        else if (money.money > price && priceGreen == false && placeWorkerButton.interactable == true)
+        else if (money.money >= price && priceGreen == false && placeWorkerButton.interactable == true)
         {
             priceText.color = new Color(0f, 1f, 0f);
             priceText.text = price.ToString("$#,##0");
@@ -94,6 +93,8 @@ public class placefactoryWorker : MonoBehaviour {
                 }
                 if (Input.GetMouseButtonDown(0) && isPlacing == true && money.money >= price)
                 {
+                    // A row still waiting for the last hire is made now, before worker changes.
+                    if (IsInvoking("AddWorkerList")) { CancelInvoke("AddWorkerList"); AddWorkerList(); }
                     // Range(0, 2) with an int gives 0 or 1, so the female and male models each
                     // have an even chance.
                     int temporaryNumber = Random.Range(0, 2);
@@ -140,8 +141,7 @@ public class placefactoryWorker : MonoBehaviour {
                     money.AddWorker();
                     money.hiredWorkers.Add(worker);
                     // The delay lets the new worker finish setting up before its info row reads
-                    // it; the row uses the worker field, so another hire within 0.2 s would show
-                    // the newer worker.
+                    // it; another hire within 0.2 s makes this row first.
                     Invoke("AddWorkerList", 0.2f);
                 }
                 else if (money.money < price)

@@ -268,6 +268,7 @@ namespace UnityEngine {
         }
         internal static void CancelInvoke(MonoBehaviour mb, string name) =>
             invokes.RemoveAll(i => i.target == mb && (name == null || i.method == name));
+        internal static bool IsInvoking(MonoBehaviour mb, string name) => invokes.Exists(i => i.target == mb && i.method == name);
 
         internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator routine) {
             Coroutine c = new Coroutine { owner = mb };
