@@ -53,13 +53,13 @@ public class placeDecoration : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		
-		// Each label is recoloured only when its channel is not already set. At an exact price
-		// match neither branch runs. prices and priceText need at least four entries.
+		// Each label is recoloured only when its channel is not already set; at the price it is
+		// green, as buying allows. prices and priceText need at least four entries.
 		if (money.money < prices [0]) {
 			if (priceText [0].color.r != 1) {
 						priceText [0].color = new Color (1, 0, 0);
 			}
-		} else if (money.money > prices [0]) {
+		} else if (money.money >= prices [0]) {
 			if (priceText [0].color.g != 1) {
 						priceText [0].color = new Color (0, 1, 0);
 				}
@@ -68,7 +68,7 @@ public class placeDecoration : MonoBehaviour {
 			if (priceText [1].color.r!=1) {
 						priceText [1].color = new Color (1, 0, 0);
 				}
-		} else if (money.money > prices [1]) {
+		} else if (money.money >= prices [1]) {
 			if(priceText [1].color.g!=1){
 						priceText [1].color = new Color (0, 1, 0);
 				}
@@ -77,7 +77,7 @@ public class placeDecoration : MonoBehaviour {
 			if (priceText [2].color.r!=1) {
 						priceText [2].color = new Color (1, 0, 0);
 				}
-		} else if (money.money > prices [2]) {
+		} else if (money.money >= prices [2]) {
 			if(priceText [2].color.g!=1){
 						priceText [2].color = new Color (0, 1, 0);
 				}
@@ -86,7 +86,7 @@ public class placeDecoration : MonoBehaviour {
 			if (priceText [3].color.r!=1) {
 						priceText [3].color = new Color (1, 0, 0);
 				}
-		} else if (money.money > prices [3]) {
+		} else if (money.money >= prices [3]) {
 			if(priceText [3].color.g!=1){
 						priceText [3].color = new Color (0, 1, 0);
 				}
@@ -157,9 +157,8 @@ public class placeDecoration : MonoBehaviour {
 						plant=(GameObject)Instantiate(Resources.Load("buildings/Placements/Plant_donut"),temp.transform.position,Quaternion.identity);
 						break;
 					}
-					// localRotation.z is a quaternion component, not an angle in degrees, yet it
-					// is passed to Euler as degrees.
-					plant.transform.rotation=Quaternion.Euler(-90f,0f,hit.transform.localRotation.z);
+					// The plant takes the box's local z angle in degrees.
+					plant.transform.rotation=Quaternion.Euler(-90f,0f,hit.transform.localEulerAngles.z);
 					isPlacing=false;
 					Destroy(temp);
 					GameObject buyText=(GameObject)Instantiate(Resources.Load("buyItemText"),plant.transform.position,Quaternion.identity);
@@ -172,9 +171,9 @@ public class placeDecoration : MonoBehaviour {
 					PlayerPrefs.SetFloat("PlacedPlantPositionX"+"F"+hit.collider.GetComponent<PlaceAreaID>().ID.ToString()+hit.transform.root.GetComponent<factory>().officeID,plant.transform.position.x);
 					PlayerPrefs.SetFloat("PlacedPlantPositionY"+"F"+hit.collider.GetComponent<PlaceAreaID>().ID.ToString()+hit.transform.root.GetComponent<factory>().officeID,plant.transform.position.y);
 					PlayerPrefs.SetFloat("PlacedPlantPositionZ"+"F"+hit.collider.GetComponent<PlaceAreaID>().ID.ToString()+hit.transform.root.GetComponent<factory>().officeID,plant.transform.position.z);
-					// Rotation is only stored for PlantBox placements, and it is read from this
-					// script's own transform, not from the hit box.
-					PlayerPrefs.SetFloat("PlacedPlantRotationZ"+"F"+hit.collider.GetComponent<PlaceAreaID>().ID.ToString()+hit.transform.root.GetComponent<factory>().officeID,transform.localRotation.z);
+					// Rotation is only stored for PlantBox placements: the box's z angle the plant
+					// was turned by, which the factory applies again on load.
+					PlayerPrefs.SetFloat("PlacedPlantRotationZ"+"F"+hit.collider.GetComponent<PlaceAreaID>().ID.ToString()+hit.transform.root.GetComponent<factory>().officeID,hit.transform.localEulerAngles.z);
 				}else if(money.money<price){
 					temp.GetComponent<MeshRenderer>().material.color=new Color(1f,1f,0f,0.5f);
 					if(Input.GetMouseButtonDown(0)){

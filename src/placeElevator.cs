@@ -33,7 +33,7 @@ public class placeElevator : MonoBehaviour {
 		if (money.money < price && priceGreen == true) {
 			priceText.color = new Color (1f, 0f, 0f);
 			priceGreen = false;
-		} else if (money.money > price && priceGreen == false) {
+		} else if (money.money >= price && priceGreen == false) {
 			priceText.color = new Color (0f, 1f, 0f);
 			priceGreen = true;
 		}
@@ -74,9 +74,8 @@ public class placeElevator : MonoBehaviour {
 						isPlacing = false;
 						Destroy (temp);
 						b.enableElevator ();
-						// The cost popup always appears at slot 0's position, even when slot 1 was
-						// activated.
-						GameObject textPopup = (GameObject)Instantiate (Resources.Load ("buyItemText") as GameObject, hit.transform.GetComponent<officeData> ().elevator [0].transform.position, Quaternion.identity);
+						// The cost popup appears at the slot that was activated.
+						GameObject textPopup = (GameObject)Instantiate (Resources.Load ("buyItemText") as GameObject, hit.transform.GetComponent<officeData> ().elevator [hit.transform.localEulerAngles.z < 100 ? 0 : 1].transform.position, Quaternion.identity);
 						textPopup.GetComponent<TextMesh> ().text = "- " + price.ToString ("C0");
                         money.GetComponent<AudioSource>().PlayOneShot(buySound);
                         money.buy(price);
@@ -109,7 +108,7 @@ public class placeElevator : MonoBehaviour {
 						isPlacing = false;
 						Destroy (temp);
 						b.enableElevator ();
-						GameObject textPopup = (GameObject)Instantiate (Resources.Load ("buyItemText") as GameObject, hit.transform.GetComponent<officeData> ().elevator [0].transform.position, Quaternion.identity);
+						GameObject textPopup = (GameObject)Instantiate (Resources.Load ("buyItemText") as GameObject, hit.transform.GetComponent<officeData> ().elevator [hit.transform.localEulerAngles.z < 100 ? 0 : 1].transform.position, Quaternion.identity);
 						textPopup.GetComponent<TextMesh> ().text = "- " + price.ToString ("C0");
                         money.GetComponent<AudioSource>().PlayOneShot(buySound);
                         money.buy(price);
@@ -144,7 +143,7 @@ public class placeElevator : MonoBehaviour {
 						isPlacing = false;
 						Destroy (temp);
 						b.enableElevator ();
-						GameObject textPopup = (GameObject)Instantiate (Resources.Load ("buyItemText") as GameObject, hit.transform.GetComponent<officeData> ().elevator [0].transform.position, Quaternion.identity);
+						GameObject textPopup = (GameObject)Instantiate (Resources.Load ("buyItemText") as GameObject, hit.transform.GetComponent<officeData> ().elevator [hit.transform.localEulerAngles.z < 100 ? 0 : 1].transform.position, Quaternion.identity);
 						textPopup.GetComponent<TextMesh> ().text = "- " + price.ToString ("C0");
                         money.GetComponent<AudioSource>().PlayOneShot(buySound);
                         money.buy(price);

@@ -34,7 +34,7 @@ public class placeMachine : MonoBehaviour {
             priceText.color = new Color(1f, 0f, 0f);
             priceGreen = false;
         }
-        else if (money.money > price && priceGreen == false)
+        else if (money.money >= price && priceGreen == false)
         {
             priceText.color = new Color(0f, 1f, 0f);
             priceGreen = true;
