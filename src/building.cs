@@ -41,7 +41,6 @@ public class building : MonoBehaviour {
                 loadedFloorBuilding = (GameObject)Instantiate(Resources.Load("buildings/office_block"), transform.position, Quaternion.identity);
                 loadedFloorBuilding.transform.parent = transform;
 
-                player.placedBuildings.Add(loadedFloorBuilding);
                 // Floor positions are saved relative to this building. The parent is set first, so
                 // the local position lands where it was saved. Index i matches the Count - 1 index
                 // that addOffice used when the floor was saved.

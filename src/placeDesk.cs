@@ -15,7 +15,8 @@ public class placeDesk : MonoBehaviour {
 
 	public void click(){
 		// The preview starts at the point of the last raycast from Update, so before the first
-		// frame it may be the zero vector.
+		// frame it may be the zero vector. A second click while placing keeps the one preview.
+		if (isPlacing) return;
 		temp = (GameObject)Instantiate (Resources.Load("temp/officeDesk")as GameObject, hit.point, Quaternion.identity);
 		temp.transform.rotation = Quaternion.Euler(0,180,0);
 		isPlacing = true;	
@@ -52,6 +53,14 @@ public class placeDesk : MonoBehaviour {
 					Destroy (temp);
 				}
 			}
+		}
+		// Escape or a right click cancels placing and removes the preview.
+		if (Input.GetKeyDown (KeyCode.Escape) && isPlacing == true) {
+			isPlacing = false;
+			Destroy (temp);
+		} else if (Input.GetMouseButtonDown (1) && isPlacing == true) {
+			isPlacing = false;
+			Destroy (temp);
 		}
 	}
 }

@@ -118,10 +118,10 @@ public class playerCamera : MonoBehaviour {
                             buildings[i].GetComponent<MeshCollider>().enabled = false;
                             buildings[i].GetComponent<BoxCollider>().enabled = false;
                             
-                            Material[] tempMatLoad = buildings[i].GetComponent<Renderer>().materials;
-                            // Materials must be changed in a copied array and assigned back;
-                            // writing into the returned array alone changes nothing on the
-                            // renderer.
+                            Material[] tempMatLoad = buildings[i].GetComponent<Renderer>().sharedMaterials;
+                            // The shared materials are read, so no material copies are made;
+                            // they must be changed in the returned array and assigned back, as
+                            // writing into that array alone changes nothing on the renderer.
                             tempMatLoad[0] = ghost;
                             tempMatLoad[1] = ghost;
                             buildings[i].GetComponent<Renderer>().materials = tempMatLoad;
@@ -184,7 +184,7 @@ public class playerCamera : MonoBehaviour {
                         buildings[i].GetComponent<MeshCollider>().enabled = true;
                         buildings[i].GetComponent<BoxCollider>().enabled = true;
 
-                        Material[] tempMatLoad = buildings[i].GetComponent<Renderer>().materials;
+                        Material[] tempMatLoad = buildings[i].GetComponent<Renderer>().sharedMaterials;
                         tempMatLoad[0] = wall;
                         tempMatLoad[1] = glass;
                         buildings[i].GetComponent<Renderer>().materials = tempMatLoad;
@@ -288,7 +288,7 @@ public class playerCamera : MonoBehaviour {
                     buildings[i].GetComponent<MeshCollider>().enabled = true;
                     buildings[i].GetComponent<BoxCollider>().enabled = true;
 
-                    Material[] tempMatLoad = buildings[i].GetComponent<Renderer>().materials;
+                    Material[] tempMatLoad = buildings[i].GetComponent<Renderer>().sharedMaterials;
                     tempMatLoad[0] = wall;
                     tempMatLoad[1] = glass;
                     buildings[i].GetComponent<Renderer>().materials = tempMatLoad;
@@ -358,7 +358,7 @@ public class playerCamera : MonoBehaviour {
                     buildings[i].GetComponent<MeshCollider>().enabled = false;
                     buildings[i].GetComponent<BoxCollider>().enabled = false;
                     
-                    Material[] tempMatLoad = buildings[i].GetComponent<Renderer>().materials;
+                    Material[] tempMatLoad = buildings[i].GetComponent<Renderer>().sharedMaterials;
                     tempMatLoad[0] = ghost;
                     tempMatLoad[1] = ghost;
                     buildings[i].GetComponent<Renderer>().materials = tempMatLoad;
@@ -388,7 +388,7 @@ public class playerCamera : MonoBehaviour {
                     buildings[i].GetComponent<MeshCollider>().enabled = true;
                     buildings[i].GetComponent<BoxCollider>().enabled = true;
                     
-                    Material[] tempMatLoad = buildings[i].GetComponent<Renderer>().materials;
+                    Material[] tempMatLoad = buildings[i].GetComponent<Renderer>().sharedMaterials;
                     tempMatLoad[0] = wall;
                     tempMatLoad[1] = glass;
                     buildings[i].GetComponent<Renderer>().materials = tempMatLoad;
@@ -445,7 +445,7 @@ public class playerCamera : MonoBehaviour {
                     buildings[i].GetComponent<MeshCollider>().enabled = false;
                     buildings[i].GetComponent<BoxCollider>().enabled = false;
                     
-                    Material[] tempMatLoad = buildings[i].GetComponent<Renderer>().materials;
+                    Material[] tempMatLoad = buildings[i].GetComponent<Renderer>().sharedMaterials;
                     tempMatLoad[0] = ghost;
                     tempMatLoad[1] = ghost;
                     buildings[i].GetComponent<Renderer>().materials = tempMatLoad;
@@ -475,7 +475,7 @@ public class playerCamera : MonoBehaviour {
                     buildings[i].GetComponent<MeshCollider>().enabled = true;
                     buildings[i].GetComponent<BoxCollider>().enabled = true;
                     
-                    Material[] tempMatLoad = buildings[i].GetComponent<Renderer>().materials;
+                    Material[] tempMatLoad = buildings[i].GetComponent<Renderer>().sharedMaterials;
                     tempMatLoad[0] = wall;
                     tempMatLoad[1] = glass;
                     buildings[i].GetComponent<Renderer>().materials = tempMatLoad;
