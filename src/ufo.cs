@@ -37,16 +37,20 @@ public class ufo : MonoBehaviour {
 	}
 
 	void Finished(){
+		// A beam still on ends first, so what it holds is handed off before the saucer goes.
+		if(taking) disableBeam();
 		Destroy(gameObject);
 	}
 
 	void OnTriggerEnter(Collider other){
 		if(other.gameObject.tag == "Worker"){
-			// Every worker or police entry schedules its own enableBeam call. Two entries within
-			// 0.3 seconds therefore run the beam setup twice over the whole list.
+			// Every worker or police entry puts off the one pending enableBeam call, so entries within
+			// 0.3 seconds share one beam setup over the whole list.
+			CancelInvoke("enableBeam");
 			Invoke("enableBeam", 0.3f);
 			entity.Add(other.gameObject);
 		}else if(other.gameObject.tag == "Police"){
+			CancelInvoke("enableBeam");
 			Invoke("enableBeam", 0.3f);
 			entity.Add(other.gameObject);
 		}
@@ -76,8 +80,9 @@ public class ufo : MonoBehaviour {
 		beam.SetActive(true);
 		GetComponent<AudioSource>().PlayOneShot(idleSound);
 		taking = true;
-		// The beam stays on for 10 seconds, then the captured entities are handled and the saucer
-		// moves on.
+		// The beam stays on for 10 seconds after its last setup, then the captured entities are
+		// handled and the saucer moves on.
+		CancelInvoke("disableBeam");
 		Invoke("disableBeam", 10);
 	}
 
@@ -87,7 +92,7 @@ public class ufo : MonoBehaviour {
 		for(var i = 0; i < entity.Count; i++){ 
 			if(entity[i] == null) continue; // a worker already taken is gone
 			if(entity[i].gameObject.tag == "Worker"){
-				// Workers stay in the list after being handed to workerHasBeenTaken.
+				// Workers are handed to workerHasBeenTaken and dropped from the list below.
 				entity[i].GetComponent<worker>().workerHasBeenTaken();
 			}
 			if(entity[i].gameObject.tag != "Worker"){
@@ -98,12 +103,14 @@ public class ufo : MonoBehaviour {
 				i--;
 			}
 		}
+		entity.Clear();
 		taking = false;
 	}
 
 	public void TakeDamage(int damage){
 		health-=damage;
-		if(health <= 0){
+		// Only the hit that brings health to zero destroys it; later hits in that frame do not.
+		if(health <= 0 && health + damage > 0){
 			Destroy();
 		}
 	}

@@ -92,6 +92,22 @@ namespace Game.Tests {
             play.Do("frames 900");
             Assert.True(first == null);
             Assert.True(next.GetComponent<Animator>().GetBool("picked"));
+            // The UFO leaves at 25 s, before its beam ends: it takes the next with it.
+            play.Do("frames 400");
+            Assert.True(next == null);
+            Assert.Equal("0", Text("Canvas/Workers"));
+        }
+
+        [Fact]
+        public void AUfoTakesTwoWorkersItMeetsTogetherOnce() {
+            using Play play = new Play("game", ("CompanyName", "Acme"), ("CompanyMode", 2), ("CompanyMoney", 20000), ("DayTime", 1439.5f));
+            // Seed 218's UFO meets the janitor on Floor0/OfficeDesk2 and the one upstairs above him in the same frame.
+            play.Do("frames 1", "click OfficeButton", "point Plate0", "press left", "click JanitorButton", "point Floor0/OfficeDesk2", "press left",
+                "click OfficeButton", "point Floor0", "press left", "click JanitorButton", "point Floor0/Floor1/OfficeDesk1", "press left");
+            Attack(play, 218);
+            play.Do("frames 1000");
+            Assert.Empty(Get<resources>("Player").hiredWorkers);
+            Assert.Equal("0", Text("Canvas/Workers"));
         }
 
         [Fact]
