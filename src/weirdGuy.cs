@@ -93,6 +93,8 @@ public class weirdGuy : MonoBehaviour {
 		// Offices only count while the intruder is still on its way in.
 		if(other.gameObject.tag == "Office" && back == false){
 			offices.Add(other.gameObject);
+			// Candidates come from this office alone, not from one passed before.
+			targetObject.Clear();
 			if(!fire){
 				targets = GameObject.FindGameObjectsWithTag("Desk");
 			}else{
@@ -392,6 +394,7 @@ public class weirdGuy : MonoBehaviour {
 		// when its path switches to the car, since no new enter event would fire.
 		if(other.gameObject.tag == "CarSpawn" && path == car){
 			car.GetComponent<weirdGuyCar>().GoHome();
+			back = false;
 			offices.Clear();
 			targetObject.Clear();
 			targets = null;
@@ -410,6 +413,8 @@ public class weirdGuy : MonoBehaviour {
 	}
 
 	void GoBack(){
+		// A plant not yet lit by Stop stays unlit: path is no longer the plant.
+		CancelInvoke("Stop");
 		if(path != null){
 			path.GetComponent<BoxCollider>().enabled = true;
 		}

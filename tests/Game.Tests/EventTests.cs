@@ -277,6 +277,20 @@ namespace Game.Tests {
         }
 
         [Fact]
+        public void AGuardDroppedOnTheIntruderAtAPlantSendsHimHomeWithThePlantUnlit() {
+            using Play play = Intruded();
+            play.Do("click GuardButton", "point GuardAreaLeft", "press left", "click Plant1", "point Floor0/PlantArea1", "press left");
+            GameObject plant = Object("Plant(Clone)"), joey = Arrive(play, 1);
+            // He lights it a second after he reaches it; the guard falls on him within that second.
+            play.Until(() => Vector3.Scale(joey.transform.position - plant.transform.position, new Vector3(1, 0, 1)).magnitude < 0.3f, 100);
+            Drop(play, Get<resources>("Player").hiredWorkers[0], joey);
+            Assert.Equal("scream", joey.GetComponent<AudioSource>().lastPlayed.name);
+            play.Do("frames 300");
+            Assert.False(plant.GetComponent<fireObject>().OnFire);
+            Assert.False(joey.activeSelf);
+        }
+
+        [Fact]
         public void TheIntruderSetsAPlantOnFireThatBurnsOut15SecondsLater() {
             using Play play = Intruded();
             play.Do("click Plant1", "point Floor0/PlantArea1", "press left");
