@@ -71,7 +71,8 @@ public class dinosaur : MonoBehaviour {
 
 	public void TakeDamage(int damage){
 		health -= damage;
-		if(health <= 0){
+		// Only the hit that brings health to zero destroys it; later hits in that frame do not.
+		if(health <= 0 && health + damage > 0){
 			Destroy ();
 		}
 	}
