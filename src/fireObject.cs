@@ -22,8 +22,7 @@ public class fireObject : MonoBehaviour {
             PlayerPrefs.SetInt("FireObject" + transform.position, 1);
             transform.GetChild(0).gameObject.SetActive(true);
             OnFire = true;
-            // Burns for 15 seconds; if PutOutFire runs first, the check in Destroy keeps the
-            // object.
+            // Burns for 15 seconds; PutOutFire cancels the pending Destroy.
             Invoke("Destroy", 15);
         }
     }
@@ -35,6 +34,7 @@ public class fireObject : MonoBehaviour {
             PlayerPrefs.DeleteKey("FireObject" + transform.position);
             transform.GetChild(0).gameObject.SetActive(false);
             OnFire = false;
+            CancelInvoke("Destroy");
         }
     }
 
