@@ -92,6 +92,22 @@ namespace Game.Tests {
             play.Do("frames 900");
             Assert.True(first == null);
             Assert.True(next.GetComponent<Animator>().GetBool("picked"));
+            // The UFO leaves at 25 s, before its beam ends: it takes the next with it.
+            play.Do("frames 400");
+            Assert.True(next == null);
+            Assert.Equal("0", Text("Canvas/Workers"));
+        }
+
+        [Fact]
+        public void AUfoTakesTwoWorkersItMeetsTogetherOnce() {
+            using Play play = new Play("game", ("CompanyName", "Acme"), ("CompanyMode", 2), ("CompanyMoney", 20000), ("DayTime", 1439.5f));
+            // Seed 218's UFO meets the janitor on Floor0/OfficeDesk2 and the one upstairs above him in the same frame.
+            play.Do("frames 1", "click OfficeButton", "point Plate0", "press left", "click JanitorButton", "point Floor0/OfficeDesk2", "press left",
+                "click OfficeButton", "point Floor0", "press left", "click JanitorButton", "point Floor0/Floor1/OfficeDesk1", "press left");
+            Attack(play, 218);
+            play.Do("frames 1000");
+            Assert.Empty(Get<resources>("Player").hiredWorkers);
+            Assert.Equal("0", Text("Canvas/Workers"));
         }
 
         [Fact]
@@ -258,6 +274,20 @@ namespace Game.Tests {
             int income = company.totalIncomeDaily;
             play.Until(() => company.totalIncomeDaily > income, 300);
             Assert.Contains("playing, muted", play.Do("show Main Camera"));
+        }
+
+        [Fact]
+        public void AGuardDroppedOnTheIntruderAtAPlantSendsHimHomeWithThePlantUnlit() {
+            using Play play = Intruded();
+            play.Do("click GuardButton", "point GuardAreaLeft", "press left", "click Plant1", "point Floor0/PlantArea1", "press left");
+            GameObject plant = Object("Plant(Clone)"), joey = Arrive(play, 1);
+            // He lights it a second after he reaches it; the guard falls on him within that second.
+            play.Until(() => Vector3.Scale(joey.transform.position - plant.transform.position, new Vector3(1, 0, 1)).magnitude < 0.3f, 100);
+            Drop(play, Get<resources>("Player").hiredWorkers[0], joey);
+            Assert.Equal("scream", joey.GetComponent<AudioSource>().lastPlayed.name);
+            play.Do("frames 300");
+            Assert.False(plant.GetComponent<fireObject>().OnFire);
+            Assert.False(joey.activeSelf);
         }
 
         [Fact]
