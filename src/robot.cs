@@ -53,7 +53,7 @@ public class robot : MonoBehaviour {
 					GetComponent<Animator> ().SetBool ("idle", true);
 					GetComponent<Animator> ().SetBool ("work", false);
 					working = false;
-				} else if (!working) {
+				} else if (!working && !office.transform.GetChild (0).GetComponent<officeDesk> ().broken) {
 					GetComponent<Animator> ().SetBool ("idle", false);
 					GetComponent<Animator> ().SetBool ("work", true);
                 working = true;
@@ -114,6 +114,8 @@ public class robot : MonoBehaviour {
 		dancing = true;
 		player.danceLightImage.SetActive (true);
 		GetComponent<Animator> ().SetBool ("Dance", true);
+		// The dance's end sets off the explosion instead of the 200-second timer.
+		CancelInvoke ("RobotExplode");
 		GameObject cam = GameObject.FindGameObjectWithTag("MainCamera");
 		// The current camera clip is kept so RobotExplode can put it back afterwards.
 		GameMusic = cam.GetComponent<AudioSource> ().clip;

@@ -16,7 +16,6 @@ public class workerWindow : MonoBehaviour {
     public void promoteWorker(Button button) {
         if (workerInfo.tier < 5) {
             workerInfo.promoteWorker();
-            workerInfo = null;
         } else if (workerInfo.tier >= 5) {
             button.interactable = false;
         }

@@ -173,6 +173,8 @@ namespace Game.Tests {
             Assert.Contains("audio: music, playing, unmuted", play.Do("show Main Camera"));
             play.Do("click MusicButton");
             Assert.Contains("audio: music, playing, muted", play.Do("show Main Camera"));
+            // The dance starts 8 s before the robot's 200 s are up, and still runs its course.
+            play.Do("slide SpeedSlider 3", "frames 3200", "slide SpeedSlider 1");
             play.Do("point worker_robot(Clone)", "press right", "click Dance");
             Assert.False(Object("RobotWindow").activeSelf);
             Assert.True(Object("DanceLight").activeSelf);

@@ -104,21 +104,22 @@ namespace Game.Tests {
             int money() => Money - w.totalIncome;
             play.Do("point " + w.name, "press right");
             Assert.Equal((w.name, "TIER 0", "PROMOTE: $360"), (Text("WorkerName"), Text("CurrentPromotion"), Text("PromoteWorker/Text")));
-            play.Do("click PromoteWorker", "frames 1");
-            Assert.Equal((1, start - 360, "TIER 1"), (w.tier, money(), Text("CurrentPromotion")));
-            Assert.Equal(1, PlayerPrefs.GetInt("WorkerTier1"));
+            // A second click before the window's next refresh promotes again.
+            play.Do("click PromoteWorker", "click PromoteWorker", "frames 1");
+            Assert.Equal((2, start - 1960, "TIER 2"), (w.tier, money(), Text("CurrentPromotion")));
+            Assert.Equal(2, PlayerPrefs.GetInt("WorkerTier1"));
             play.Do("click CloseWorker");
             Assert.False(Object("WorkerWindow").activeSelf);
             play.Do("point " + w.name, "press right", "click FireWorker", "frames 41");
             Assert.False(Object("WorkerWindow").activeSelf);
-            Assert.Equal(start - 360, money());
+            Assert.Equal(start - 1960, money());
             Assert.False(Exists(w.workerName));
             Assert.Equal("OfficeDesk", Object(Desk1).tag);
             Assert.False(PlayerPrefs.HasKey("Worker1Name"));
             // The researcher's card: promote, then kick.
             Assert.Single(Company.workerList);
             play.Do("click " + Card("Promote"));
-            Assert.Equal((1, start - 360 - 560), (r.tier, money()));
+            Assert.Equal((1, start - 1960 - 560), (r.tier, money()));
             play.Do("click " + Card("Kick"), "frames 41");
             Assert.Empty(Company.workerList);
             Assert.Equal(0, Object("EmployeeContent").transform.childCount);
