@@ -73,8 +73,7 @@ public class worker : MonoBehaviour {
                 // elsewhere.
                 happiness = Random.Range(0, 4);
                 // This is the default for any type that no branch below overrides. Janitors,
-                // electricians and guards keep 360 here, but LoadWorker never sets tierPrice for
-                // them, so after a reload their price stays at the field default of 0.
+                // electricians and guards keep 360 here, as LoadWorker gives them after a reload.
                 tierPrice = 360;
                 // The workerType codes 1 to 6 written here are the values LoadWorker reads back to
                 // restore the role flags. Changing a code breaks existing saves.
@@ -389,6 +388,8 @@ public class worker : MonoBehaviour {
                             // With no target found, the worker falls back to walking to the car on
                             // its own side and leaves destroy mode.
                             if(fireTarget != null) {
+                                // The other plants of the building cleared it in the loop.
+                                destroyMode = true;
                                 path = fireTarget;
                                 AIsystem.AI.WorkingMemory.SetItem<GameObject>("moveTarget", path);
                                 // If the worker is already standing in the plant's trigger,
@@ -421,6 +422,7 @@ public class worker : MonoBehaviour {
                         // already gone out.
                         if (payed == false) {
                             Invoke("Pay", 1);
+                            payed = true;
                         }
                         driveCar = true;
                         AIsystem.enabled = true;
@@ -463,6 +465,7 @@ public class worker : MonoBehaviour {
                                 }
                             }
                             if(fireTarget != null) {
+                                destroyMode = true;
                                 path = fireTarget;
                                 AIsystem.AI.WorkingMemory.SetItem<GameObject>("moveTarget", path);
                                 if (nearPlant) {
@@ -1273,7 +1276,8 @@ public class worker : MonoBehaviour {
             }
 
             // The promotion price is never saved, so it is rebuilt from the tier and role. These
-            // numbers must match the tables in promoteWorker.
+            // numbers must match the tables in promoteWorker and Start's default.
+            tierPrice = 360;
             if (tier == 0) {
                 if (isResearcher == false && isJanitor == false && isElectrician == false && isGuard == false && isFactoryWorker == false) {
                     tierPrice = 360;
@@ -1648,7 +1652,7 @@ public class worker : MonoBehaviour {
             else {
                 // nearPlant false means the worker has just reached the plant. Update handles the
                 // case where the worker was already inside its trigger.
-                if (nearPlant == false) {
+                if (nearPlant == false && other.gameObject == path) {
                     AIsystem.enabled = false;
                     workerAnimator.SetBool("work", false);
                     workerAnimator.SetBool("walk", false);
@@ -1899,7 +1903,7 @@ public class worker : MonoBehaviour {
                     }
                     gameObject.SetActive(false);
                 }
-            }else if (other.gameObject.tag == "CarSpawn" && driveCar == true) {
+            }else if (other.gameObject.tag == "CarSpawn" && driveCar == true && pickedUp == false) {
                 GameObject car = (GameObject)Instantiate(Resources.Load("workers/WorkerCar"), other.transform.position, other.transform.rotation);
                 car.transform.GetChild(0).GetComponent<WorkerCar>().StartCar(gameObject, transform.GetChild(1).GetComponent<SkinnedMeshRenderer>().material.color, driveState, rightSide, hungry, other.gameObject);
                 WorkersCar = car;
@@ -1975,7 +1979,7 @@ public class worker : MonoBehaviour {
                 if (rightSide && isFactoryWorker == false) {
                     path = GameObject.FindGameObjectWithTag("GoToCarRight");
                 }
-                else if (!rightSide) {
+                else if (!rightSide && isFactoryWorker == false) {
                     path = GameObject.FindGameObjectWithTag("GoToCarLeft");
                 }
                 AIsystem.AI.WorkingMemory.SetItem<GameObject>("moveTarget", path);

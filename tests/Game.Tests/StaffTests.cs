@@ -221,6 +221,17 @@ namespace Game.Tests {
         }
 
         [Fact]
+        public void AnUpperFloorWorkerIsPaidOnceOnHisLongWalkToHisCar() {
+            // Hired late in the lunch hour, the lunch cloud stays half counted, so he leaves early.
+            using Play play = Office(40000, 810, "Plate5");
+            play.Do("click OfficeButton", "point Floor0", "press left", "click ElevatorButton", "point Floor1", "press left");
+            worker w = Hire(play, "WorkerButton", "Floor0/Floor1/OfficeDesk1");
+            play.Do("slide SpeedSlider 3");
+            play.Until(() => !w.gameObject.activeSelf, 1500);
+            Assert.Equal((85, 40000 - 4500 * 2 - 15000 - 250 - 85), (w.totalPayment, Money - w.totalIncome));
+        }
+
+        [Fact]
         public void AResearchersClicksAddResearchPoints() {
             using Play play = Office(10000);
             worker w = Hire(play, "ResearcherButton", Desk1);
