@@ -232,6 +232,18 @@ namespace Game.Tests {
         }
 
         [Fact]
+        public void AnUnhappyWorkerSetsAPlantOfHisBuildingOnFireOnHisWayHome() {
+            using Play play = new Play("game", ("CompanyName", "Acme"), ("CompanyMoney", 20000), ("DayTime", 1200f), ("CompanyMode", 2));
+            play.Do("frames 1", "click OfficeButton", "point Plate3", "press left", "frames 1");
+            play.Do("click Plant1", "point Floor0/PlantArea1", "press left", "click Plant1", "point Floor0/PlantArea2", "press left");
+            worker w = Hire(play, "WorkerButton", Desk1);
+            Assert.Equal(0, w.happiness);
+            // Tired at once, he leaves with the dice set (seed 0) for sabotage.
+            for (int i = 0; i < 400 && !w.AIsystem.enabled; i++) { UnityEngine.Random.InitState(0); play.Do("frames 1"); }
+            play.Until(() => GameObject.FindGameObjectsWithTag("Plant").Any(p => p.GetComponent<fireObject>().OnFire), 400);
+        }
+
+        [Fact]
         public void AResearchersClicksAddResearchPoints() {
             using Play play = Office(10000);
             worker w = Hire(play, "ResearcherButton", Desk1);
