@@ -60,13 +60,13 @@ public class WorkerCar : MonoBehaviour
         if(theWorker.GetComponent<worker>().isJanitor == false && theWorker.GetComponent<worker>().isElectrician == false && theWorker.GetComponent<worker>().isGuard == false)
         {
             // Lunch return starts 100 timer units after lunchTime, and only for cars in state 1.
-            if (time.timer >= lunchTime + 100 && goBack == true && AIGoHome.enabled == false && carState == 1)
+            if (time.timer >= lunchTime + 100 && goBack == true && Box1.enabled == false && carState == 1)
             {
                 Box1.enabled = true;
                 Box3.enabled = true;
                 AIGoToWork.enabled = true;
             }
-            else if (time.timer >= Random.Range(200,350) && time.timer < 400 && goBack == true && AIGoToWork.enabled == false && carState == 2)
+            else if (time.timer >= Random.Range(200,350) && time.timer < 400 && goBack == true && Box1.enabled == false && carState == 2)
             {
                 Box1.enabled = true;
                 Box3.enabled = true;
@@ -75,7 +75,7 @@ public class WorkerCar : MonoBehaviour
         }
         else if (theWorker.GetComponent<worker>().isJanitor == true)
         {
-            if (time.timer >= Random.Range(0, 20) && time.timer < 80 && goBack == true && AIGoToWork.enabled == false && carState == 2)
+            if (time.timer >= Random.Range(0, 20) && time.timer < 80 && goBack == true && Box1.enabled == false && carState == 2)
             {
                 Box1.enabled = true;
                 Box3.enabled = true;
@@ -84,7 +84,7 @@ public class WorkerCar : MonoBehaviour
         }
         else if (theWorker.GetComponent<worker>().isElectrician == true)
         {
-            if (time.timer >= Random.Range(0, 10) && time.timer < 40 && goBack == true && AIGoToWork.enabled == false && carState == 2)
+            if (time.timer >= Random.Range(0, 10) && time.timer < 40 && goBack == true && Box1.enabled == false && carState == 2)
             {
                 Box1.enabled = true;
                 Box3.enabled = true;
@@ -93,7 +93,7 @@ public class WorkerCar : MonoBehaviour
         }
         else if (theWorker.GetComponent<worker>().isGuard == true)
         {
-            if (time.timer >= Random.Range(0, 20) && time.timer < 80 && goBack == true && AIGoToWork.enabled == false && carState == 2)
+            if (time.timer >= Random.Range(0, 20) && time.timer < 80 && goBack == true && Box1.enabled == false && carState == 2)
             {
                 Box1.enabled = true;
                 Box3.enabled = true;

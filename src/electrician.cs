@@ -196,7 +196,7 @@ public class electrician : MonoBehaviour {
 
                 }
             }
-            else if (other.gameObject.tag == "Desk" && !finished && other.GetComponent<officeDesk>().broken == true)
+            else if (other.gameObject.tag == "Desk" && !finished && other.GetComponent<officeDesk>().broken == true && other.transform.parent.gameObject == path)
             {
                 if (transform.parent != path.transform)
                 {
@@ -242,8 +242,7 @@ public class electrician : MonoBehaviour {
                     }
 
                 }
-                // Repairs the first child of the path object, not the collided desk, so the desk
-                // must be child 0 of its parent.
+                // The collided desk is the target's desk, child 0 of the path object.
                 path.transform.GetChild(0).GetComponent<officeDesk>().RepairOffice();
                 GetComponent<AudioSource>().PlayOneShot(repairSound);
                 // For an electrician totalIncome counts repairs, as the employee panel labels it
@@ -280,7 +279,7 @@ public class electrician : MonoBehaviour {
             workerSystem.GoBack();
         }
         // Reads child 0 of the OutOfOffice object as an officeDesk, so that object must have one.
-        if (other.gameObject.tag == "OutOfOffice" && amount <= 0 && (!other.transform.GetChild(0).GetComponent<officeDesk>().broken || finished == true))
+        if (other.gameObject.tag == "OutOfOffice" && amount < 0 && (!other.transform.GetChild(0).GetComponent<officeDesk>().broken || finished == true))
         {
             workerSystem.GoBack();
         }
@@ -395,6 +394,8 @@ public class electrician : MonoBehaviour {
         OfficesToFix.Clear();
         repairing = false;
         finished = false;
+        goUp = false;
+        hasTeleported = false;
         workerSystem.Pay();
         workerSystem.GoToCar();
     }

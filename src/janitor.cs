@@ -78,7 +78,7 @@ public class janitor : MonoBehaviour {
 				transform.position = new Vector3(TrashToClean [amount].transform.parent.parent.parent.position.x, 
 					TrashToClean [amount].transform.parent.parent.parent.position.y + 0.4f, 
 					TrashToClean [amount].transform.parent.parent.parent.position.z);
-			} else if (other.gameObject.tag == "Trash" && !finished) {
+			} else if (other.gameObject.tag == "Trash" && !finished && other.transform.parent.gameObject == path) {
 				path.GetComponent<recycleBin>().Empty();
 				workerSystem.AddTotalIncome();
 				TrashToClean.RemoveAt(amount);
@@ -105,7 +105,7 @@ public class janitor : MonoBehaviour {
 				}
 			} else if (other.gameObject.tag == "OutOfOffice" && finished && other.gameObject == workerSystem.office) {
 				workerSystem.TeleportToOffice ();
-			} else if (other.gameObject.tag == "OutOfOffice" && amount <= 0 && other.gameObject == workerSystem.office) {
+			} else if (other.gameObject.tag == "OutOfOffice" && amount < 0 && other.gameObject == workerSystem.office) {
 				workerSystem.TeleportToOffice ();
 			}
 		} else if (other.gameObject.tag == "OutOfOffice" && finished) {
