@@ -173,9 +173,12 @@ namespace Game.Tests {
             Assert.True(Clock < 1);
         }
 
-        [Fact]
-        public void AJanitorEmptiesTheFullBinsOfItsBuildingAfterItsDrive() {
-            using Play play = Office(10000);
+        [Theory]
+        [InlineData("Plate3")]
+        // On the left his way in passes his own desk.
+        [InlineData("Plate0")]
+        public void AJanitorEmptiesTheFullBinsOfItsBuildingAfterItsDrive(string plate) {
+            using Play play = Office(10000, plate: plate);
             string bin = "RecycleBinFilled" + Object(Desk2 + "/RecycleBin").transform.position;
             Restart(play, 1300, (bin, 1));
             Assert.True(Get<recycleBin>(Desk2 + "/RecycleBin").filled);
@@ -194,20 +197,24 @@ namespace Game.Tests {
             Assert.Equal(new Vector3(PlayerPrefs.GetFloat("Worker1x"), PlayerPrefs.GetFloat("Worker1y"), PlayerPrefs.GetFloat("Worker1z")), w.transform.position);
         }
 
-        [Fact]
-        public void AnElectricianRepairsTheBrokenDesksOfItsBuildingAfterItsDrive() {
-            using Play play = Office(10000);
-            string broken = "OfficeBroken" + Object(Desk2 + "/Desk").transform.position;
-            Restart(play, 1300, (broken, 1));
+        [Theory]
+        [InlineData("Plate3", Desk1, 1)]
+        // On the left his way in passes Desk1: his own desk, or a broken one he is not heading for.
+        [InlineData("Plate0", Desk1, 1)]
+        [InlineData("Plate0", Desk2, 2)]
+        public void AnElectricianRepairsTheBrokenDesksOfItsBuildingAfterItsDrive(string plate, string spot, int desks) {
+            using Play play = Office(10000, plate: plate);
+            string[] broken = new[] { Desk2, Desk1 }.Take(desks).Select(d => "OfficeBroken" + Object(d + "/Desk").transform.position).ToArray();
+            Restart(play, 1300, broken.Select(k => (k, (object)1)).ToArray());
             Assert.True(Get<officeDesk>(Desk2 + "/Desk").broken);
-            worker w = Hire(play, "ElectricianButton", Desk1);
+            worker w = Hire(play, "ElectricianButton", spot);
             play.Do("slide SpeedSlider 3");
             play.Until(() => !w.gameObject.activeSelf, 400);
             PastMidnight(play);
-            play.Until(() => w.totalIncome == 1, 400);
+            play.Until(() => w.totalIncome == desks, 400);
             Assert.False(Get<officeDesk>(Desk2 + "/Desk").broken);
             Assert.True(Get<BoxCollider>(Desk2 + "/Desk/Button").enabled);
-            Assert.False(PlayerPrefs.HasKey(broken));
+            Assert.All(broken, k => Assert.False(PlayerPrefs.HasKey(k)));
             Assert.Equal("REPAIRS", Text(Card("IncomeCaption")));
         }
 
