@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -90,6 +91,28 @@ namespace Game.Tests {
             Assert.Equal(hired + w.totalIncome - 560, Money);
             Assert.True(Get<recycleBin>(Desk1 + "/RecycleBin").filled);
             Assert.True(Object(Desk1 + "/RecycleBin/Paper").activeSelf);
+        }
+
+        [Fact]
+        public void ACarBackFromLunchWaitsForTheTrafficItMeets() {
+            using Play play = Office(10000, 560);
+            worker w = Hire(play, "WorkerButton", Desk1);
+            play.Do("slide SpeedSlider 3");
+            play.Until(() => !w.gameObject.activeSelf, 500);
+            WorkerCar car = Get<WorkerCar>("WorkerCar(Clone)/Car");
+            play.Until(() => car.AIGoToWork.enabled, 1500);
+            // The player holds it on the street's lane, at its own depth, till a car of the street runs into it.
+            Camera cam = Camera.main;
+            Vector3 a = new Vector3(1, 0.4f, 0), b = new Vector3(1, 0.4f, 10);
+            float depth = cam.WorldToScreenPoint(car.transform.position).z, da = cam.WorldToScreenPoint(a).z;
+            Vector3 at = a + (b - a) * ((depth - da) / (cam.WorldToScreenPoint(b).z - da));
+            play.Do("slide SpeedSlider 1", "point WorkerCar(Clone)", "down left", "frames 1", FormattableString.Invariant($"point {at.x} {at.y} {at.z}"));
+            bool Met() => GameObject.FindGameObjectsWithTag("Car").Select(c => (o: c.GetComponent<Collider>().bounds, b: car.Box1.bounds))
+                .Any(p => p.o.min.x <= p.b.max.x && p.o.max.x >= p.b.min.x && p.o.min.z <= p.b.max.z && p.o.max.z >= p.b.min.z);
+            play.Until(Met, 600);
+            play.Do("frames 2");
+            Assert.True(Met());
+            Assert.False(car.AIGoToWork.enabled);
         }
 
         /// <summary>A part of the first card of the employee list.</summary>
