@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -92,6 +93,28 @@ namespace Game.Tests {
             Assert.True(Object(Desk1 + "/RecycleBin/Paper").activeSelf);
         }
 
+        [Fact]
+        public void ACarBackFromLunchWaitsForTheTrafficItMeets() {
+            using Play play = Office(10000, 560);
+            worker w = Hire(play, "WorkerButton", Desk1);
+            play.Do("slide SpeedSlider 3");
+            play.Until(() => !w.gameObject.activeSelf, 500);
+            WorkerCar car = Get<WorkerCar>("WorkerCar(Clone)/Car");
+            play.Until(() => car.AIGoToWork.enabled, 1500);
+            // The player holds it on the street's lane, at its own depth, till a car of the street runs into it.
+            Camera cam = Camera.main;
+            Vector3 a = new Vector3(1, 0.4f, 0), b = new Vector3(1, 0.4f, 10);
+            float depth = cam.WorldToScreenPoint(car.transform.position).z, da = cam.WorldToScreenPoint(a).z;
+            Vector3 at = a + (b - a) * ((depth - da) / (cam.WorldToScreenPoint(b).z - da));
+            play.Do("slide SpeedSlider 1", "point WorkerCar(Clone)", "down left", "frames 1", FormattableString.Invariant($"point {at.x} {at.y} {at.z}"));
+            bool Met() => GameObject.FindGameObjectsWithTag("Car").Select(c => (o: c.GetComponent<Collider>().bounds, b: car.Box1.bounds))
+                .Any(p => p.o.min.x <= p.b.max.x && p.o.max.x >= p.b.min.x && p.o.min.z <= p.b.max.z && p.o.max.z >= p.b.min.z);
+            play.Until(Met, 600);
+            play.Do("frames 2");
+            Assert.True(Met());
+            Assert.False(car.AIGoToWork.enabled);
+        }
+
         /// <summary>A part of the first card of the employee list.</summary>
         static string Card(string child) => "EmployeeContent/employeeInfo(Clone)/" + child;
 
@@ -104,21 +127,22 @@ namespace Game.Tests {
             int money() => Money - w.totalIncome;
             play.Do("point " + w.name, "press right");
             Assert.Equal((w.name, "TIER 0", "PROMOTE: $360"), (Text("WorkerName"), Text("CurrentPromotion"), Text("PromoteWorker/Text")));
-            play.Do("click PromoteWorker", "frames 1");
-            Assert.Equal((1, start - 360, "TIER 1"), (w.tier, money(), Text("CurrentPromotion")));
-            Assert.Equal(1, PlayerPrefs.GetInt("WorkerTier1"));
+            // A second click before the window's next refresh promotes again.
+            play.Do("click PromoteWorker", "click PromoteWorker", "frames 1");
+            Assert.Equal((2, start - 1960, "TIER 2"), (w.tier, money(), Text("CurrentPromotion")));
+            Assert.Equal(2, PlayerPrefs.GetInt("WorkerTier1"));
             play.Do("click CloseWorker");
             Assert.False(Object("WorkerWindow").activeSelf);
             play.Do("point " + w.name, "press right", "click FireWorker", "frames 41");
             Assert.False(Object("WorkerWindow").activeSelf);
-            Assert.Equal(start - 360, money());
+            Assert.Equal(start - 1960, money());
             Assert.False(Exists(w.workerName));
             Assert.Equal("OfficeDesk", Object(Desk1).tag);
             Assert.False(PlayerPrefs.HasKey("Worker1Name"));
             // The researcher's card: promote, then kick.
             Assert.Single(Company.workerList);
             play.Do("click " + Card("Promote"));
-            Assert.Equal((1, start - 360 - 560), (r.tier, money()));
+            Assert.Equal((1, start - 1960 - 560), (r.tier, money()));
             play.Do("click " + Card("Kick"), "frames 41");
             Assert.Empty(Company.workerList);
             Assert.Equal(0, Object("EmployeeContent").transform.childCount);
@@ -172,9 +196,12 @@ namespace Game.Tests {
             Assert.True(Clock < 1);
         }
 
-        [Fact]
-        public void AJanitorEmptiesTheFullBinsOfItsBuildingAfterItsDrive() {
-            using Play play = Office(10000);
+        [Theory]
+        [InlineData("Plate3")]
+        // On the left his way in passes his own desk.
+        [InlineData("Plate0")]
+        public void AJanitorEmptiesTheFullBinsOfItsBuildingAfterItsDrive(string plate) {
+            using Play play = Office(10000, plate: plate);
             string bin = "RecycleBinFilled" + Object(Desk2 + "/RecycleBin").transform.position;
             Restart(play, 1300, (bin, 1));
             Assert.True(Get<recycleBin>(Desk2 + "/RecycleBin").filled);
@@ -193,20 +220,24 @@ namespace Game.Tests {
             Assert.Equal(new Vector3(PlayerPrefs.GetFloat("Worker1x"), PlayerPrefs.GetFloat("Worker1y"), PlayerPrefs.GetFloat("Worker1z")), w.transform.position);
         }
 
-        [Fact]
-        public void AnElectricianRepairsTheBrokenDesksOfItsBuildingAfterItsDrive() {
-            using Play play = Office(10000);
-            string broken = "OfficeBroken" + Object(Desk2 + "/Desk").transform.position;
-            Restart(play, 1300, (broken, 1));
+        [Theory]
+        [InlineData("Plate3", Desk1, 1)]
+        // On the left his way in passes Desk1: his own desk, or a broken one he is not heading for.
+        [InlineData("Plate0", Desk1, 1)]
+        [InlineData("Plate0", Desk2, 2)]
+        public void AnElectricianRepairsTheBrokenDesksOfItsBuildingAfterItsDrive(string plate, string spot, int desks) {
+            using Play play = Office(10000, plate: plate);
+            string[] broken = new[] { Desk2, Desk1 }.Take(desks).Select(d => "OfficeBroken" + Object(d + "/Desk").transform.position).ToArray();
+            Restart(play, 1300, broken.Select(k => (k, (object)1)).ToArray());
             Assert.True(Get<officeDesk>(Desk2 + "/Desk").broken);
-            worker w = Hire(play, "ElectricianButton", Desk1);
+            worker w = Hire(play, "ElectricianButton", spot);
             play.Do("slide SpeedSlider 3");
             play.Until(() => !w.gameObject.activeSelf, 400);
             PastMidnight(play);
-            play.Until(() => w.totalIncome == 1, 400);
+            play.Until(() => w.totalIncome == desks, 400);
             Assert.False(Get<officeDesk>(Desk2 + "/Desk").broken);
             Assert.True(Get<BoxCollider>(Desk2 + "/Desk/Button").enabled);
-            Assert.False(PlayerPrefs.HasKey(broken));
+            Assert.All(broken, k => Assert.False(PlayerPrefs.HasKey(k)));
             Assert.Equal("REPAIRS", Text(Card("IncomeCaption")));
         }
 
@@ -217,6 +248,29 @@ namespace Game.Tests {
             play.Until(() => !w.gameObject.activeSelf, 1000);
             Assert.Equal(85, w.totalPayment);
             Assert.Equal(10000 - 4500 - 2650 - 85, Money);
+        }
+
+        [Fact]
+        public void AnUpperFloorWorkerIsPaidOnceOnHisLongWalkToHisCar() {
+            // Hired late in the lunch hour, the lunch cloud stays half counted, so he leaves early.
+            using Play play = Office(40000, 810, "Plate5");
+            play.Do("click OfficeButton", "point Floor0", "press left", "click ElevatorButton", "point Floor1", "press left");
+            worker w = Hire(play, "WorkerButton", "Floor0/Floor1/OfficeDesk1");
+            play.Do("slide SpeedSlider 3");
+            play.Until(() => !w.gameObject.activeSelf, 1500);
+            Assert.Equal((85, 40000 - 4500 * 2 - 15000 - 250 - 85), (w.totalPayment, Money - w.totalIncome));
+        }
+
+        [Fact]
+        public void AnUnhappyWorkerSetsAPlantOfHisBuildingOnFireOnHisWayHome() {
+            using Play play = new Play("game", ("CompanyName", "Acme"), ("CompanyMoney", 20000), ("DayTime", 1200f), ("CompanyMode", 2));
+            play.Do("frames 1", "click OfficeButton", "point Plate3", "press left", "frames 1");
+            play.Do("click Plant1", "point Floor0/PlantArea1", "press left", "click Plant1", "point Floor0/PlantArea2", "press left");
+            worker w = Hire(play, "WorkerButton", Desk1);
+            Assert.Equal(0, w.happiness);
+            // Tired at once, he leaves with the dice set (seed 0) for sabotage.
+            for (int i = 0; i < 400 && !w.AIsystem.enabled; i++) { UnityEngine.Random.InitState(0); play.Do("frames 1"); }
+            play.Until(() => GameObject.FindGameObjectsWithTag("Plant").Any(p => p.GetComponent<fireObject>().OnFire), 400);
         }
 
         [Fact]
