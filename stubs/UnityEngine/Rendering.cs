@@ -23,7 +23,7 @@ namespace UnityEngine {
         public Material[] materials { get => (Material[])Own().Clone(); set { _materials = value; own = true; } }
         public Material material { get => Own()[0]; set { _materials = new[] { value }; own = true; } }
         public Material sharedMaterial { get => _materials[0]; set { _materials = new[] { value }; own = false; } }
-        public Material[] sharedMaterials { get => (Material[])_materials.Clone(); set { _materials = value; own = false; } }
+        public Material[] sharedMaterials => (Material[])_materials.Clone();
         protected internal override void OnCloned(Func<object, object> remap) { own = false; }
     }
     public class MeshRenderer : Renderer { }
