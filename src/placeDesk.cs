@@ -17,7 +17,7 @@ public class placeDesk : MonoBehaviour {
 		// The preview starts at the point of the last raycast from Update, so before the first
 		// frame it may be the zero vector. A second click while placing keeps the one preview.
 		if (isPlacing) return;
-		temp = (GameObject)Instantiate (Resources.Load("temp/officeDesk")as GameObject, hit.point, Quaternion.identity);
+		temp = Instantiate (Resources.Load("temp/officeDesk")as GameObject, hit.point, Quaternion.identity);
 		temp.transform.rotation = Quaternion.Euler(0,180,0);
 		isPlacing = true;	
 	}
@@ -37,7 +37,7 @@ public class placeDesk : MonoBehaviour {
 					temp.transform.rotation = Quaternion.Euler (0, 180, 0);
 					temp.GetComponent<MeshRenderer> ().material.color = new Color (0f, 1f, 0f, 0.5f);
 					if (Input.GetMouseButtonDown (0) && isPlacing) {
-						box = (GameObject)Instantiate (Resources.Load ("buildings/Placements/officeDesk") as GameObject, temp.transform.position, Quaternion.identity);
+						box = Instantiate (Resources.Load ("buildings/Placements/officeDesk") as GameObject, temp.transform.position, Quaternion.identity);
 						box.transform.rotation = Quaternion.Euler (0, 180, 0);
 						isPlacing = false;
 						Destroy (temp);
@@ -47,7 +47,7 @@ public class placeDesk : MonoBehaviour {
 				temp.transform.rotation = Quaternion.Euler (0, 0, 0);
 				temp.GetComponent<MeshRenderer> ().material.color = new Color (0f, 1f, 0f, 0.5f);
 				if (Input.GetMouseButtonDown (0) && isPlacing) {
-					box = (GameObject)Instantiate (Resources.Load ("buildings/Placements/officeDesk") as GameObject, temp.transform.position, Quaternion.identity);
+					box = Instantiate (Resources.Load ("buildings/Placements/officeDesk") as GameObject, temp.transform.position, Quaternion.identity);
 					box.transform.rotation = Quaternion.Euler (0, 0, 0);
 					isPlacing = false;
 					Destroy (temp);

@@ -26,7 +26,7 @@ public class placeElectrician : MonoBehaviour {
 		// Guarded so a second click while placing does not make another preview and lose the
 		// first.
 		if (!isPlacing) {
-			temp = (GameObject)Instantiate (Resources.Load ("temp/worker") as GameObject, hit.point, Quaternion.identity);
+			temp = Instantiate (Resources.Load ("temp/worker") as GameObject, hit.point, Quaternion.identity);
 			temp.transform.rotation = Quaternion.Euler (-90, 0, 0);
 			isPlacing = true;
 		}
@@ -85,9 +85,9 @@ public class placeElectrician : MonoBehaviour {
 					// equal odds.
 					int bd = Random.Range (0, 2);
 					if (bd == 1) {
-						worker = (GameObject)Instantiate (Resources.Load ("workers/electrician_female") as GameObject, new Vector3 (temp.transform.localPosition.x, temp.transform.localPosition.y, temp.transform.localPosition.z), Quaternion.identity);
+						worker = Instantiate (Resources.Load ("workers/electrician_female") as GameObject, new Vector3 (temp.transform.localPosition.x, temp.transform.localPosition.y, temp.transform.localPosition.z), Quaternion.identity);
 					} else {
-						worker = (GameObject)Instantiate (Resources.Load ("workers/electrician_male") as GameObject, new Vector3 (temp.transform.localPosition.x, temp.transform.localPosition.y, temp.transform.localPosition.z), Quaternion.identity);
+						worker = Instantiate (Resources.Load ("workers/electrician_male") as GameObject, new Vector3 (temp.transform.localPosition.x, temp.transform.localPosition.y, temp.transform.localPosition.z), Quaternion.identity);
 					}
 					// Each case mirrors the preview case above: the worker is shifted 0.02 the
 					// opposite way on x and raised by 0.1. Rotated-root desks on Floor0 keep the
@@ -126,7 +126,7 @@ public class placeElectrician : MonoBehaviour {
 					hit.transform.GetComponent<BoxCollider> ().enabled = false;
 					isPlacing = false;
 					Destroy (temp);
-					GameObject textPopup = (GameObject)Instantiate (Resources.Load ("buyItemText") as GameObject, worker.transform.position, Quaternion.identity);
+					GameObject textPopup = Instantiate (Resources.Load ("buyItemText") as GameObject, worker.transform.position, Quaternion.identity);
 					textPopup.GetComponent<TextMesh> ().text = "- " + price.ToString ("C0");
 					money.GetComponent<AudioSource> ().PlayOneShot (hireSound);
 					money.buy (price);
@@ -138,7 +138,7 @@ public class placeElectrician : MonoBehaviour {
 				} else if (money.money < price) {
 					temp.GetComponent<MeshRenderer> ().material.color = new Color (1f, 1f, 0f, 0.5f);
 					if (Input.GetMouseButtonDown (0)) {
-						GameObject textPopup = (GameObject)Instantiate (Resources.Load ("NotEnoughMoney") as GameObject, new Vector3 (temp.transform.position.x, temp.transform.position.y + 0.8f, temp.transform.position.z), Quaternion.identity);
+						GameObject textPopup = Instantiate (Resources.Load ("NotEnoughMoney") as GameObject, new Vector3 (temp.transform.position.x, temp.transform.position.y + 0.8f, temp.transform.position.z), Quaternion.identity);
 					}
 				}
 			}
@@ -155,7 +155,7 @@ public class placeElectrician : MonoBehaviour {
 	}
 
 	public void AddWorkerList(){
-		GameObject employee = (GameObject)Instantiate (Resources.Load ("Menu/employeeInfo") as GameObject, new Vector3 (money.employeeContent.transform.position.x, money.employeeContent.transform.position.y  , money.employeeContent.transform.position.z), Quaternion.identity);
+		GameObject employee = Instantiate (Resources.Load ("Menu/employeeInfo") as GameObject, new Vector3 (money.employeeContent.transform.position.x, money.employeeContent.transform.position.y  , money.employeeContent.transform.position.z), Quaternion.identity);
 		employee.GetComponent<employeeInfo> ().loadInfo (worker);
 		employee.transform.parent = money.employeeContent.transform;
 		money.workerList.Add(employee);

@@ -23,7 +23,7 @@ public class placeElevator : MonoBehaviour {
 
 	public void click(){
 		if (!isPlacing) {
-			temp = (GameObject)Instantiate (Resources.Load ("temp/Elevator") as GameObject, hit.point, Quaternion.identity);
+			temp = Instantiate (Resources.Load ("temp/Elevator") as GameObject, hit.point, Quaternion.identity);
 			temp.transform.rotation = Quaternion.Euler (-90, 0, -180);
 			isPlacing = true;
 		}
@@ -75,14 +75,14 @@ public class placeElevator : MonoBehaviour {
 						Destroy (temp);
 						b.enableElevator ();
 						// The cost popup appears at the slot that was activated.
-						GameObject textPopup = (GameObject)Instantiate (Resources.Load ("buyItemText") as GameObject, hit.transform.GetComponent<officeData> ().elevator [hit.transform.localEulerAngles.z < 100 ? 0 : 1].transform.position, Quaternion.identity);
+						GameObject textPopup = Instantiate (Resources.Load ("buyItemText") as GameObject, hit.transform.GetComponent<officeData> ().elevator [hit.transform.localEulerAngles.z < 100 ? 0 : 1].transform.position, Quaternion.identity);
 						textPopup.GetComponent<TextMesh> ().text = "- " + price.ToString ("C0");
                         money.GetComponent<AudioSource>().PlayOneShot(buySound);
                         money.buy(price);
 					} else if (money.money < price) {
 						temp.GetComponent<MeshRenderer> ().material.color = new Color (1f, 1f, 0f, 0.5f);
 						if (Input.GetMouseButtonDown (0)) {
-							GameObject textPopup = (GameObject)Instantiate (Resources.Load ("NotEnoughMoney") as GameObject, new Vector3 (temp.transform.position.x, temp.transform.position.y + 1.5f, temp.transform.position.z), Quaternion.identity);
+							GameObject textPopup = Instantiate (Resources.Load ("NotEnoughMoney") as GameObject, new Vector3 (temp.transform.position.x, temp.transform.position.y + 1.5f, temp.transform.position.z), Quaternion.identity);
 						}
 					}
 				}
@@ -108,14 +108,14 @@ public class placeElevator : MonoBehaviour {
 						isPlacing = false;
 						Destroy (temp);
 						b.enableElevator ();
-						GameObject textPopup = (GameObject)Instantiate (Resources.Load ("buyItemText") as GameObject, hit.transform.GetComponent<officeData> ().elevator [hit.transform.localEulerAngles.z < 100 ? 0 : 1].transform.position, Quaternion.identity);
+						GameObject textPopup = Instantiate (Resources.Load ("buyItemText") as GameObject, hit.transform.GetComponent<officeData> ().elevator [hit.transform.localEulerAngles.z < 100 ? 0 : 1].transform.position, Quaternion.identity);
 						textPopup.GetComponent<TextMesh> ().text = "- " + price.ToString ("C0");
                         money.GetComponent<AudioSource>().PlayOneShot(buySound);
                         money.buy(price);
 					} else if (money.money < price) {
 						temp.GetComponent<MeshRenderer> ().material.color = new Color (1f, 1f, 0f, 0.5f);
 						if (Input.GetMouseButtonDown (0)) {
-							GameObject textPopup = (GameObject)Instantiate (Resources.Load ("NotEnoughMoney") as GameObject, new Vector3 (temp.transform.position.x, temp.transform.position.y + 1.5f, temp.transform.position.z), Quaternion.identity);
+							GameObject textPopup = Instantiate (Resources.Load ("NotEnoughMoney") as GameObject, new Vector3 (temp.transform.position.x, temp.transform.position.y + 1.5f, temp.transform.position.z), Quaternion.identity);
 						}
 					}
 				}
@@ -143,14 +143,14 @@ public class placeElevator : MonoBehaviour {
 						isPlacing = false;
 						Destroy (temp);
 						b.enableElevator ();
-						GameObject textPopup = (GameObject)Instantiate (Resources.Load ("buyItemText") as GameObject, hit.transform.GetComponent<officeData> ().elevator [hit.transform.localEulerAngles.z < 100 ? 0 : 1].transform.position, Quaternion.identity);
+						GameObject textPopup = Instantiate (Resources.Load ("buyItemText") as GameObject, hit.transform.GetComponent<officeData> ().elevator [hit.transform.localEulerAngles.z < 100 ? 0 : 1].transform.position, Quaternion.identity);
 						textPopup.GetComponent<TextMesh> ().text = "- " + price.ToString ("C0");
                         money.GetComponent<AudioSource>().PlayOneShot(buySound);
                         money.buy(price);
 					} else if (money.money < price) {
 						temp.GetComponent<MeshRenderer> ().material.color = new Color (1f, 1f, 0f, 0.5f);
 						if (Input.GetMouseButtonDown (0)) {
-							GameObject textPopup = (GameObject)Instantiate (Resources.Load ("NotEnoughMoney") as GameObject, new Vector3 (temp.transform.position.x, temp.transform.position.y + 1.5f, temp.transform.position.z), Quaternion.identity);
+							GameObject textPopup = Instantiate (Resources.Load ("NotEnoughMoney") as GameObject, new Vector3 (temp.transform.position.x, temp.transform.position.y + 1.5f, temp.transform.position.z), Quaternion.identity);
 						}
 					}
 				}
