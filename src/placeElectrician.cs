@@ -81,10 +81,10 @@ public class placeElectrician : MonoBehaviour {
 				if (Input.GetMouseButtonDown (0) && isPlacing && money.money >= price) {
 					// A row still waiting for the last hire is made now, before worker changes.
 					if (IsInvoking ("AddWorkerList")) { CancelInvoke ("AddWorkerList"); AddWorkerList (); }
-					// Random.Range with int bounds excludes the upper one, so bd is 0 or 1 with
+					// Random.Range with int bounds excludes the upper one, so random is 0 or 1 with
 					// equal odds.
-					int bd = Random.Range (0, 2);
-					if (bd == 1) {
+					int random = Random.Range (0, 2);
+					if (random == 1) {
 						worker = Instantiate (Resources.Load ("workers/electrician_female") as GameObject, new Vector3 (temp.transform.localPosition.x, temp.transform.localPosition.y, temp.transform.localPosition.z), Quaternion.identity);
 					} else {
 						worker = Instantiate (Resources.Load ("workers/electrician_male") as GameObject, new Vector3 (temp.transform.localPosition.x, temp.transform.localPosition.y, temp.transform.localPosition.z), Quaternion.identity);

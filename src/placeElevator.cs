@@ -48,10 +48,10 @@ public class placeElevator : MonoBehaviour {
 				temp.GetComponent<MeshRenderer> ().material.color = new Color (1f, 0f, 0f, 0.5f);
 			}
 			if (isPlacing && hit.collider.tag == "Building") {
-				building b = hit.transform.root.gameObject.GetComponent<building> ();
+				building hitBuilding = hit.transform.root.gameObject.GetComponent<building> ();
 				// A building that already reports hasElevator ignores the preview, so a second
 				// purchase is not possible there.
-				if (b.hasElevator == false) {
+				if (hitBuilding.hasElevator == false) {
 					// A local z angle below 100 picks elevator slot 0, and above 100 picks slot 1.
 					// At exactly 100 neither branch runs, so the preview does not move and a click
 					// activates no elevator, yet money is still charged.
@@ -73,7 +73,7 @@ public class placeElevator : MonoBehaviour {
 						}
 						isPlacing = false;
 						Destroy (temp);
-						b.enableElevator ();
+						hitBuilding.enableElevator ();
 						// The cost popup appears at the slot that was activated.
 						GameObject textPopup = Instantiate (Resources.Load ("buyItemText") as GameObject, hit.transform.GetComponent<officeData> ().elevator [hit.transform.localEulerAngles.z < 100 ? 0 : 1].transform.position, Quaternion.identity);
 						textPopup.GetComponent<TextMesh> ().text = "- " + price.ToString ("C0");
@@ -87,8 +87,8 @@ public class placeElevator : MonoBehaviour {
 					}
 				}
 			} else if (isPlacing && hit.collider.tag == "BuildingTop") {
-				building b = hit.transform.root.gameObject.GetComponent<building> ();
-				if (b.hasElevator == false) {
+				building hitBuilding = hit.transform.root.gameObject.GetComponent<building> ();
+				if (hitBuilding.hasElevator == false) {
 					if (hit.transform.localEulerAngles.z < 100) {
 						temp.transform.position = hit.transform.GetComponent<officeData> ().elevator [0].transform.position;
 						temp.transform.rotation = hit.transform.GetComponent<officeData> ().elevator [0].transform.rotation;
@@ -107,7 +107,7 @@ public class placeElevator : MonoBehaviour {
 						}
 						isPlacing = false;
 						Destroy (temp);
-						b.enableElevator ();
+						hitBuilding.enableElevator ();
 						GameObject textPopup = Instantiate (Resources.Load ("buyItemText") as GameObject, hit.transform.GetComponent<officeData> ().elevator [hit.transform.localEulerAngles.z < 100 ? 0 : 1].transform.position, Quaternion.identity);
 						textPopup.GetComponent<TextMesh> ().text = "- " + price.ToString ("C0");
                         money.GetComponent<AudioSource>().PlayOneShot(buySound);
@@ -120,10 +120,10 @@ public class placeElevator : MonoBehaviour {
 					}
 				}
 			} else if (isPlacing && hit.collider.tag == "Office" && hit.transform.name != "Floor0") {
-				building b = hit.transform.root.gameObject.GetComponent<building> ();
+				building hitBuilding = hit.transform.root.gameObject.GetComponent<building> ();
 				// Only this branch checks for a missing building component. It covers offices
 				// other than Floor0.
-				if (b != null && b.hasElevator == false) {
+				if (hitBuilding != null && hitBuilding.hasElevator == false) {
 					if (hit.transform.localEulerAngles.z < 100) {
 						temp.transform.position = hit.transform.GetComponent<officeData> ().elevator [0].transform.position;
 						temp.transform.rotation = hit.transform.GetComponent<officeData> ().elevator [0].transform.rotation;
@@ -142,7 +142,7 @@ public class placeElevator : MonoBehaviour {
 						}
 						isPlacing = false;
 						Destroy (temp);
-						b.enableElevator ();
+						hitBuilding.enableElevator ();
 						GameObject textPopup = Instantiate (Resources.Load ("buyItemText") as GameObject, hit.transform.GetComponent<officeData> ().elevator [hit.transform.localEulerAngles.z < 100 ? 0 : 1].transform.position, Quaternion.identity);
 						textPopup.GetComponent<TextMesh> ().text = "- " + price.ToString ("C0");
                         money.GetComponent<AudioSource>().PlayOneShot(buySound);

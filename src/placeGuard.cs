@@ -82,8 +82,8 @@ public class placeGuard : MonoBehaviour {
 
                 if (Input.GetMouseButtonDown(0) && isPlacing && money.money >= price)
                 {
-                    int x = Random.Range(0,2);
-                    if (x == 1)
+                    int random = Random.Range(0,2);
+                    if (random == 1)
                     {
                         worker = (GameObject)Instantiate(Resources.Load("workers/guard_female"), temp.transform.localPosition, Quaternion.identity);
                     }

@@ -92,8 +92,8 @@ public class placeJanitor : MonoBehaviour {
                 }
 
 			if (Input.GetMouseButtonDown(0) && isPlacing && money.money >= price) {
-				int x = Random.Range(0,2);
-                    if (x == 1)
+				int random = Random.Range(0,2);
+                    if (random == 1)
                     {
                         worker = (GameObject)Instantiate(Resources.Load("workers/janitor_female"), temp.transform.localPosition, Quaternion.identity);
                     }

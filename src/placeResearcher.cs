@@ -217,10 +217,10 @@ public class placeResearcher : MonoBehaviour {
     /// </summary>
     public void AddWorkerList()
     {
-        GameObject InfoList = Instantiate(Resources.Load("Menu/employeeInfo"), money.employeeContent.transform.position, Quaternion.identity) as GameObject;
-        InfoList.GetComponent<employeeInfo>().loadInfo(worker);
-        InfoList.transform.parent = money.employeeContent.transform;
-        money.workerList.Add(InfoList);
+        GameObject employee = Instantiate(Resources.Load("Menu/employeeInfo"), money.employeeContent.transform.position, Quaternion.identity) as GameObject;
+        employee.GetComponent<employeeInfo>().loadInfo(worker);
+        employee.transform.parent = money.employeeContent.transform;
+        money.workerList.Add(employee);
     }
 
     /// <summary>

@@ -201,11 +201,11 @@ public class placeWorker : MonoBehaviour {
 
     public void AddWorkerList()
     {
-        GameObject InfoList = Instantiate(Resources.Load("Menu/employeeInfo"), money.employeeContent.transform.position, Quaternion.identity) as GameObject;
-        InfoList.GetComponent<employeeInfo>().loadInfo(worker);
-        InfoList.transform.parent = money.employeeContent.transform;
+        GameObject employee = Instantiate(Resources.Load("Menu/employeeInfo"), money.employeeContent.transform.position, Quaternion.identity) as GameObject;
+        employee.GetComponent<employeeInfo>().loadInfo(worker);
+        employee.transform.parent = money.employeeContent.transform;
         // The row is also stored in workerList, so it is tracked alongside hiredWorkers.
-        money.workerList.Add(InfoList);
+        money.workerList.Add(employee);
     }
 
     public void StopPlace()
