@@ -23,7 +23,7 @@ public class placeElevator : MonoBehaviour {
 
 	public void click(){
 		if (!isPlacing) {
-			temp = (GameObject)Instantiate (Resources.Load ("temp/Elevator") as GameObject, hit.point, Quaternion.identity);
+			temp = Instantiate (Resources.Load ("temp/Elevator") as GameObject, hit.point, Quaternion.identity);
 			temp.transform.rotation = Quaternion.Euler (-90, 0, -180);
 			isPlacing = true;
 		}
@@ -48,10 +48,10 @@ public class placeElevator : MonoBehaviour {
 				temp.GetComponent<MeshRenderer> ().material.color = new Color (1f, 0f, 0f, 0.5f);
 			}
 			if (isPlacing && hit.collider.tag == "Building") {
-				building b = hit.transform.root.gameObject.GetComponent<building> ();
+				building hitBuilding = hit.transform.root.gameObject.GetComponent<building> ();
 				// A building that already reports hasElevator ignores the preview, so a second
 				// purchase is not possible there.
-				if (b.hasElevator == false) {
+				if (hitBuilding.hasElevator == false) {
 					// A local z angle below 100 picks elevator slot 0, and above 100 picks slot 1.
 					// At exactly 100 neither branch runs, so the preview does not move and a click
 					// activates no elevator, yet money is still charged.
@@ -73,22 +73,22 @@ public class placeElevator : MonoBehaviour {
 						}
 						isPlacing = false;
 						Destroy (temp);
-						b.enableElevator ();
+						hitBuilding.enableElevator ();
 						// The cost popup appears at the slot that was activated.
-						GameObject textPopup = (GameObject)Instantiate (Resources.Load ("buyItemText") as GameObject, hit.transform.GetComponent<officeData> ().elevator [hit.transform.localEulerAngles.z < 100 ? 0 : 1].transform.position, Quaternion.identity);
+						GameObject textPopup = Instantiate (Resources.Load ("buyItemText") as GameObject, hit.transform.GetComponent<officeData> ().elevator [hit.transform.localEulerAngles.z < 100 ? 0 : 1].transform.position, Quaternion.identity);
 						textPopup.GetComponent<TextMesh> ().text = "- " + price.ToString ("C0");
                         money.GetComponent<AudioSource>().PlayOneShot(buySound);
                         money.buy(price);
 					} else if (money.money < price) {
 						temp.GetComponent<MeshRenderer> ().material.color = new Color (1f, 1f, 0f, 0.5f);
 						if (Input.GetMouseButtonDown (0)) {
-							GameObject textPopup = (GameObject)Instantiate (Resources.Load ("NotEnoughMoney") as GameObject, new Vector3 (temp.transform.position.x, temp.transform.position.y + 1.5f, temp.transform.position.z), Quaternion.identity);
+							GameObject textPopup = Instantiate (Resources.Load ("NotEnoughMoney") as GameObject, new Vector3 (temp.transform.position.x, temp.transform.position.y + 1.5f, temp.transform.position.z), Quaternion.identity);
 						}
 					}
 				}
 			} else if (isPlacing && hit.collider.tag == "BuildingTop") {
-				building b = hit.transform.root.gameObject.GetComponent<building> ();
-				if (b.hasElevator == false) {
+				building hitBuilding = hit.transform.root.gameObject.GetComponent<building> ();
+				if (hitBuilding.hasElevator == false) {
 					if (hit.transform.localEulerAngles.z < 100) {
 						temp.transform.position = hit.transform.GetComponent<officeData> ().elevator [0].transform.position;
 						temp.transform.rotation = hit.transform.GetComponent<officeData> ().elevator [0].transform.rotation;
@@ -107,23 +107,23 @@ public class placeElevator : MonoBehaviour {
 						}
 						isPlacing = false;
 						Destroy (temp);
-						b.enableElevator ();
-						GameObject textPopup = (GameObject)Instantiate (Resources.Load ("buyItemText") as GameObject, hit.transform.GetComponent<officeData> ().elevator [hit.transform.localEulerAngles.z < 100 ? 0 : 1].transform.position, Quaternion.identity);
+						hitBuilding.enableElevator ();
+						GameObject textPopup = Instantiate (Resources.Load ("buyItemText") as GameObject, hit.transform.GetComponent<officeData> ().elevator [hit.transform.localEulerAngles.z < 100 ? 0 : 1].transform.position, Quaternion.identity);
 						textPopup.GetComponent<TextMesh> ().text = "- " + price.ToString ("C0");
                         money.GetComponent<AudioSource>().PlayOneShot(buySound);
                         money.buy(price);
 					} else if (money.money < price) {
 						temp.GetComponent<MeshRenderer> ().material.color = new Color (1f, 1f, 0f, 0.5f);
 						if (Input.GetMouseButtonDown (0)) {
-							GameObject textPopup = (GameObject)Instantiate (Resources.Load ("NotEnoughMoney") as GameObject, new Vector3 (temp.transform.position.x, temp.transform.position.y + 1.5f, temp.transform.position.z), Quaternion.identity);
+							GameObject textPopup = Instantiate (Resources.Load ("NotEnoughMoney") as GameObject, new Vector3 (temp.transform.position.x, temp.transform.position.y + 1.5f, temp.transform.position.z), Quaternion.identity);
 						}
 					}
 				}
 			} else if (isPlacing && hit.collider.tag == "Office" && hit.transform.name != "Floor0") {
-				building b = hit.transform.root.gameObject.GetComponent<building> ();
+				building hitBuilding = hit.transform.root.gameObject.GetComponent<building> ();
 				// Only this branch checks for a missing building component. It covers offices
 				// other than Floor0.
-				if (b != null && b.hasElevator == false) {
+				if (hitBuilding != null && hitBuilding.hasElevator == false) {
 					if (hit.transform.localEulerAngles.z < 100) {
 						temp.transform.position = hit.transform.GetComponent<officeData> ().elevator [0].transform.position;
 						temp.transform.rotation = hit.transform.GetComponent<officeData> ().elevator [0].transform.rotation;
@@ -142,15 +142,15 @@ public class placeElevator : MonoBehaviour {
 						}
 						isPlacing = false;
 						Destroy (temp);
-						b.enableElevator ();
-						GameObject textPopup = (GameObject)Instantiate (Resources.Load ("buyItemText") as GameObject, hit.transform.GetComponent<officeData> ().elevator [hit.transform.localEulerAngles.z < 100 ? 0 : 1].transform.position, Quaternion.identity);
+						hitBuilding.enableElevator ();
+						GameObject textPopup = Instantiate (Resources.Load ("buyItemText") as GameObject, hit.transform.GetComponent<officeData> ().elevator [hit.transform.localEulerAngles.z < 100 ? 0 : 1].transform.position, Quaternion.identity);
 						textPopup.GetComponent<TextMesh> ().text = "- " + price.ToString ("C0");
                         money.GetComponent<AudioSource>().PlayOneShot(buySound);
                         money.buy(price);
 					} else if (money.money < price) {
 						temp.GetComponent<MeshRenderer> ().material.color = new Color (1f, 1f, 0f, 0.5f);
 						if (Input.GetMouseButtonDown (0)) {
-							GameObject textPopup = (GameObject)Instantiate (Resources.Load ("NotEnoughMoney") as GameObject, new Vector3 (temp.transform.position.x, temp.transform.position.y + 1.5f, temp.transform.position.z), Quaternion.identity);
+							GameObject textPopup = Instantiate (Resources.Load ("NotEnoughMoney") as GameObject, new Vector3 (temp.transform.position.x, temp.transform.position.y + 1.5f, temp.transform.position.z), Quaternion.identity);
 						}
 					}
 				}
