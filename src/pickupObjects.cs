@@ -28,7 +28,7 @@ public class pickupObjects : MonoBehaviour
     {
         mouseIcons mi = GameObject.FindGameObjectWithTag("MainCamera").GetComponent<mouseIcons>();
         // Picking up is blocked while any menu window is open.
-        if(!mi.menuWindow.Any(obj => {bool w = true; return obj.activeInHierarchy == w;}))
+        if(!mi.menuWindow.Any(obj => obj.activeInHierarchy))
         {
             if(worker)
             {
