@@ -41,7 +41,7 @@ public class placeFactory : MonoBehaviour {
 
 	public void click(){
 		if (!isPlacing) {
-			temp = (GameObject)Instantiate (Resources.Load ("temp/factory_block_temp")as GameObject, hit.point, Quaternion.identity);
+			temp = Instantiate (Resources.Load ("temp/factory_block_temp")as GameObject, hit.point, Quaternion.identity);
 			temp.transform.rotation = Quaternion.Euler (-90, 0, 0);
 			isPlacing = true;
 		}
@@ -82,7 +82,7 @@ public class placeFactory : MonoBehaviour {
 					temp.GetComponent<MeshRenderer> ().material.color = new Color (0f, 1f, 0f, 0.5f);
 				}
 				if (Input.GetMouseButtonDown (0) && isPlacing && money.money >= price) {
-					box = (GameObject)Instantiate (Resources.Load ("buildings/factory_block") as GameObject, temp.transform.position, Quaternion.identity);
+					box = Instantiate (Resources.Load ("buildings/factory_block") as GameObject, temp.transform.position, Quaternion.identity);
 					// This first rotation is overwritten a few lines below by the plate-dependent
 					// rotation.
 					box.transform.rotation = Quaternion.Euler (-90, 0, -90);
@@ -103,7 +103,7 @@ public class placeFactory : MonoBehaviour {
 					hit.transform.tag = "Base";
 					isPlacing = false;
 					Destroy (temp);
-					GameObject textPopup = (GameObject)Instantiate (Resources.Load ("buyItemText") as GameObject, box.transform.position, Quaternion.identity);
+					GameObject textPopup = Instantiate (Resources.Load ("buyItemText") as GameObject, box.transform.position, Quaternion.identity);
 					textPopup.GetComponent<TextMesh> ().text = "- " + price.ToString ("C0");
                     // Adds 1 to the "building" stat through SteamData before the money is
                     // deducted.
@@ -113,7 +113,7 @@ public class placeFactory : MonoBehaviour {
 				} else if (money.money < price) {
 					temp.GetComponent<MeshRenderer> ().material.color = new Color (1f, 1f, 0f, 0.5f);
 					if (Input.GetMouseButtonDown (0)) {
-						GameObject textPopup = (GameObject)Instantiate (Resources.Load ("NotEnoughMoney") as GameObject, new Vector3 (temp.transform.position.x, temp.transform.position.y +1.5f, temp.transform.position.z), Quaternion.identity);
+						GameObject textPopup = Instantiate (Resources.Load ("NotEnoughMoney") as GameObject, new Vector3 (temp.transform.position.x, temp.transform.position.y +1.5f, temp.transform.position.z), Quaternion.identity);
 					}
 				}
 			}
