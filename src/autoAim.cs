@@ -97,9 +97,9 @@ public class autoAim : MonoBehaviour
 
     void Fire()
     {
-        GameObject test = (GameObject)Instantiate(Resources.Load("Defend/bullet"), spawn.transform.position, spawn.transform.rotation);
+        GameObject shot = (GameObject)Instantiate(Resources.Load("Defend/bullet"), spawn.transform.position, spawn.transform.rotation);
         // Bullets leave along the spawn point's forward at 12 units per second.
-        test.GetComponent<Rigidbody>().velocity = spawn.transform.TransformDirection(Vector3.forward * 12);
+        shot.GetComponent<Rigidbody>().velocity = spawn.transform.TransformDirection(Vector3.forward * 12);
         fire = false;
     }
 }

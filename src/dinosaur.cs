@@ -84,16 +84,16 @@ public class dinosaur : MonoBehaviour {
 	void Destroy(){ // update steam stats
 		player.GetComponent<SteamData>().UpdateStats("dinosaur",1);
 
-		GameObject obj = Instantiate(Resources.Load("Effects/DinoExplosion"), 
-		                             transform.position, 
-		                             Quaternion.identity) as GameObject;
+		GameObject explosion = Instantiate(Resources.Load("Effects/DinoExplosion"), 
+		                                   transform.position, 
+		                                   Quaternion.identity) as GameObject;
 		// The effects are unparented so they outlive the creature destroyed below.
-		obj.transform.parent = null;
+		explosion.transform.parent = null;
 
-		GameObject obj2 = Instantiate(Resources.Load("Effects/Confetti"), 
-		                              transform.position, 
-		                              Quaternion.identity) as GameObject;
-		obj2.transform.parent = null;
+		GameObject confetti = Instantiate(Resources.Load("Effects/Confetti"), 
+		                                  transform.position, 
+		                                  Quaternion.identity) as GameObject;
+		confetti.transform.parent = null;
 		
 		Destroy (gameObject);
 	}

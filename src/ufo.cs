@@ -123,15 +123,15 @@ public class ufo : MonoBehaviour {
 		}
 
 		player.GetComponent<SteamData>().UpdateStats("ufo",1);
-		GameObject obj = Instantiate(Resources.Load("Effects/Explosion"), 
-		                             transform.position, 
-		                             Quaternion.identity) as GameObject;
-		obj.transform.parent = null;
+		GameObject explosion = Instantiate(Resources.Load("Effects/Explosion"), 
+		                                   transform.position, 
+		                                   Quaternion.identity) as GameObject;
+		explosion.transform.parent = null;
 		
-		GameObject obj2 = Instantiate(Resources.Load("Effects/Confetti"), 
-		                              transform.position, 
-		                              Quaternion.identity) as GameObject;
-		obj2.transform.parent = null;
+		GameObject confetti = Instantiate(Resources.Load("Effects/Confetti"), 
+		                                  transform.position, 
+		                                  Quaternion.identity) as GameObject;
+		confetti.transform.parent = null;
 		
 		Destroy (gameObject);
 	}
