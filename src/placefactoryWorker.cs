@@ -131,10 +131,9 @@ public class placefactoryWorker : MonoBehaviour {
                     // touch a destroyed temp.
                     isPlacing = false;
                     Destroy(temp);
-                    // A local that hides the priceText field; it is a floating "- $650" style
-                    // label at the worker, not the UI price.
-                    GameObject priceText = (GameObject)Instantiate(Resources.Load("buyItemText"), worker.transform.position, Quaternion.identity);
-                    priceText.GetComponent<TextMesh>().text = "- " + price.ToString("C0");
+                    // A floating "- $650" style label at the worker, not the UI price.
+                    GameObject buyText = (GameObject)Instantiate(Resources.Load("buyItemText"), worker.transform.position, Quaternion.identity);
+                    buyText.GetComponent<TextMesh>().text = "- " + price.ToString("C0");
 
                     money.GetComponent<AudioSource>().PlayOneShot(hireSound);
                     money.buy(price);
@@ -171,12 +170,12 @@ public class placefactoryWorker : MonoBehaviour {
 
     public void AddWorkerList()
     {
-        GameObject tempworker = (GameObject)Instantiate(Resources.Load("Menu/employeeInfo"), money.employeeContent.transform.position, Quaternion.identity);
-        tempworker.GetComponent<employeeInfo>().loadInfo(worker);
+        GameObject infoRow = (GameObject)Instantiate(Resources.Load("Menu/employeeInfo"), money.employeeContent.transform.position, Quaternion.identity);
+        infoRow.GetComponent<employeeInfo>().loadInfo(worker);
 
         // The row is moved under the employee list after it is spawned at that list's position.
-        tempworker.transform.parent = money.employeeContent.transform;
-        money.workerList.Add(tempworker);
+        infoRow.transform.parent = money.employeeContent.transform;
+        money.workerList.Add(infoRow);
     }
     public void StopPlace()
     {
