@@ -148,15 +148,15 @@ public class weirdGuy : MonoBehaviour {
 					}
 
 					if(targetObject.Count > 0){
-						bool science = false;
+						bool foundPlant = false;
 						for(var k = 0; k < targetObject.Count; k++){
 							if(targetObject[k].gameObject.tag == "Plant"){
-								science = true;
+								foundPlant = true;
 							}
 						}
 						// Every entry in targetObject came from the "Plant" tag list, so this is
 						// true whenever the list is non-empty.
-						if(science){
+						if(foundPlant){
 						int newTrgt = Random.Range(0,targetObject.Count);
 						if(targetObject[newTrgt].transform.parent.parent.GetComponent<officeData>().officeFloor == 0){
 							path = targetObject[newTrgt].gameObject;
