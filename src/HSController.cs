@@ -14,7 +14,7 @@ public class HSController : MonoBehaviour
 
     bool opened;
     bool loadedScoreBoard;
-    string text;
+    string playerName;
     int playerScore;
 
     string secretKey = "YOUR_SECRET_KEY";
@@ -66,15 +66,15 @@ public class HSController : MonoBehaviour
 
                 if (i < 4 && !loadedScoreBoard) {
 
-                   text = Regex.Match(scores[i], @"[a-zA-Z\s]+").Value.Trim();
+                   playerName = Regex.Match(scores[i], @"[a-zA-Z\s]+").Value.Trim();
                    string score = Regex.Match(scores[i], @"\d+").Value;
                    playerScore = int.Parse(score);
                    
-                   GameObject temp = Instantiate(Resources.Load("Multiplayer/scoreBoard"), ScoreBoardPanel.transform.position, Quaternion.identity) as GameObject;
-                   temp.transform.parent = ScoreBoardPanel.transform;
-                   temp.transform.localScale = new Vector3(1, 1, 1);
-                   temp.GetComponent<scoreBoard>().SetData(text, playerScore, i + 1);
-                   scoreBoard.Add(temp);                
+                   GameObject row = Instantiate(Resources.Load("Multiplayer/scoreBoard"), ScoreBoardPanel.transform.position, Quaternion.identity) as GameObject;
+                   row.transform.parent = ScoreBoardPanel.transform;
+                   row.transform.localScale = new Vector3(1, 1, 1);
+                   row.GetComponent<scoreBoard>().SetData(playerName, playerScore, i + 1);
+                   scoreBoard.Add(row);                
 
                     if (i == 3 || i == scores.Length - 1) {
                         loadedScoreBoard = true;
