@@ -27,8 +27,8 @@ public class research : MonoBehaviour {
 	int companyResearchTimer, companySizeResearchTimer, heightResearchTimer;
 	// Use this for initialization
 	void Start () {
-		// Each upgrade method writes 1 to its key, so the saved timer must be read after the call
-		// or restored progress would drop back to 1; here it is read before.
+		// Each upgrade method writes 1 to its key, so the saved timer is read before the call;
+		// read after it, restored progress would drop back to 1.
 		if (PlayerPrefs.HasKey ("UpgradingCompany")) {
 			companyResearchTimer = PlayerPrefs.GetInt("UpgradingCompany");
 			upgradeCompany();

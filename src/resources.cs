@@ -384,7 +384,7 @@ public class resources : MonoBehaviour {
 				} else if (Random.Range(0,4) == 2) {
 					// Reached only when the 1 in 5 UFO roll fails, then a further 1 in 4.
 					for (int i = 0; i < Random.Range(1,4); i++) {
-						GameObject attack = (GameObject)Instantiate(Resources.Load("Attacks/Dinosaur"),dinoSpawns[Random.Range(0,dinoSpawns.Length)].transform.position,Quaternion.identity);
+						Instantiate(Resources.Load("Attacks/Dinosaur"),dinoSpawns[Random.Range(0,dinoSpawns.Length)].transform.position,Quaternion.identity);
 					}
 					if (musicButton.transform.GetChild (0).GetComponent<Text> ().text == "MUSIC OFF") {
 						if (music) {
