@@ -725,7 +725,7 @@ public class worker : MonoBehaviour {
     }
 
     void StopLanding() {
-        workerAnimator.GetComponent<Animator>().SetBool("landed", false);
+        workerAnimator.SetBool("landed", false);
     }
 
     public void Pay() {
@@ -817,8 +817,8 @@ public class worker : MonoBehaviour {
         office = workPlace;
     }
 
-    public void setIncome(int i) {
-        income = i;
+    public void setIncome(int newIncome) {
+        income = newIncome;
     }
 
     /// <summary>
@@ -925,23 +925,19 @@ public class worker : MonoBehaviour {
     /// resigns and is destroyed straight away.
     /// </summary>
     public void PickUpWorker() {
-        bool deleted = false;
-        if (deleted == false) {
-            GetComponent<AudioSource>().PlayOneShot(picked[0]);
-            office.GetComponent<BoxCollider>().enabled = true;
-            workerAnimator.SetBool("work", false);
-            office.tag = "OutOfOffice";
-            atOffice = false;
-            pickedUp = true;
-            work = false;
-            // The worker is marked lost so the desk routine does not restart work while the worker
-            // is held.
-            lost = true;
-            pickedUpCount++;
-            if (pickedUpCount >= pickedUpTotal) {
-                WorkerHasLeftCompany();
-                deleted = true;
-            }
+        GetComponent<AudioSource>().PlayOneShot(picked[0]);
+        office.GetComponent<BoxCollider>().enabled = true;
+        workerAnimator.SetBool("work", false);
+        office.tag = "OutOfOffice";
+        atOffice = false;
+        pickedUp = true;
+        work = false;
+        // The worker is marked lost so the desk routine does not restart work while the worker
+        // is held.
+        lost = true;
+        pickedUpCount++;
+        if (pickedUpCount >= pickedUpTotal) {
+            WorkerHasLeftCompany();
         }
     }
     /// <summary>
@@ -1816,7 +1812,7 @@ public class worker : MonoBehaviour {
             // position and closes the desk. The next path target is already set to the car, ready
             // for leaving.
             if (other.gameObject.tag == "OutOfOffice" && path == office.transform.GetChild(0).gameObject && isTired == false && breakDesk == false) {
-                if (other.gameObject == office.gameObject) {
+                if (other.gameObject == office) {
                     work = true;
                     AIsystem.enabled = false;
                     workerAnimator.SetBool("walk", false);
@@ -1842,8 +1838,8 @@ public class worker : MonoBehaviour {
             }
         }else if(isGuard == true) {
             // Guards settle at their area and reset happiness to 10 on every arrival.
-            if (other.gameObject.tag == "OutOfOffice" && path == office.gameObject && isTired == false) {
-                if (other.gameObject == office.gameObject) {
+            if (other.gameObject.tag == "OutOfOffice" && path == office && isTired == false) {
+                if (other.gameObject == office) {
                     work = true;
                     AIsystem.enabled = false;
                     office.GetComponent<BoxCollider>().enabled = false;
@@ -1865,7 +1861,7 @@ public class worker : MonoBehaviour {
             }
         }else if(isFactoryWorker == true) {
             if (other.gameObject.tag == "OutOfOffice" && path == office.transform.GetChild(0).gameObject) {
-                if (other.gameObject == office.gameObject) {
+                if (other.gameObject == office) {
                     work = true;
                     // A tired factory worker who reaches the desk keeps navigating.
                     if (isTired == false) {
