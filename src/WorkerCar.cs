@@ -167,10 +167,10 @@ public class WorkerCar : MonoBehaviour
     /// <summary>
     /// Must be called before the first Update; theWorker and time are null until then.
     /// </summary>
-    public void StartCar(GameObject Worker, Color color, int state, bool rightSide, int lunch, GameObject other)
+    public void StartCar(GameObject Worker, Color color, int state, bool rightSide, int lunch, GameObject carSpawn)
     {
         GetComponent<MeshRenderer>().materials[0].color = color;
-        parkArea = other;
+        parkArea = carSpawn;
         right = rightSide;
         carState = state;
         lunchTime = lunch;

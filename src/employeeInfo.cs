@@ -13,8 +13,8 @@ public class employeeInfo : MonoBehaviour {
     public Button promoteButton;
     public worker Worker;
 
-    public void loadInfo(GameObject w){
-        Worker = w.GetComponent<worker>();
+    public void loadInfo(GameObject workerObject){
+        Worker = workerObject.GetComponent<worker>();
         Name.text = Worker.workerName;
         // Tier 5 is the top; UpdateInfo checks tier > 4, the same limit for whole numbers.
         if(Worker.tier >= 5)

@@ -7,9 +7,9 @@ public class robotWindow : MonoBehaviour
 {
     private GameObject robot;
     
-    public void Robot(GameObject r)
+    public void Robot(GameObject robotObject)
     {
-        robot = r;
+        robot = robotObject;
     }
 
     public void Click()

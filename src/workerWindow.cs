@@ -32,9 +32,9 @@ public class workerWindow : MonoBehaviour {
         workerInfo = null;
     }
 
-    public void info(worker w, int income, int payment, int promotion, string name, int happiness, int price, int workerType) {
+    public void info(worker shownWorker, int income, int payment, int promotion, string name, int happiness, int price, int workerType) {
 
-        workerInfo = w;
+        workerInfo = shownWorker;
         workerName.text = name;
 
         // write informations and graph
